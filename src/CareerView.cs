@@ -1,0 +1,141 @@
+using UnityEngine;
+
+public class CareerView : ViewBase {
+
+    //金币数量
+    private UILabel lblGoldValue;
+    //钻石数量
+    private UILabel lblDiamondValue;
+    //增加金币按钮
+    private UIButton btnAddGold;
+    private UIButton btnClose;
+    private UIButton btnStats;
+    private UIButton btnSetting;
+
+    //等级
+    private UILabel lblLevel;
+
+    private OptionsView optionsView;
+    private StatsView statsView;
+
+    //按钮的引用
+    private UISprite picSettingIcon;
+    private UISprite picStatsIcon;
+
+    protected override void InitView()
+    {
+        base.InitView();
+        lblGoldValue = transform.Find("GroupUp/lblGoldValue").GetComponent<UILabel>();
+        lblDiamondValue = transform.Find("GroupUp/lblDiamondsValue").GetComponent<UILabel>();
+        btnAddGold = transform.Find("GroupUp/btnAddDiamond").GetComponent<UIButton>();
+
+        btnClose = transform.Find("btnClose").GetComponent<UIButton>();
+        btnStats = transform.Find("GroupButton/btnInfo").GetComponent<UIButton>();
+  
+        btnSetting = transform.Find("GroupButton/btnSetting").GetComponent<UIButton>();
+        lblLevel = transform.Find("GroupInfo/picLevelBg/lblLevel").GetComponent<UILabel>();
+
+       
+
+        
+        optionsView = transform.Find("GroupView/OptionsView").GetComponent<OptionsView>();
+        statsView = transform.Find("GroupView/StatsView").GetComponent<StatsView>();
+
+        picSettingIcon = transform.Find("GroupButton/btnSetting/picIcon").GetComponent<UISprite>();
+        picStatsIcon = transform.Find("GroupButton/btnInfo/picIcon").GetComponent<UISprite>();
+    }
+
+    public override void OnRegisterEvent()
+    {
+        base.OnRegisterEvent();
+        btnClose.onClick.Add(new EventDelegate(OnBtnCloseClick));
+        btnAddGold.onClick.Add(new EventDelegate(OnBtnAddGoldClick));
+        btnStats.onClick.Add(new EventDelegate(OnBtnStatsClick));
+        
+        btnSetting.onClick.Add(new EventDelegate(OnBtnSettingClick));
+
+    }
+
+    public override void OnCancelEvent()
+    {
+        base.OnCancelEvent();
+
+        btnClose.onClick.Clear();
+        btnAddGold.onClick.Clear();
+        btnStats.onClick.Clear();
+      
+        btnSetting.onClick.Clear();
+    }
+
+    public override void OnOpen()
+    {
+        EventDispatcher.Instance.AddListenerTrigger(EventNameList.OnGoldChange, OnGoldChange);
+        EventDispatcher.Instance.AddListenerTrigger(EventNameList.OnDiamondsChange, OnDiamondsChange);
+        OnBtnSettingClick();
+
+        lblLevel.text = Singleton<PlayerInfo>.GetSingleton().Level.ToString();
+        lblDiamondValue.text = Singleton<PlayerInfo>.GetSingleton().Diamonds.ToString();
+        lblGoldValue.text = ViewTools.GoldToString( Singleton<PlayerInfo>.GetSingleton().Gold);
+        base.OnOpen();
+    }
+
+    public override void OnClose()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.OnGoldChange, OnGoldChange);
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.OnDiamondsChange, OnDiamondsChange);
+        base.OnClose();
+    }
+
+    private void OnBtnStatsClick()
+    {
+        picStatsIcon.spriteName = "UI_button_18_b";
+        picSettingIcon.spriteName = "UI_button_19_a";
+
+        statsView.OnOpen();
+        optionsView.OnClose();
+    }
+
+   
+
+    private void OnBtnSettingClick()
+    {
+        picStatsIcon.spriteName = "UI_button_18_a";
+        picSettingIcon.spriteName = "UI_button_19_b";
+        statsView.OnClose();
+        optionsView.OnOpen();
+    }
+
+    private void OnGoldChange(object value)
+    {
+        object[] values = (object[])value;
+        double changedGold = (double)values[0];
+        double stageTotalGold = (double)values[1];
+        double curGold = (double)values[2];
+        GameManager.Instance.OnGoldLabelAni(lblGoldValue, changedGold, stageTotalGold, curGold);
+
+    }
+
+    private void OnDiamondsChange(object value)
+    {
+
+        int diamonds = (int)value;
+        lblDiamondValue.text = diamonds.ToString();
+      
+    }
+    public override string GetViewName()
+    {
+        return string.Empty;
+    }
+
+    private void OnBtnCloseClick()
+    {
+
+        OnClose();
+    }
+
+    private void OnBtnAddGoldClick()
+    {
+
+    }
+
+}

@@ -1,0 +1,220 @@
+using UnityEngine;
+using ZALBEDOR;
+
+public class DoubleSpeedView : ViewBase
+{
+    private UISprite picSlider;
+    private UILabel lblDoubleSpeedTime;
+    private UIButton btnVideo;
+    private UIButton btnDiamonds;
+    private UILabel lblDiamonds;
+    private UIButton btnClose;
+    private bool isGuide;
+    private bool isBuyDoubleSpeed;
+
+    public DoubleSpeedView()
+    {
+    }
+
+    protected override void InitView()
+    {
+        base.InitView();
+        this.picSlider = base.transform.Find("GroupSlider/picFg").GetComponent<UISprite>();
+        this.lblDoubleSpeedTime = base.transform.Find("GroupSlider/lblTime").GetComponent<UILabel>();
+        this.btnVideo = base.transform.Find("GroupButton/btnVideo").GetComponent<UIButton>();
+        this.btnDiamonds = base.transform.Find("GroupButton/btnDiamond").GetComponent<UIButton>();
+        this.lblDiamonds = base.transform.Find("GroupButton/btnDiamond/lblMoney").GetComponent<UILabel>();
+        this.btnClose = base.transform.Find("GroupButton/btnClose").GetComponent<UIButton>();
+    }
+
+    public override void OnRegisterEvent()
+    {
+        base.OnRegisterEvent();
+        this.btnVideo.onClick.Add(new EventDelegate(new EventDelegate.Callback(OnBtnVideoClick)));
+        this.btnDiamonds.onClick.Add(new EventDelegate(new EventDelegate.Callback(OnBtnDiamondClick)));
+        this.btnClose.onClick.Add(new EventDelegate(new EventDelegate.Callback(OnBtnCloseClick)));
+        EventDispatcher.Instance.AddListenerTrigger(EventNameList.GameTimer, RefreshDoubleSpeedTime);
+    }
+
+    public override void OnCancelEvent()
+    {
+        base.OnCancelEvent();
+    }
+
+    public override void OnOpen()
+    {
+        base.OnOpen();
+        this.isGuide = false;
+        this.isBuyDoubleSpeed = false;
+        this.RefreshLblDiamond();
+        this.CheckBtnState();
+        EventDispatcher.Instance.AddListenerTrigger(EventNameList.OnViewVideo, OnViewVideoCallBack);
+
+        if (GameManager.Instance.guideView.NowGuideID == 9)
+        {
+            GameManager.Instance.guideView.CloseGuide(9);
+            GameManager.Instance.guideView.StartGuide(10);
+        }
+    }
+
+    private void RefreshLblDiamond()
+    {
+        this.lblDiamonds.text = 3.ToString();
+    }
+
+    private void CheckBtnState()
+    {
+        if (this.btnDiamonds == null) return;
+        bool state = true;
+        ViewTools.SetBtnState(this.btnDiamonds, state);
+    }
+
+    private void RefreshDoubleSpeedTime(object value)
+    {
+        if (Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime >= 0)
+        {
+            int doubleSpeedTime = Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime;
+            int num2 = doubleSpeedTime / 60;
+            int num3 = doubleSpeedTime % 60;
+            string text = string.Empty;
+            if (num2 < 10)
+            {
+                text = text + "0" + num2;
+            }
+            else
+            {
+                text = text + num2;
+            }
+            text = text + ":";
+            if (num3 < 10)
+            {
+                text = text + "0" + num3;
+            }
+            else
+            {
+                text = text + num3;
+            }
+            this.lblDoubleSpeedTime.text = text;
+            this.picSlider.fillAmount = doubleSpeedTime / 1800f;
+        }
+    }
+
+    private void OnBtnVideoClick()
+    {
+        FlurryTools.m_instance.FlurryLogEvent("AD_ClickDoubleSpeed");
+        ZALBEDORAnalytics.ClickEvent(ZALBEDORPoint.AD_DoubleSpeed);
+        if (IronsourceSDK.Instance.IsReadyVideo())
+        {
+            IronsourceSDK.Instance.ShowVideo();
+        }
+        else
+        {
+            ViewTools.ShowNoAD();
+        }
+        ZALBEDORAnalytics.ClickEvent(ZALBEDORPoint.AD_DoubleSpeed);
+    }
+
+    private bool IsGuideDoubleSpeed()
+    {
+        UserGuide userGuide = GameManager.Instance.guideView.GetUserGuide(9);
+        UserGuide userGuide2 = GameManager.Instance.guideView.GetUserGuide(10);
+        if (userGuide2 != null && !userGuide2.IsPlay && userGuide != null && userGuide.IsPlay)
+        {
+            return true;
+        }
+        return false;
+    }
+
+    private void OnBtnDiamondClick()
+    {
+        int num = 1800;
+        if (Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime < num)
+        {
+            int num2 = 3;
+            if (this.IsGuideDoubleSpeed())
+            {
+                ViewTools.DoConsume(ItemType.Diamon, 3);
+                this.isGuide = true;
+                GameManager.Instance.guideView.CloseGuide(10);
+                GameManager.Instance.guideView.StartGuide(11);
+            }
+            if (Singleton<PlayerInfo>.GetSingleton().Diamonds >= num2)
+            {
+                ZALBEDORAnalytics.ShowEvent(ZALBEDORPoint.DiaDoubleSpeed);
+                Singleton<PlayerInfo>.GetSingleton().Diamonds -= num2;
+                Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime += 150;
+                this.isBuyDoubleSpeed = true;
+                if (Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime > num)
+                {
+                    FlurryTools.m_instance.FlurryLogEvent("Dia_DoubleSpeed");
+                    Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime = num;
+                    if (num2 != 0)
+                    {
+                        ZALBEDORAnalytics.CountEvent("Dia_DoubleSpeed");
+                    }
+                }
+                this.CheckBtnState();
+            }
+            else
+            {
+                TipsView.ShowTips(GameConfig.Tip_LackOfDiamonds);
+            }
+        }
+    }
+
+    private void OnBtnCloseClick()
+    {
+        Singleton<ViewManager>.GetSingleton().CloseView(this.GetViewName());
+    }
+
+    public override void OnClose()
+    {
+        base.OnClose();
+        if (this.isBuyDoubleSpeed)
+        {
+            Singleton<ViewManager>.GetSingleton().GetView<MainView>("MainView").OpenDoubleSpeedTween();
+        }
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.OnViewVideo, OnViewVideoCallBack);
+        if (this.isGuide)
+        {
+            GameManager.Instance.guideView.CloseGuide(11);
+            RewardView.ShowReward("UI_zhuanpan_icon_04", GameConfig.Player_Guide_Reward_Desc, delegate ()
+            {
+                ViewTools.DoConsume(ItemType.Diamon, GameConfig.Player_Level_Reward_Diamon);
+            });
+        }
+    }
+
+    public override string GetViewName()
+    {
+        return "DoubleSpeedView";
+    }
+
+    private void OnViewVideoCallBack(object data)
+    {
+        if (data == null) return;
+        VideoCallBack callBack = (VideoCallBack)data;
+        if (callBack == VideoCallBack.Reward)
+        {
+            this.DoReward();
+        }
+    }
+
+    private void DoReward()
+    {
+        int num = 1800;
+        if (Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime < num)
+        {
+            Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime += 150;
+            this.isBuyDoubleSpeed = true;
+            if (Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime > num)
+            {
+                Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime = num;
+            }
+            this.CheckBtnState();
+        }
+        FlurryTools.m_instance.FlurryLogEvent("AD_DoubleSpeed");
+        this.isBuyDoubleSpeed = true;
+        ZALBEDORAnalytics.ShowEvent(ZALBEDORPoint.AD_DoubleSpeed);
+    }
+}

@@ -1,0 +1,283 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using LocalModels.Bean;
+using UnityEngine;
+
+public class LevelUpView : ViewBase
+{
+    private UILabel lblLevel;
+    private UIButton btnClose;
+    private UILabel lblSliderStartLeve;
+    private UISprite picSliderBg;
+    private UISprite expSlider;
+    private GameObject effectCaiDai;
+    private LevelUpRewardItem[] levelUpRewardItems = new LevelUpRewardItem[2];
+    private SliderReward[] sliderRewards = new SliderReward[3];
+    private List<int[]> listLevelGroup = new List<int[]>();
+    private LevelUpRewardType[] type = new LevelUpRewardType[2];
+    private int[] values = new int[2];
+
+    public LevelUpView()
+    {
+    }
+
+    protected override void InitView()
+    {
+        base.InitView();
+        this.lblLevel = base.transform.Find("GroupLevel/lblLevel").GetComponent<UILabel>();
+        this.levelUpRewardItems[0] = base.transform.Find("GroupReward/RewardItem1").GetComponent<LevelUpRewardItem>();
+        this.levelUpRewardItems[1] = base.transform.Find("GroupReward/RewardItem2").GetComponent<LevelUpRewardItem>();
+        this.sliderRewards[0] = new SliderReward();
+        this.sliderRewards[0].lblLevel = base.transform.Find("GroupSlider/Reward1/lblLevel").GetComponent<UILabel>();
+        this.sliderRewards[0].picIcon = base.transform.Find("GroupSlider/Reward1/picIcon").GetComponent<UISprite>();
+        this.sliderRewards[0].parent = base.transform.Find("GroupSlider/Reward1").gameObject;
+        this.sliderRewards[1] = new SliderReward();
+        this.sliderRewards[1].lblLevel = base.transform.Find("GroupSlider/Reward2/lblLevel").GetComponent<UILabel>();
+        this.sliderRewards[1].picIcon = base.transform.Find("GroupSlider/Reward2/picIcon").GetComponent<UISprite>();
+        this.sliderRewards[1].parent = base.transform.Find("GroupSlider/Reward2").gameObject;
+        this.sliderRewards[2] = new SliderReward();
+        this.sliderRewards[2].lblLevel = base.transform.Find("GroupSlider/Reward3/lblLevel").GetComponent<UILabel>();
+        this.sliderRewards[2].picIcon = base.transform.Find("GroupSlider/Reward3/picIcon").GetComponent<UISprite>();
+        this.sliderRewards[2].parent = base.transform.Find("GroupSlider/Reward3").gameObject;
+        this.btnClose = base.transform.Find("btnClose").GetComponent<UIButton>();
+        this.lblSliderStartLeve = base.transform.Find("GroupSlider/lblSliderStartLeve").GetComponent<UILabel>();
+        this.picSliderBg = base.transform.Find("GroupSlider/Slider/picBg").GetComponent<UISprite>();
+        this.expSlider = base.transform.Find("GroupSlider/Slider/picFg").GetComponent<UISprite>();
+        this.effectCaiDai = base.transform.Find("Effect_caidai").gameObject;
+        this.InitData();
+    }
+
+    public override void OnRegisterEvent()
+    {
+        base.OnRegisterEvent();
+        this.btnClose.onClick.Add(new EventDelegate(new EventDelegate.Callback(OnBtnCloseClick)));
+    }
+
+    public override void OnCancelEvent()
+    {
+        base.OnCancelEvent();
+        this.btnClose.onClick.Clear();
+    }
+
+    public override void OnOpen()
+    {
+        base.OnOpen();
+        this.RefreshUI();
+        this.effectCaiDai.SetActive(false);
+        this.effectCaiDai.SetActive(true);
+        this.levelUpRewardItems[0].isRefresh = false;
+        this.levelUpRewardItems[1].isRefresh = false;
+        PlaySoundManager.Instance.PlayAudio("player_LevelUp", 1f);
+    }
+
+    private IEnumerator YieldCloseEffectCaiDai()
+    {
+        yield return new WaitForSeconds(2f);
+        this.effectCaiDai.SetActive(false);
+    }
+
+    private void InitData()
+    {
+        List<int> list = new List<int>();
+        for (int i = 0; i < Singleton<PlayerInfo>.GetSingleton().listPlayerTemp.Count; i++)
+        {
+            if (Singleton<PlayerInfo>.GetSingleton().listPlayerTemp[i].rewardDiamond > 0)
+            {
+                list.Add(Singleton<PlayerInfo>.GetSingleton().listPlayerTemp[i].leveL);
+            }
+        }
+        for (int i = 0; i < list.Count; i += 3)
+        {
+            int[] arry = new int[3];
+            arry[0] = list[i];
+            if (i + 1 < list.Count)
+            {
+                arry[1] = list[i + 1];
+            }
+            if (i + 2 < list.Count)
+            {
+                arry[2] = list[i + 2];
+            }
+            this.listLevelGroup.Add(arry);
+        }
+    }
+
+    private void RefreshUI()
+    {
+        int[] array = null;
+        array = this.listLevelGroup[0];
+        int startLv = 1;
+        int num = 0;
+        for (int i = 0; i < this.listLevelGroup.Count; i++)
+        {
+            for (int j = 0; j < this.listLevelGroup[i].Length; j++)
+            {
+                if (this.listLevelGroup[i][j] > 0)
+                {
+                    num = this.listLevelGroup[i][j];
+                }
+            }
+            if (Singleton<PlayerInfo>.GetSingleton().Level == Singleton<PlayerInfo>.GetSingleton().listPlayerTemp[Singleton<PlayerInfo>.GetSingleton().listPlayerTemp.Count - 1].leveL)
+            {
+                startLv = this.listLevelGroup[this.listLevelGroup.Count - 2][this.listLevelGroup[this.listLevelGroup.Count - 2].Length - 1];
+                array = this.listLevelGroup[this.listLevelGroup.Count - 1];
+                break;
+            }
+            if (Singleton<PlayerInfo>.GetSingleton().Level < num)
+            {
+                if (i > 0)
+                {
+                    startLv = this.listLevelGroup[i - 1][this.listLevelGroup[i - 1].Length - 1];
+                }
+                array = this.listLevelGroup[i];
+                break;
+            }
+        }
+        this.lblSliderStartLeve.text = string.Format("LV.{0}", startLv);
+        if (array != null && array.Length > 0)
+        {
+            for (int j = array.Length - 1; j >= 0; j--)
+            {
+                if (array[j] == 0)
+                {
+                    this.sliderRewards[j].parent.SetActive(false);
+                    this.sliderRewards[j].level = 0;
+                }
+                else
+                {
+                    this.sliderRewards[j].level = array[j];
+                    this.sliderRewards[j].parent.SetActive(true);
+                    this.sliderRewards[j].picIcon.spriteName = "UI_Icon_09";
+                    this.sliderRewards[j].lblLevel.text = "LV." + array[j].ToString();
+                }
+            }
+            int width = this.picSliderBg.width;
+            int belongLv = 0;
+            for (int i = 0; i < array.Length; i++)
+            {
+                if (array[i] > 0)
+                {
+                    belongLv = array[i];
+                }
+            }
+            long num2 = Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(belongLv).leveL - Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(startLv).leveL;
+            for (int j = 0; j < this.sliderRewards.Length; j++)
+            {
+                if (this.sliderRewards[j].level > 0)
+                {
+                    Player_Item dataByLevel = Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(array[j]);
+                    float num3 = (float)(dataByLevel.leveL - Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(startLv).leveL) / (float)num2;
+                    float num4 = num3 * width;
+                    this.sliderRewards[j].parent.transform.localPosition = new Vector3(num4, 45f, 0f);
+                }
+            }
+            long num5 = Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(Singleton<PlayerInfo>.GetSingleton().Level).leveL - Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(startLv).leveL;
+            this.expSlider.fillAmount = (float)num5 / (float)num2;
+        }
+        this.lblLevel.text = Singleton<PlayerInfo>.GetSingleton().Level.ToString();
+        Player_Item dataByLevel2 = Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(Singleton<PlayerInfo>.GetSingleton().Level);
+        Player_Item dataByLevel3 = Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(Singleton<PlayerInfo>.GetSingleton().Level - 1);
+        if (dataByLevel2.cellCount > dataByLevel3.cellCount)
+        {
+            if (!this.levelUpRewardItems[0].isRefresh)
+            {
+                this.levelUpRewardItems[0].RefreshItem(LevelUpRewardType.CellUnLock, dataByLevel2.cellCount - dataByLevel3.cellCount);
+                this.type[0] = LevelUpRewardType.CellUnLock;
+                this.values[0] = dataByLevel2.cellCount - dataByLevel3.cellCount;
+            }
+            else if (!this.levelUpRewardItems[1].isRefresh)
+            {
+                this.levelUpRewardItems[1].RefreshItem(LevelUpRewardType.CellUnLock, dataByLevel2.cellCount - dataByLevel3.cellCount);
+                this.type[1] = LevelUpRewardType.CellUnLock;
+                this.values[1] = dataByLevel2.cellCount - dataByLevel3.cellCount;
+            }
+        }
+        if (dataByLevel2.runwayCount > dataByLevel3.runwayCount)
+        {
+            if (!this.levelUpRewardItems[0].isRefresh)
+            {
+                this.levelUpRewardItems[0].RefreshItem(LevelUpRewardType.RunwayUnLock, dataByLevel2.runwayCount - dataByLevel3.runwayCount);
+                this.type[0] = LevelUpRewardType.RunwayUnLock;
+                this.values[0] = dataByLevel2.runwayCount - dataByLevel3.runwayCount;
+            }
+            else if (!this.levelUpRewardItems[1].isRefresh)
+            {
+                this.levelUpRewardItems[1].RefreshItem(LevelUpRewardType.RunwayUnLock, dataByLevel2.runwayCount - dataByLevel3.runwayCount);
+                this.type[1] = LevelUpRewardType.RunwayUnLock;
+                this.values[1] = dataByLevel2.runwayCount - dataByLevel3.runwayCount;
+            }
+        }
+        if (dataByLevel2.rewardDiamond > 0)
+        {
+            if (!this.levelUpRewardItems[0].isRefresh)
+            {
+                this.levelUpRewardItems[0].RefreshItem(LevelUpRewardType.Diamond, dataByLevel2.rewardDiamond);
+                this.type[0] = LevelUpRewardType.Diamond;
+                this.values[0] = 0;
+            }
+            else if (!this.levelUpRewardItems[1].isRefresh)
+            {
+                this.levelUpRewardItems[1].RefreshItem(LevelUpRewardType.Diamond, dataByLevel2.rewardDiamond);
+                this.type[1] = LevelUpRewardType.Diamond;
+                this.values[1] = 0;
+            }
+        }
+        if (dataByLevel2.rewardGold > 0)
+        {
+            if (!this.levelUpRewardItems[0].isRefresh)
+            {
+                this.levelUpRewardItems[0].RefreshItem(LevelUpRewardType.Gold, dataByLevel2.rewardGold);
+                this.type[0] = LevelUpRewardType.Gold;
+                this.values[0] = 0;
+            }
+            else if (!this.levelUpRewardItems[1].isRefresh)
+            {
+                this.levelUpRewardItems[1].RefreshItem(LevelUpRewardType.Gold, dataByLevel2.rewardGold);
+                this.type[1] = LevelUpRewardType.Gold;
+                this.values[1] = 0;
+            }
+        }
+    }
+
+    private void OnBtnCloseClick()
+    {
+        this.OnClose();
+        Singleton<ViewManager>.GetSingleton().GetView<MainView>("MainView").SetLevelUpRewardItem(this.type, this.values);
+        if (Singleton<ViewManager>.GetSingleton().GetView<MainView>("MainView").ShowFunctionUnLockTweenEvent != null)
+        {
+            Singleton<ViewManager>.GetSingleton().GetView<MainView>("MainView").ShowFunctionUnLockTweenEvent();
+            Singleton<ViewManager>.GetSingleton().GetView<MainView>("MainView").ShowFunctionUnLockTweenEvent = null;
+        }
+    }
+
+    public override void OnClose()
+    {
+        base.OnClose();
+        if (Singleton<PlayerInfo>.GetSingleton().Level == GameConfig.Player_Level_Reward)
+        {
+            UserGuide userGuide = GameManager.Instance.guideView.GetUserGuide(9);
+            if (userGuide != null && !userGuide.IsPlay)
+            {
+                GameManager.Instance.guideView.StartGuide(9);
+            }
+        }
+    }
+
+    public override string GetViewName()
+    {
+        return "LevelUpView";
+    }
+
+    private class SliderReward
+    {
+        public UISprite picIcon;
+        public UILabel lblLevel;
+        public GameObject parent;
+        public int level;
+
+        public SliderReward()
+        {
+        }
+    }
+}
