@@ -135,7 +135,7 @@ public class CareerView : ViewBase {
 
     private void OnBtnAddGoldClick()
     {
-
+        Singleton<ViewManager>.GetSingleton().OpenView<ShopGiftView>("ShopGiftView");
     }
 
 }

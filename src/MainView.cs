@@ -342,6 +342,8 @@ public class MainView : ViewBase
             lblRunwayCount = transform.Find("GroupRunway/lblRunwayCount").GetComponent<UILabel>();
             sliderExp = transform.Find("GroupPlayerInfo/sliderExp/picSliderFg").GetComponent<UISprite>();
             picDelete = transform.Find("GroupBottom/picDelete").GetComponent<UISprite>();
+            picDelete.gameObject.tag = GameConfig.DeleteMergeItem;
+            transform.Find("GroupRunway/Enter").gameObject.tag = GameConfig.RunwayEnter;
             runwayGrid = transform.Find("GroupRunway/Grid").GetComponent<UIGrid>();
             runwayParent = transform.Find("GroupRunway/runwayParent");
             GroupRunway = transform.Find("GroupRunway");
@@ -352,9 +354,18 @@ public class MainView : ViewBase
             groupTweenFiveEarningItem = transform.Find("GroupFiveEarningAni/GroupDragon").gameObject;
             groupTweenGoldenDragonEgg = transform.Find("GroupGoldenDragonEggAni").gameObject;
             groupTweenGoldenDragonEggItem = transform.Find("GroupGoldenDragonEggAni/GroupDragon").gameObject;
+            // Each animation: the dragon crosses the screen in its second, the group leaves a second later.
+            EventDelegate.Add(groupTweenDoubleSpeedDragon.GetComponent<UITweener>().onFinished, OnDoubleSpeedDragonTweenEnd);
+            EventDelegate.Add(groupTweenFiveEarningItem.GetComponent<UITweener>().onFinished, OnDoubleFiveEarningTweenEnd);
+            EventDelegate.Add(groupTweenGoldenDragonEggItem.GetComponent<UITweener>().onFinished, OnGoldenDragonTweenEnd);
+            groupTweenDoubleSpeed.GetComponent<UITweener>().duration = groupTweenFiveEarning.GetComponent<UITweener>().duration = groupTweenGoldenDragonEgg.GetComponent<UITweener>().duration = 2;
+            EventDelegate.Add(groupTweenDoubleSpeed.GetComponent<UITweener>().onFinished, CloseDoubleSpeedTween);
+            EventDelegate.Add(groupTweenFiveEarning.GetComponent<UITweener>().onFinished, CloseFiveEarningTween);
+            EventDelegate.Add(groupTweenGoldenDragonEgg.GetComponent<UITweener>().onFinished, CloseGoldenDragonTween);
             effectGoldRain = transform.Find("GroupEffect/Effect_GoldRain").gameObject;
             objVideoReward = transform.Find("GroupBottom/BtnShop/title/GameObject/picVideo").gameObject;
             picFinger = transform.Find("GroupFinger/picFinger").GetComponent<UISprite>();
+            picFinger.spriteName = "UI_Icon_Finger";
             effectPanel = transform.Find("EffectPanel").GetComponent<UIPanel>();
             groupTreasure = transform.Find("GroupTreasure").gameObject;
             groupTreasureGroup1= transform.Find("GroupTreasure/Group_Box_Move/Group_Box_Part/Group1").gameObject;
@@ -426,6 +437,7 @@ public class MainView : ViewBase
             btnTreasure.onClick.Add(new EventDelegate(OnBtnTreasureClick));
             btnSpin.onClick.Add(new EventDelegate(OnBtnTurntableClick));
             btnCareer.onClick.Add(new EventDelegate(OnBtnCareerClick));
+            btnBoosts.onClick.Add(new EventDelegate(OnBtnBoostsClick));
             btnAddDiamon.onClick.Add(new EventDelegate(OnClickAddDiamon));
 
             btnScenes[0].onClick.Add(new EventDelegate(OnClickBtnScene1));
@@ -1529,11 +1541,11 @@ public class MainView : ViewBase
         }
         public void OnDoubleFiveEarningTweenEnd()
         {
-            groupTweenDoubleSpeedDragon.SetActive(false);
+            groupTweenFiveEarningItem.SetActive(false);
         }
         public void CloseFiveEarningTween()
         {
-            groupTweenDoubleSpeed.SetActive(false);
+            groupTweenFiveEarning.SetActive(false);
         }
 
         public void OpenGoldenDragonTween()
@@ -1551,11 +1563,11 @@ public class MainView : ViewBase
         }
         public void OnGoldenDragonTweenEnd()
         {
-            groupTweenDoubleSpeedDragon.SetActive(false);
+            groupTweenGoldenDragonEggItem.SetActive(false);
         }
         public void CloseGoldenDragonTween()
         {
-            groupTweenDoubleSpeed.SetActive(false);
+            groupTweenGoldenDragonEgg.SetActive(false);
         }
 
        
@@ -1837,7 +1849,11 @@ public class MainView : ViewBase
        }
        void OnBtnCareerClick()
         {
-            
+            Singleton<ViewManager>.GetSingleton().OpenView<CareerView>("CareerView");
+        }
+       void OnBtnBoostsClick()
+        {
+            Singleton<ViewManager>.GetSingleton().OpenView<MenuView>("MenuView", Function.Boosts);
         }
        void RefreshSceneBtn(object value)
        {

@@ -120,6 +120,11 @@ public class MenuView : ViewBase {
     }
 
     void OpenView(object value) {
+        switch (value == null ? Function.Boosts : (Function)value) {
+            case Function.Quests: OnBtnQuestsClick(); break;
+            case Function.Spin: OnBtnSpinClick(); break;
+            default: OnBtnBoostsClick(); break;
+        }
     }
     #region 右侧按钮点击事件
 
@@ -127,10 +132,16 @@ public class MenuView : ViewBase {
 
 
     void OnBtnQuestsClick() {
+        CloseAllView();
+        Singleton<ViewManager>.GetSingleton().OpenView<QuestsView>("QuestsView");
     }
     void OnBtnBoostsClick() {
+        CloseAllView();
+        Singleton<ViewManager>.GetSingleton().OpenView<BoostsShopView>("BoostsShopView");
     }
     void OnBtnSpinClick() {
+        CloseAllView();
+        Singleton<ViewManager>.GetSingleton().OpenView<TurntableView>("TurntableView");
     }
     void OnBtnMemberClick() {
     }
@@ -215,6 +226,12 @@ public class MenuView : ViewBase {
     }
 
     void CloseAllView() {
+        foreach (string name in new string[] { "QuestsView", "BoostsShopView", "TurntableView" }) {
+            ViewBase view = Singleton<ViewManager>.GetSingleton().GetView<ViewBase>(name);
+            if (view != null && view.gameObject.activeSelf) {
+                Singleton<ViewManager>.GetSingleton().CloseView(name);
+            }
+        }
     }
 
     void OnDragStart() {

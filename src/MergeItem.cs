@@ -64,6 +64,7 @@ public class MergeItem : ItemBase
         picMask = transform.Find("picMask").GetComponent<UISprite>();
         picBox = transform.Find("picBox/picBox_Image").GetComponent<UISprite>();
         objBox = transform.Find("picBox").gameObject;
+        EventDelegate.Add(objBox.GetComponent<UITweener>().onFinished, OpenIcon);
         picTweenIcon1 = transform.Find("picTweenIcon1").GetComponent<UISprite>();
         picTweenIcon2 = transform.Find("picTweenIcon2").GetComponent<UISprite>();
         dragItem = GetComponent<ItemDragDrop>();

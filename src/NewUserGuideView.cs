@@ -14,7 +14,9 @@ public class NewUserGuideView : MonoBehaviour {
     public List<UserGuide> listGuide = new List<UserGuide>();
 
     public void InitView() {
-
+        finger = transform.Find("finger");
+        twnPos = finger.Find("hand").GetComponent<TweenPosition>();
+        collider = transform.Find("collider");
     }
 
     public void StartGuide(int id) {

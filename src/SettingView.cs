@@ -38,8 +38,8 @@ public class SettingView : ViewBase
 
         // The saved values decide which button of each pair starts visible; a saved true sound
         // setting shows the on button and hides the off button.
-        bool bSound = PlayerPrefsTool.GetDataForBool(PlayerPrefsTool.Option_Sound);
-        bool bMusic = PlayerPrefsTool.GetDataForBool(PlayerPrefsTool.Option_Music);
+        bool bSound = PlayerPrefsTool.GetDataForBool(PlayerPrefsTool.Option_Sound, true);
+        bool bMusic = PlayerPrefsTool.GetDataForBool(PlayerPrefsTool.Option_Music, true);
 
         btnSounds[0].gameObject.SetActive(bSound);
         btnSounds[1].gameObject.SetActive(!bSound);

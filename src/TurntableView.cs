@@ -673,6 +673,7 @@ public class TurntableView : ViewBase
 
     private void OnBtnAddDiamondClick()
     {
+        Singleton<ViewManager>.GetSingleton().OpenView<ShopGiftView>("ShopGiftView");
     }
 
     private void OnGoldChange(object value)

@@ -40,6 +40,7 @@ public class UnLockNewMergeView : ViewBase
         picNextItemIcon = transform.Find("GroupNewItem/Group_Next/picNextItemIcon").GetComponent<UISprite>();
 
         picLastItemIcon1 = transform.Find("GroupAni/picItemIcon1").GetComponent<UISprite>();
+        EventDelegate.Add(picLastItemIcon1.GetComponent<UITweener>().onFinished, OnTweenerEnd);
         picLastItemIcon2 = transform.Find("GroupAni/picItemIcon2").GetComponent<UISprite>();
 
         lblItemName = transform.Find("GroupNewItem/lblItemName").GetComponent<UILabel>();
