@@ -1,0 +1,120 @@
+// Starts the game through the built host with its own PlayerPrefs folder and settings, feeds it
+// commands and returns what it printed: as a process (Run), or in this process (RunInProcess) when
+// a test must look at the game's state.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+// The game keeps state in statics, so sessions run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class HostSession : IDisposable
+{
+    static readonly string[] Settings = { "GAME_PREFS_DIR", "GAME_REGION", "GAME_NETWORK", "GAME_WEB_MAP", "GAME_VERSION" };
+
+    public readonly string PrefsDir = Path.Combine(Path.GetTempPath(), "game-prefs-" + Guid.NewGuid().ToString("N"));
+    /// <summary>Settings for the game (GAME_REGION, GAME_NETWORK, ...); unset ones take their defaults.</summary>
+    public readonly Dictionary<string, string> Env = new Dictionary<string, string>();
+    /// <summary>What the last process run wrote to stderr (Debug.Log).</summary>
+    public string Log { get; private set; }
+
+    /// <summary>The repository's folder (the one holding Game.slnx).</summary>
+    public static string Repo
+    {
+        get
+        {
+            string dir = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "Game.slnx")))
+            {
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            return dir;
+        }
+    }
+
+    /// <summary>Maps the config server's host to its stand-in folder.</summary>
+    public void UseConfigServer()
+    {
+        Env["GAME_WEB_MAP"] = "config.example=" + Path.Combine(Repo, "stubs", "ConfigServer");
+    }
+
+    public string Run(params string[] commands)
+    {
+        ProcessStartInfo start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            WorkingDirectory = AppContext.BaseDirectory,
+        };
+        start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Host.dll"));
+        foreach (string name in Settings)
+        {
+            start.Environment.Remove(name);
+        }
+        foreach (KeyValuePair<string, string> e in Vars())
+        {
+            start.Environment[e.Key] = e.Value;
+        }
+        using (Process process = Process.Start(start))
+        {
+            var output = process.StandardOutput.ReadToEndAsync();
+            var log = process.StandardError.ReadToEndAsync();
+            foreach (string command in commands)
+            {
+                process.StandardInput.WriteLine(command);
+            }
+            process.StandardInput.Close();
+            if (!process.WaitForExit(120000))
+            {
+                process.Kill(true);
+                throw new TimeoutException("the host did not end");
+            }
+            Log = log.Result;
+            return output.Result;
+        }
+    }
+
+    public string RunInProcess(params string[] commands)
+    {
+        Dictionary<string, string> saved = Settings.ToDictionary(n => n, Environment.GetEnvironmentVariable);
+        try
+        {
+            foreach (string name in Settings)
+            {
+                Environment.SetEnvironmentVariable(name, null);
+            }
+            foreach (KeyValuePair<string, string> e in Vars())
+            {
+                Environment.SetEnvironmentVariable(e.Key, e.Value);
+            }
+            EngineHost.Reset();
+            StringWriter output = new StringWriter();
+            Program.Run(new StringReader(string.Join("\n", commands)), output);
+            return output.ToString();
+        }
+        finally
+        {
+            foreach (KeyValuePair<string, string> e in saved)
+            {
+                Environment.SetEnvironmentVariable(e.Key, e.Value);
+            }
+        }
+    }
+
+    IEnumerable<KeyValuePair<string, string>> Vars()
+    {
+        return Env.Append(new KeyValuePair<string, string>("GAME_PREFS_DIR", PrefsDir));
+    }
+
+    public void Dispose()
+    {
+        if (Directory.Exists(PrefsDir))
+        {
+            Directory.Delete(PrefsDir, true);
+        }
+    }
+}
