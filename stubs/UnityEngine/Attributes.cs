@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the inspector and component attributes the scripts carry.
+// Stand-in for the Unity engine: the inspector attributes the scripts carry.
 using System;
 
 namespace UnityEngine
@@ -18,25 +18,6 @@ namespace UnityEngine
     {
         public TooltipAttribute(string tooltip)
         {
-        }
-    }
-
-    // AddComponent adds the required components first.
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public Type m_Type0;
-        public Type m_Type1;
-
-        public RequireComponent(Type requiredComponent)
-        {
-            m_Type0 = requiredComponent;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
         }
     }
 }

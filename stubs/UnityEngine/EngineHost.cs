@@ -83,6 +83,7 @@ namespace UnityEngine
             Input.pending.Add(key);
         }
 
+        // A finger on the screen during the next frame only (Input.touchCount is 1).
         public static void SetTouch()
         {
             Input.touchPending = true;

@@ -82,16 +82,6 @@ namespace UnityEngine
             {
                 throw new InvalidOperationException("AddComponent on a destroyed GameObject");
             }
-            foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-            {
-                foreach (Type needed in new[] { req.m_Type0, req.m_Type1 })
-                {
-                    if (needed != null && Find(needed) == null)
-                    {
-                        AddComponent(needed);
-                    }
-                }
-            }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectRef = this;
             components.Add(c);
