@@ -327,6 +327,7 @@ public class MainView : ViewBase
             btnSpin = transform.Find("btnSpin").GetComponent<UIButton>();
             btnBoosts = transform.Find("btnBoosts").GetComponent<UIButton>();
             picNewIcon = transform.Find("btnBoosts/picNewIcon").GetComponent<UISprite>();
+            picNewIcon.spriteName = "UI_Icon_New";
             btnCareer = transform.Find("GroupPlayerInfo/picLevelBg").GetComponent<UIButton>();
             
             
@@ -371,6 +372,15 @@ public class MainView : ViewBase
             groupTreasureGroup1= transform.Find("GroupTreasure/Group_Box_Move/Group_Box_Part/Group1").gameObject;
             groupTreasureGroup2 = transform.Find("GroupTreasure/Group_Box_Move/Group_Box_Part/Group2").gameObject;
             btnTreasure = transform.Find("GroupTreasure/Group_Box_Move/Group_Box_Part").GetComponent<UIButton>();
+            // Hidden until it comes; flies in (group 2) and, left untapped, flies off (group 3).
+            btnTreasure.GetComponent<UISprite>().spriteName = "UI_Icon_Treasure";
+            TweenPosition twnTreasureIn = btnTreasure.GetComponent<TweenPosition>();
+            TweenScale twnTreasureOut = btnTreasure.GetComponent<TweenScale>();
+            twnTreasureIn.tweenGroup = 2;
+            twnTreasureOut.tweenGroup = 3;
+            EventDelegate.Add(twnTreasureIn.onFinished, TreasureTween1);
+            EventDelegate.Add(twnTreasureOut.onFinished, TreasureTween3);
+            groupTreasure.SetActive(false);
             groupLevelUpReward = transform.Find("GroupLevelUpReward").gameObject;
             rewardItemArray[0] = transform.Find("GroupLevelUpReward/RewardItem1").GetComponent<LevelUpRewardItem>();
             rewardItemStartPosArray[0] = rewardItemArray[0].transform.localPosition;

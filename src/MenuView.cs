@@ -61,6 +61,7 @@ public class MenuView : ViewBase {
         btnSpin.onClick.Add(new EventDelegate(OnBtnSpinClick));
         btnMember.onClick.Add(new EventDelegate(OnBtnMemberClick));
         btnBoosts.onClick.Add(new EventDelegate(OnBtnBoostsClick));
+        transform.Find("btnClose").GetComponent<UIButton>().onClick.Add(new EventDelegate(OnBtnCloseClick));
 
     }
 

@@ -27,6 +27,8 @@ public class TreasureBoxView : ViewBase
 
 		groupBox = base.transform.Find("GroupInfo/GroupBox").gameObject;
 		groupEarning = base.transform.Find("GroupInfo/GroupEarning").gameObject;
+        groupBox.GetComponent<UILabel>().text = "4 GOLDEN EGGS";
+        groupEarning.GetComponent<UILabel>().text = "5X EARNINGS 60S";
         btnClose = base.transform.Find("btnClose").GetComponent<UIButton>();
 		btnVideo = base.transform.Find("GroupButton/btnVideo").GetComponent<UIButton>();
 		btnDiamond = base.transform.Find("GroupButton/btnDiamond").GetComponent<UIButton>();

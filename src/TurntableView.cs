@@ -128,7 +128,14 @@ public class TurntableView : ViewBase
         for (int i = 0; i < turntableRewards.Length; i++)
         {
             turntableRewards[i] = transform.Find(string.Format("GroupTurntable/GroupRotate/GroupReward/RewardItem{0}", (i + 1))).GetComponent<TurntableRewardItem>();
+            // Six sectors of 60 degrees: the wheel's turn that brings item i under the pointer.
+            turntableRewards[i].stopAngleMin = 60 * i + 10;
+            turntableRewards[i].stopAngleMax = 60 * i + 50;
         }
+        // Degrees a frame: speeds up from 2 by 0.5 to 20, then eases out over two turns.
+        roundStartSpeedConfig = 2;
+        roundAddSpeedConfig = 0.5f;
+        roundSpeedConfig = 20;
 
         List<TurntablePoint> points = null;
         TurntablePoint point = null;
