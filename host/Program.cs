@@ -235,6 +235,10 @@ public static class Program
         {
             output.WriteLine("{0}: [{1}]", path, sprite.spriteName);
         }
+        foreach (UIButton button in t.gameObject.GetComponents<UIButton>())
+        {
+            output.WriteLine("{0}: button{1}", path, button.isEnabled ? "" : " (dimmed)");
+        }
         foreach (UISlider slider in t.gameObject.GetComponents<UISlider>())
         {
             output.WriteLine("{0}: slider {1:0.00}", path, slider.value);

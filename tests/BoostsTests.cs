@@ -54,7 +54,7 @@ public class BoostsTests
                 string.Join("\n", Enumerable.Repeat(SpeedVideo, 12)),
                 (Action)(() => Assert.InRange(Player.DoubleSpeedTime, 1799, 1800)),
                 "wait 1", "show MainView/GroupBottom/BtnDoubleSpeed");
-            string[] labels = output.Split('\n').Where(l => l.StartsWith("MainView/GroupBottom/BtnDoubleSpeed:")).ToArray();
+            string[] labels = output.Split('\n').Where(l => l.StartsWith("MainView/GroupBottom/BtnDoubleSpeed: \"")).ToArray();
             Assert.Matches("\"02:(30|29|28)\"", labels[0]);
             Assert.Matches("\"02:0[2-5]\"", labels[1]);
             Assert.Matches("\"29:5[89]\"", labels[2]);
