@@ -39,7 +39,7 @@ public class BoostsTests
         {
             Seed(session, 3, "1,3,1;", 3);
             double gold = 0;
-            string output = Play(session, "wait 2", "click MainView/GroupBottom/BtnDoubleSpeed", "wait 0.5",
+            string output = session.RunInProcess("wait 2", "click MainView/GroupBottom/BtnDoubleSpeed", "wait 0.5",
                 "click DoubleSpeedView/GroupButton/btnDiamond",
                 (Action)(() =>
                 {
@@ -69,7 +69,7 @@ public class BoostsTests
             Seed(session, 4, "1,1,0;", 3);
             bool eggs = false;
             int queued = 0;
-            string output = Play(session, "wait 12", "show " + Chest, "show @", "wait 33", "show " + Chest, "show @", "wait 80", "show " + Chest, "show @",
+            string output = session.RunInProcess("wait 12", "show " + Chest, "show @", "wait 33", "show " + Chest, "show @", "wait 80", "show " + Chest, "show @",
                 "wait 6", "show " + Chest, "show @", "click " + Chest + "/Group_Box_Move/Group_Box_Part", "wait 0.5", "show TreasureBoxView",
                 (Action)(() => eggs = Singleton<ViewManager>.GetSingleton().GetView<TreasureBoxView>("TreasureBoxView").transform.Find("GroupInfo/GroupBox").gameObject.activeSelf),
                 "click TreasureBoxView/GroupButton/btnDiamond", "wait 2", "show MainView/GroupCell",
@@ -99,7 +99,7 @@ public class BoostsTests
                 Seed(session, level, "1,1,0;", 0);
                 if (!tutorial)
                 {
-                    Prepare(session, () => new UserGuide { id = 1 }.IsPlay = new UserGuide { id = 11 }.IsPlay = false);
+                    session.Prepare(() => new UserGuide { id = 1 }.IsPlay = new UserGuide { id = 11 }.IsPlay = false);
                 }
                 if (!network)
                 {
@@ -118,7 +118,7 @@ public class BoostsTests
             Seed(session, 4, "1,4,0;", 5);
             int id = 0;
             double gold = 0;
-            string first = Play(session, "wait 2", Spin, "wait 0.5", SpinVideo, "wait 10", "show RewardView", TakeReward, "wait 0.5",
+            string first = session.RunInProcess("wait 2", Spin, "wait 0.5", SpinVideo, "wait 10", "show RewardView", TakeReward, "wait 0.5",
                 "show TurntableView/lblCount", "show TurntableView/GroupUp/lblDiamondsValue",
                 "click TurntableView/GroupButton/btnDiamond", "wait 10", "show RewardView",
                 (Action)(() =>
@@ -139,7 +139,7 @@ public class BoostsTests
             Assert.EndsWith("RewardView/RewardItem/lblItemNum: \"" + name + "\"\n", first);
 
             // Not taken before quitting: given on the next start.
-            Play(session, "wait 3", (Action)(() =>
+            session.RunInProcess("wait 3", (Action)(() =>
             {
                 Assert.Equal(0, PlayerPrefsTool.GetDataForInt(PlayerPrefsTool.Player_Turntable_RewardID));
                 int[] given =
@@ -161,7 +161,7 @@ public class BoostsTests
         using (HostSession session = new HostSession())
         {
             Seed(session, 4, "1,4,0;", 0);
-            Play(session, "wait 2", Spin, "wait 0.5", (Action)(() =>
+            session.RunInProcess("wait 2", Spin, "wait 0.5", (Action)(() =>
             {
                 TurntableView view = Singleton<ViewManager>.GetSingleton().GetView<TurntableView>("TurntableView");
                 MethodInfo draw = typeof(TurntableView).GetMethod("GetRewardID", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -200,7 +200,7 @@ public class BoostsTests
             Assert.Contains("nothing answered\nTurntableView/lblCount: \"0/5\"", today);
             Assert.Contains("Slider/lblCount: \"30/30\"", today);
 
-            Prepare(session, () =>
+            session.Prepare(() =>
             {
                 PlayerPrefsTool.SaveData(PlayerPrefsTool.Player_Turntable_Count_Reset_Day, "y:2000_m:1_d:1");
                 PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_Quests_Reset_Day, "y:2000_m:1_d:1");
@@ -221,7 +221,7 @@ public class BoostsTests
         {
             Seed(session, 3, "1,3,1;", 0);
             double rate = 0, gold = 0;
-            string output = Play(session, "wait 3", "pause",
+            string output = session.RunInProcess("wait 3", "pause",
                 (Action)(() =>
                 {
                     rate = Player.ScendGold;
@@ -243,8 +243,8 @@ public class BoostsTests
             Assert.Single(output.Split('\n'), l => l.StartsWith("OffLineRewardView/GroupInfo/lblGold"));
 
             // Quit 8 h ago: 6 h of earnings, taken by closing.
-            Prepare(session, () => Away(8 * 3600));
-            string quit = Play(session, "wait 3", "show OffLineRewardView",
+            session.Prepare(() => Away(8 * 3600));
+            string quit = session.RunInProcess("wait 3", "show OffLineRewardView",
                 (Action)(() => gold = Player.Gold), "click OffLineRewardView/btnClose", "wait 0.5",
                 (Action)(() => Assert.InRange(Player.Gold - gold, rate * 3600 * 2.0, rate * 3600 * 2.0 + Lap(3))));
             Assert.Contains("OffLineRewardView/GroupInfo/lblGold: \"+" + ViewTools.GoldToString(rate * 3600 * 2.0) + "\"", quit);
@@ -259,10 +259,10 @@ public class BoostsTests
         {
             Seed(session, 3, "1,3,1;", 5);
             double rate = 0, gold = 0;
-            Play(session, "wait 3", (Action)(() => rate = Player.ScendGold), "quit");
+            session.RunInProcess("wait 3", (Action)(() => rate = Player.ScendGold), "quit");
             // 2.5 h: the first hour at 0.5, the second at 0.4 and half the third at 0.4.
-            Prepare(session, () => Away(9000));
-            Play(session, "wait 3", (Action)(() => gold = Player.Gold), "click OffLineRewardView/GroupButton/btnDiamond", "wait 0.5",
+            session.Prepare(() => Away(9000));
+            session.RunInProcess("wait 3", (Action)(() => gold = Player.Gold), "click OffLineRewardView/GroupButton/btnDiamond", "wait 0.5",
                 (Action)(() =>
                 {
                     Assert.InRange(Player.Gold - gold, 3 * rate * 3960, 3 * rate * (3960 + 3 * 0.4) + Lap(3));
@@ -278,7 +278,7 @@ public class BoostsTests
         {
             Seed(session, 6, "1,6,0;", 15);
             double gold = 0, boost = 0;
-            string output = Play(session, "wait 2", "click MainView/btnBoosts", "wait 0.5", "show BoostsShopView",
+            string output = session.RunInProcess("wait 2", "click MainView/btnBoosts", "wait 0.5", "show BoostsShopView",
                 (Action)(() =>
                 {
                     gold = Player.Gold;
@@ -311,7 +311,7 @@ public class BoostsTests
         {
             Seed(session, 6, "1,2,0;1,2,0;", 0, () => PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_MergeCount, 9));
             double gold = 0;
-            string output = Play(session, "wait 2", "show MainView/btnBoosts",
+            string output = session.RunInProcess("wait 2", "show MainView/btnBoosts",
                 "drag MainView/GroupCell/CellItem#1/MergeItem MainView/GroupCell/CellItem#2", "wait 2", "show MainView/btnBoosts",
                 "click MainView/btnBoosts", "wait 0.5", Quests, "wait 0.5", "show QuestsView",
                 (Action)(() => gold = Player.Gold),
@@ -345,7 +345,7 @@ public class BoostsTests
     /// ("1,level,running;" a cell), 10,000 gold and some diamonds.</summary>
     static void Seed(HostSession session, int maxLevel, string cells, int diamonds, Action more = null)
     {
-        Prepare(session, () =>
+        session.Prepare(() =>
         {
             for (int id = 1; id <= 11; id++)
             {
@@ -362,49 +362,5 @@ public class BoostsTests
                 more();
             }
         });
-    }
-
-    /// <summary>Runs code on the session's saved game (read again from its file).</summary>
-    static void Prepare(HostSession session, Action action)
-    {
-        string dir = Environment.GetEnvironmentVariable("GAME_PREFS_DIR");
-        Environment.SetEnvironmentVariable("GAME_PREFS_DIR", session.PrefsDir);
-        try
-        {
-            EngineHost.Reset();
-            action();
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_PREFS_DIR", dir);
-        }
-    }
-
-    /// <summary>Plays in this process: each step a host command (lines), or code run between two.</summary>
-    static string Play(HostSession session, params object[] steps)
-    {
-        StringWriter output = new StringWriter();
-        Queue<object> queue = new Queue<object>(steps.SelectMany(s => s is string line ? line.Split('\n') : new[] { s }));
-        Prepare(session, () => Program.Run(new Steps(queue), output));
-        return output.ToString();
-    }
-
-    sealed class Steps : TextReader
-    {
-        readonly Queue<object> steps;
-
-        public Steps(Queue<object> steps)
-        {
-            this.steps = steps;
-        }
-
-        public override string ReadLine()
-        {
-            while (steps.Count > 0 && steps.Peek() is Action)
-            {
-                ((Action)steps.Dequeue())();
-            }
-            return steps.Count > 0 ? (string)steps.Dequeue() : null;
-        }
     }
 }

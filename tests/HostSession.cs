@@ -78,7 +78,32 @@ public sealed class HostSession : IDisposable
         }
     }
 
-    public string RunInProcess(params string[] commands)
+    /// <summary>What the last in-process run has printed so far (the host and the stand-ins).</summary>
+    public StringWriter Printed { get; private set; }
+
+    /// <summary>
+    /// Plays in this process: a string is commands (one a line), an Action runs between two of them.
+    /// Returns what the host and the stand-ins printed.
+    /// </summary>
+    public string RunInProcess(params object[] steps)
+    {
+        Queue<object> queue = new Queue<object>(steps.SelectMany(s => s is string text ? text.Split('\n') : new[] { s }));
+        Printed = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(Printed);
+        try
+        {
+            Prepare(() => Program.Run(new Steps(queue), Printed));
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return Printed.ToString();
+    }
+
+    /// <summary>Runs game code in this process on the session's saved game and settings.</summary>
+    public void Prepare(Action action)
     {
         Dictionary<string, string> saved = Settings.ToDictionary(n => n, Environment.GetEnvironmentVariable);
         try
@@ -91,10 +116,8 @@ public sealed class HostSession : IDisposable
             {
                 Environment.SetEnvironmentVariable(e.Key, e.Value);
             }
-            EngineHost.Reset();
-            StringWriter output = new StringWriter();
-            Program.Run(new StringReader(string.Join("\n", commands)), output);
-            return output.ToString();
+            EngineHost.Reset(); // the save is read again from its file
+            action();
         }
         finally
         {
@@ -102,6 +125,25 @@ public sealed class HostSession : IDisposable
             {
                 Environment.SetEnvironmentVariable(e.Key, e.Value);
             }
+        }
+    }
+
+    sealed class Steps : TextReader
+    {
+        readonly Queue<object> queue;
+
+        public Steps(Queue<object> queue)
+        {
+            this.queue = queue;
+        }
+
+        public override string ReadLine()
+        {
+            while (queue.Count > 0 && queue.Peek() is Action)
+            {
+                ((Action)queue.Dequeue())();
+            }
+            return queue.Count > 0 ? (string)queue.Dequeue() : null;
         }
     }
 

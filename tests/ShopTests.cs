@@ -41,7 +41,7 @@ public class ShopTests
     static HostSession Saved(int dragon, int diamonds = 0, int world = 1, Action more = null)
     {
         HostSession session = new HostSession();
-        InSave(session, () =>
+        session.Prepare(() =>
         {
             PlayerPrefsTool.SceneID = world;
             new UserGuide { id = 1 }.IsPlay = true; // MainView marks the other steps done
@@ -52,62 +52,6 @@ public class ShopTests
             more?.Invoke();
         });
         return session;
-    }
-
-    static void InSave(HostSession session, Action use)
-    {
-        string dir = Environment.GetEnvironmentVariable("GAME_PREFS_DIR");
-        Environment.SetEnvironmentVariable("GAME_PREFS_DIR", session.PrefsDir);
-        EngineHost.Reset(); // reads the file again
-        try
-        {
-            use();
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_PREFS_DIR", dir);
-        }
-    }
-
-    /// <summary>Plays in this process: strings are commands (lines), an Action runs between them.
-    /// Returns what the host and the stand-ins printed.</summary>
-    static string Play(HostSession session, params object[] steps)
-    {
-        Queue<object> queue = new Queue<object>(steps.SelectMany(s => s is string text ? text.Split('\n') : new[] { s }));
-        printed = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(printed);
-        try
-        {
-            InSave(session, () => Program.Run(new Steps(queue), printed));
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return printed.ToString();
-    }
-
-    /// <summary>What the session of Play has printed so far.</summary>
-    static StringWriter printed;
-
-    sealed class Steps : TextReader
-    {
-        readonly Queue<object> queue;
-
-        public Steps(Queue<object> queue)
-        {
-            this.queue = queue;
-        }
-
-        public override string ReadLine()
-        {
-            while (queue.Count > 0 && queue.Peek() is Action)
-            {
-                ((Action)queue.Dequeue())();
-            }
-            return queue.Count > 0 ? (string)queue.Dequeue() : null;
-        }
     }
 
     static string Repeat(string commands, int times)
@@ -177,7 +121,7 @@ public class ShopTests
         Action row = () => seen.Add("x2 " + Part(Grid).transform.GetChild(free - 1).Find("btnVideo").gameObject.activeSelf);
         using (HostSession session = Saved(8))
         {
-            string output = Play(session, "wait 3", look, "wait 5", look, Open, row,
+            string output = session.RunInProcess("wait 3", look, "wait 5", look, Open, row,
                 "click " + Row(free, "/btnVideo"), "wait 1", "show VideoGetMergeItemView", "show MainView/GroupCell", look,
                 "click VideoGetMergeItemView/btnClose", "wait " + (GameConfig.VideoRewardCD - 10), look, "wait 15", look);
             Assert.Equal(new[] { "False None", "True Ads", "x2 True", "False None", "False None", "True Ads" }, seen);
@@ -195,7 +139,7 @@ public class ShopTests
         string lucky = Buy(1) + "\nshow BuyLevelUpView";
         using (HostSession session = Saved(8, diamonds: 3, more: sure))
         {
-            string output = Play(session, "wait 3", Open,
+            string output = session.RunInProcess("wait 3", Open,
                 lucky, "click " + Upgrade + "btnDiamond", "wait 1", sure,
                 lucky, "click " + Upgrade + "btnVideo", "wait 1", sure,
                 lucky, "click " + Upgrade + "btnClose", "wait 1",
@@ -237,7 +181,7 @@ public class ShopTests
         };
         using (HostSession session = Saved(8))
         {
-            string output = Play(session, "wait 3", Open, Buy(1), read, set(8, 0), Buy(5), read,
+            string output = session.RunInProcess("wait 3", Open, Buy(1), read, set(8, 0), Buy(5), read,
                 set(5, 0), Buy(1), read, set(8, 100), Buy(1), read, "show BuyLevelUpView");
             var table = Tables.GetBuyUpLevelConfig_ItemModelInstance();
             Assert.Equal(new[] { table.GetElementById(7).AddProbability, table.GetElementById(3).AddProbability, 0, 0 }, chances);
@@ -252,13 +196,13 @@ public class ShopTests
         // Highest dragon 5 reaches one GameLevelPoint: every fourth close, InteralTimes apart.
         int interval = GameConfig.InteralTimes;
         List<int> ads = new List<int>();
-        Action count = () => ads.Add(Regex.Matches(printed.ToString(), "interstitial shown").Count);
         string closes = Open + "\n" + Close;
         using (HostSession session = Saved(5))
         {
+            Action count = () => ads.Add(Regex.Matches(session.Printed.ToString(), "interstitial shown").Count);
             try
             {
-                Play(session, "wait 3", Repeat(closes, 3), count, closes, count, Repeat(closes, 4), count,
+                session.RunInProcess("wait 3", Repeat(closes, 3), count, closes, count, Repeat(closes, 4), count,
                     (Action)(() => GameConfig.InteralTimes = 0), closes, count);
             }
             finally

@@ -26,7 +26,7 @@ public class WorldsTests
             Veteran(session, "1,7,0;1,7,0;1,6,1;");
             double gold = 0, rate = 0;
             long left = 0;
-            string output = Play(session, "wait 3", Scene2,
+            string output = session.RunInProcess("wait 3", Scene2,
                 "drag MainView/GroupCell/CellItem#1/MergeItem MainView/GroupCell/CellItem#2", "wait 3",
                 "click UnLockNewMergeView/btnClose", "wait 1", "click FunctionUnLockView/GroupBackGround/picMask", "wait 3",
                 Scene2, "show Loading", "wait 3", "show MainView/GroupPlayerInfo", "click MainView/GroupBottom/BtnQuickBuy", "wait 1",
@@ -62,7 +62,7 @@ public class WorldsTests
         using (HostSession session = new HostSession())
         {
             const string open = "click MainView/GroupPlayerInfo/picLevelBg/btnSetting";
-            string first = Play(session, "wait 3", open, "wait 1", "click SettingView/GroupInfo/item1/btn_off",
+            string first = session.RunInProcess("wait 3", open, "wait 1", "click SettingView/GroupInfo/item1/btn_off",
                 "click SettingView/GroupInfo/item1/btn_on", "click SettingView/GroupInfo/item2/btn_on",
                 "click SettingView/GroupInfo/item3/btn_on",
                 (Action)(() =>
@@ -73,7 +73,7 @@ public class WorldsTests
                 }));
             // Sound starts on, so the button that turns it on is hidden: only that tap found nothing.
             Assert.Equal(1, first.Split("nothing answered").Length - 1);
-            string second = Play(session, "wait 3",
+            string second = session.RunInProcess("wait 3",
                 (Action)(() => Assert.All(PlaySoundManager.Instance.GetComponents<AudioSource>(), s => Assert.True(s.mute))),
                 "click MainView/GroupBottom/BtnQuickBuy", "wait 1", open, "wait 1", "click SettingView/GroupInfo/item1/btn_on",
                 "click SettingView/GroupButton/btnStart", "wait 1", "click QuestDataView/GroupButton/btnNO", "show MainView/GroupPlayerInfo",
@@ -83,7 +83,7 @@ public class WorldsTests
             Assert.Contains("lblGoldValue: \"9,900\"", parts[1]);
             Assert.StartsWith("lblGoldValue: \"10,000\"", parts[1].Substring(parts[1].LastIndexOf("lblGoldValue")));
             Assert.Contains("guide step 1", parts[1]);
-            Prepare(session, () => Assert.False(PlayerPrefsTool.HasKey(PlayerPrefsTool.Option_Sound)));
+            session.Prepare(() => Assert.False(PlayerPrefsTool.HasKey(PlayerPrefsTool.Option_Sound)));
         }
     }
 
@@ -93,7 +93,7 @@ public class WorldsTests
         using (HostSession session = new HostSession())
         {
             Veteran(session, "1,6,1;");
-            Prepare(session, () => Player.Set_TotalEarnings(1, 123456));
+            session.Prepare(() => Player.Set_TotalEarnings(1, 123456));
             session.Env["GAME_VERSION"] = "2.3.4";
             string output = session.Run("wait 3", "click MainView/GroupPlayerInfo/picLevelBg", "wait 1", "show CareerView",
                 "click CareerView/GroupView/OptionsView/GroupInfo/GroupSound/toogle",
@@ -109,7 +109,7 @@ public class WorldsTests
             Assert.Contains("StatsView/GroupEarning/PerSec/lblGoldValue: \"" + ViewTools.GoldToString(103) + "\"", output);
             Assert.Contains("StatsView/GroupEarning/Total/lblGoldValue: \"" + ViewTools.GoldToString(123456) + "\"", output);
             Assert.Contains("DiamonView/Grid/Item(Clone)#1/numGetLabel: \"60\"", output);
-            Prepare(session, () =>
+            session.Prepare(() =>
             {
                 Assert.False(PlayerPrefsTool.GetDataForBool(PlayerPrefsTool.Option_Sound, true));
                 Assert.False(PlayerPrefsTool.GetDataForBool(PlayerPrefsTool.Option_Push, true));
@@ -127,7 +127,7 @@ public class WorldsTests
         {
             using (HostSession session = new HostSession())
             {
-                string output = Play(session, "wait 3", "click MainView/GroupPlayerInfo/piclDiamondBg/btnAddDiamon", "wait 1", "show ShopGiftView",
+                string output = session.RunInProcess("wait 3", "click MainView/GroupPlayerInfo/piclDiamondBg/btnAddDiamon", "wait 1", "show ShopGiftView",
                     (Action)(() =>
                     {
                         Assert.True(UICamera.Click(shop().transform.Find(item).gameObject));
@@ -168,7 +168,7 @@ public class WorldsTests
                 "back", "click QuitView/GroupButton/btnYes", "show");
             Assert.Equal(1, output.Split("nothing answered").Length - 1);
             Assert.DoesNotContain("MainView", output);
-            Prepare(session, () => Assert.InRange(long.Parse(PlayerPrefsTool.GetDataForString(PlayerPrefsTool.Application_Quit_Time)),
+            session.Prepare(() => Assert.InRange(long.Parse(PlayerPrefsTool.GetDataForString(PlayerPrefsTool.Application_Quit_Time)),
                 DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 60, DateTimeOffset.UtcNow.ToUnixTimeSeconds()));
         }
     }
@@ -179,10 +179,10 @@ public class WorldsTests
         using (HostSession session = new HostSession())
         {
             Veteran(session, "1,6,1;");
-            Prepare(session, () => PlayerPrefsTool.SaveData(PlayerPrefsTool.Get_UnLockScene(2), 1));
+            session.Prepare(() => PlayerPrefsTool.SaveData(PlayerPrefsTool.Get_UnLockScene(2), 1));
             double gold = 0, rate = 0;
             long left = 0;
-            Play(session, "wait 3", Scene2, "wait 3",
+            session.RunInProcess("wait 3", Scene2, "wait 3",
                 (Action)(() =>
                 {
                     Player.DoubleSpeedTime = 100;
@@ -212,8 +212,8 @@ public class WorldsTests
     {
         using (HostSession session = new HostSession())
         {
-            Play(session, "wait 3");
-            Prepare(session, () =>
+            session.RunInProcess("wait 3");
+            session.Prepare(() =>
             {
                 int refreshed = 0;
                 Action<object> count = v => refreshed++;
@@ -248,7 +248,7 @@ public class WorldsTests
     {
         using (HostSession session = new HostSession())
         {
-            Prepare(session, () =>
+            session.Prepare(() =>
             {
                 var pairs = new List<Func<int, string[]>>
                 {
@@ -280,7 +280,7 @@ public class WorldsTests
     {
         using (HostSession session = new HostSession())
         {
-            Prepare(session, () =>
+            session.Prepare(() =>
             {
                 ShopItemModule shop = new ShopItemModule();
                 Func<int, string> day = ago =>
@@ -330,7 +330,7 @@ public class WorldsTests
     /// </summary>
     static void Veteran(HostSession session, string cells)
     {
-        Prepare(session, () =>
+        session.Prepare(() =>
         {
             Player.Id = 1;
             Player.Set_Gold(1, 50000);
@@ -342,59 +342,5 @@ public class WorldsTests
                 new UserGuide { id = id }.IsPlay = true;
             }
         });
-    }
-
-    /// <summary>Runs game code on the session's saved game (read again from its file).</summary>
-    static void Prepare(HostSession session, Action action)
-    {
-        string dir = Environment.GetEnvironmentVariable("GAME_PREFS_DIR");
-        Environment.SetEnvironmentVariable("GAME_PREFS_DIR", session.PrefsDir);
-        try
-        {
-            EngineHost.Reset();
-            action();
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_PREFS_DIR", dir);
-        }
-    }
-
-    /// <summary>
-    /// Plays in this process, as RunInProcess does (default settings): each step is a host command,
-    /// or an action run between two commands.
-    /// </summary>
-    static string Play(HostSession session, params object[] steps)
-    {
-        StringWriter output = new StringWriter();
-        Prepare(session, () => Program.Run(new Steps(steps), output));
-        return output.ToString();
-    }
-
-    sealed class Steps : TextReader
-    {
-        readonly Queue<object> steps;
-
-        public Steps(object[] steps)
-        {
-            this.steps = new Queue<object>(steps);
-        }
-
-        public override string ReadLine()
-        {
-            while (steps.Count > 0)
-            {
-                object step = steps.Dequeue();
-                if (step is Action action)
-                {
-                    action();
-                }
-                else
-                {
-                    return (string)step;
-                }
-            }
-            return null;
-        }
     }
 }
