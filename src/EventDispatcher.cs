@@ -12,18 +12,9 @@ using System.Collections.Generic;
 
 public class EventDispatcher
 {
-    private static EventDispatcher instance;
-
     public static EventDispatcher Instance
     {
-        get
-        {
-            if (instance == null)
-            {
-                instance = new EventDispatcher();
-            }
-            return instance;
-        }
+        get { return Singleton<EventDispatcher>.GetSingleton(); }
     }
 
     private Dictionary<EventNameList, List<Action<object>>> listeners = new Dictionary<EventNameList, List<Action<object>>>();

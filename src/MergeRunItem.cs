@@ -1,8 +1,8 @@
 /*
  * A creature running laps on the runway while its greyed twin waits on the board. A lap follows
  * GameManager.runwayPoint from the first point to the last in the creature's speed seconds (half
- * of that while double speed lasts) and pays the gold of those seconds, five times while five-fold
- * earnings last. Called back, it flies to its twin and MainView removes it.
+ * of that while double speed lasts) and pays the lap's earning (GoldSecond times speed), five times
+ * while five-fold earnings last. Called back, it flies to its twin and MainView removes it.
  */
 using System.Collections;
 using UnityEngine;
@@ -55,7 +55,7 @@ public class MergeRunItem : ItemBase
         lap += Time.deltaTime / (isDoubleSpeed ? mData.Data.speed * 0.5f : mData.Data.speed);
         for (; lap >= 1; lap -= 1)
         {
-            double gold = System.Math.Round(mData.GoldSecond * mData.Data.speed, 0, System.MidpointRounding.AwayFromZero);
+            double gold = mData.Data.earning;
             if (Singleton<PlayerInfo>.GetSingleton().FiveEarningTime > 0)
             {
                 gold *= 5;
@@ -76,8 +76,9 @@ public class MergeRunItem : ItemBase
         float left = 0;
         for (int i = 1; i < points.Length; ++i)
         {
-            left += Vector3.Distance(points[i - 1].position, points[i].position) * share;
+            left += Vector3.Distance(points[i - 1].position, points[i].position);
         }
+        left *= share;
         for (int i = 1; i < points.Length; ++i)
         {
             float part = Vector3.Distance(points[i - 1].position, points[i].position);

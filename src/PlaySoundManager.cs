@@ -26,7 +26,6 @@ public class PlaySoundManager : MonoBehaviour
 
     private AudioSource musicSource;
     private AudioSource soundSource;
-    private bool isSound = true;
     private Dictionary<string, AudioClip> clips = new Dictionary<string, AudioClip>();
 
     private void Awake()
@@ -50,7 +49,7 @@ public class PlaySoundManager : MonoBehaviour
     /// </summary>
     public void PlayAudio(string name, float volume = 1f)
     {
-        if (!isSound)
+        if (soundSource.mute)
         {
             return;
         }
@@ -77,7 +76,6 @@ public class PlaySoundManager : MonoBehaviour
 
     public void SetSound(bool isOn)
     {
-        isSound = isOn;
         soundSource.mute = !isOn;
     }
 

@@ -9,18 +9,9 @@ using UnityEngine;
 
 public class PoolManager
 {
-    private static PoolManager _instance;
-
     public static PoolManager instance
     {
-        get
-        {
-            if (_instance == null)
-            {
-                _instance = new PoolManager();
-            }
-            return _instance;
-        }
+        get { return Singleton<PoolManager>.GetSingleton(); }
     }
 
     public EffectPool poolEffect = new EffectPool();

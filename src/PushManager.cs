@@ -7,18 +7,9 @@ using System.Collections.Generic;
 
 public class PushManager
 {
-    private static PushManager instance;
-
     public static PushManager Instance
     {
-        get
-        {
-            if (instance == null)
-            {
-                instance = new PushManager();
-            }
-            return instance;
-        }
+        get { return Singleton<PushManager>.GetSingleton(); }
     }
 
     public void SetPush(bool isPush)

@@ -7,6 +7,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using LocalModels.Bean;
 using Purchase;
 
@@ -125,15 +126,12 @@ public class ShopItemModule : DataModule
     public int GetLeftLimitGiftTime()
     {
         DateTime now = DateTime.UtcNow;
-        DateTime start = now.Date;
         string day = PlayerPrefsTool.GetDataForString(PlayerPrefsTool.NowGameVersionTime, string.Empty);
-        string[] parts = day.Replace("y:", string.Empty).Replace("m:", string.Empty)
-            .Replace("d:", string.Empty).Split('_');
-        int year, month, date;
-        if (parts.Length == 3 && int.TryParse(parts[0], out year) && int.TryParse(parts[1], out month)
-            && int.TryParse(parts[2], out date))
+        DateTime start;
+        if (!DateTime.TryParseExact(day, "'y:'yyyy'_m:'M'_d:'d", CultureInfo.InvariantCulture,
+            DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out start))
         {
-            start = new DateTime(year, month, date, 0, 0, 0, DateTimeKind.Utc);
+            start = now.Date;
         }
         double left = (start.AddDays(GameConfig.ShopLimitGiftTime) - now).TotalSeconds;
         return left > 0 ? (int)left : 0;

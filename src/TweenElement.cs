@@ -1,6 +1,7 @@
 /*
  * A group of tweens played together: the UITweeners under a transform whose tweenGroup is the
- * given group. Played forward they start over; reset, they go back to their start and wait.
+ * given group. Played forward they start over; reset, they go back to their start and wait;
+ * otherwise they play in reverse from where they are.
  */
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,5 @@
 /*
- * Base of every data-table row (the beans in LocalModels.Bean). A table model asks its impl for a
+ * Base of every data-table row (the beans in LocalModels.Bean). LocalModel asks its GetBuilder for a
  * fresh, empty bean per row and lets that bean build itself from the row: each public field takes
  * the row's value of the same name, converted to the field's type. Columns the bean has no field
  * for are ignored, and a field the row leaves out keeps its default.

@@ -11,18 +11,9 @@ namespace Purchase
 {
     public class Purchaser
     {
-        private static Purchaser instance;
-
         public static Purchaser Instance
         {
-            get
-            {
-                if (instance == null)
-                {
-                    instance = new Purchaser();
-                }
-                return instance;
-            }
+            get { return Singleton<Purchaser>.GetSingleton(); }
         }
 
         private bool isBuying;
