@@ -8,22 +8,15 @@ public class UICamera : MonoBehaviour
 {
     static readonly List<UICamera> list = new List<UICamera>();
 
-    // True while any UICamera is enabled on an active object.
+    // True while any UICamera is enabled on an active object (between its OnEnable and OnDisable).
     public static bool InputEnabled
     {
-        get
-        {
-            list.RemoveAll(c => c == null);
-            return list.Exists(c => c.enabled && c.gameObject.activeInHierarchy);
-        }
+        get { return list.Count > 0; }
     }
 
     protected void OnEnable()
     {
-        if (!list.Contains(this))
-        {
-            list.Add(this);
-        }
+        list.Add(this);
     }
 
     protected void OnDisable()
@@ -43,7 +36,7 @@ public class UICamera : MonoBehaviour
         bool answered = false;
         foreach (MonoBehaviour mb in target.GetComponents<MonoBehaviour>())
         {
-            if (mb == null || !mb.enabled)
+            if (!mb.enabled)
             {
                 continue;
             }

@@ -1,6 +1,6 @@
 // Stand-in for NGUI's layout and scrolling parts: UIGrid, UIScrollView, UIDragScrollView,
-// UICenterOnChild, SpringPanel and UISlider. Nothing is dragged by touch here, so the scroll
-// notifications only fire when code raises them.
+// UICenterOnChild, SpringPanel and UISlider. Nothing is dragged by touch here, so the scroll and
+// centering callbacks are held but never called.
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour

@@ -62,10 +62,6 @@ public class UITweener : MonoBehaviour
 
     protected void Update()
     {
-        if (!enabled)
-        {
-            return;
-        }
         float delta = Time.deltaTime;
         if (!mStarted)
         {
@@ -83,26 +79,11 @@ public class UITweener : MonoBehaviour
             mFactor = Mathf.Clamp01(mFactor);
             Sample(mFactor);
             enabled = false;
-            Finish();
+            EventDelegate.Execute(onFinished);
         }
         else
         {
             Sample(mFactor);
-        }
-    }
-
-    // Runs onFinished; its handlers may add to onFinished meanwhile.
-    void Finish()
-    {
-        List<EventDelegate> finished = onFinished;
-        onFinished = new List<EventDelegate>();
-        EventDelegate.Execute(finished);
-        foreach (EventDelegate del in finished)
-        {
-            if (!onFinished.Contains(del))
-            {
-                onFinished.Add(del);
-            }
         }
     }
 

@@ -5,14 +5,9 @@ using System;
 
 public class IronSource
 {
-    private static IronSource agent = new IronSource();
-
     private bool isInterstitialLoaded;
 
-    public static IronSource Agent
-    {
-        get { return agent; }
-    }
+    public static IronSource Agent { get; } = new IronSource();
 
     public static string pluginVersion()
     {

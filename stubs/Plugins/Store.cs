@@ -16,13 +16,13 @@ namespace Billing
         }
     }
 
-    /// <summary>The store's answer to one purchase, given in the frame after it was asked.</summary>
-    public class StoreAnswer : MonoBehaviour
+    // The store's answer to one purchase, given in the frame after it was asked.
+    class StoreAnswer : MonoBehaviour
     {
         private string productId;
         private Action<bool> onResult;
 
-        public void Ask(string productId, Action<bool> onResult)
+        internal void Ask(string productId, Action<bool> onResult)
         {
             this.productId = productId;
             this.onResult = onResult;

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        public AndroidJavaObject(string className, params object[] args)
+        public AndroidJavaObject(string className)
         {
         }
 

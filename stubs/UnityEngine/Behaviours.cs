@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: Behaviour and MonoBehaviour (enabled, coroutines) and the script
-// messages (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationPause,
-// OnApplicationQuit) found by reflection on private, protected or public methods of those names.
+// messages (Awake, OnEnable, Start, Update, OnDisable, OnDestroy, OnApplicationPause, OnApplicationQuit)
+// found by reflection on private, protected or public methods of those names.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -53,11 +53,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            MethodInfo m = null;
-            for (Type t = GetType(); m == null && t != typeof(MonoBehaviour); t = t.BaseType)
-            {
-                m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-            }
+            MethodInfo m = Messages.Find(GetType(), methodName, 0);
             if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
@@ -86,11 +82,7 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -100,14 +92,13 @@ namespace UnityEngine
         }
     }
 
-    // A running coroutine: a stack of enumerators (a yielded IEnumerator runs nested) and what it waits for.
-    public sealed class Coroutine : YieldInstruction
+    // A running coroutine and the game time it waits for.
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal string methodName;
-        internal bool done;
-        private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        private object waitFor;
+        private IEnumerator routine;
+        private bool done;
         private double resumeAt;
         private int lastFrame;
 
@@ -126,8 +117,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, methodName = methodName };
-            c.stack.Push(routine);
+            var c = new Coroutine { owner = owner, methodName = methodName, routine = routine };
             World.coroutines.Add(c);
             c.Step();
             return c;
@@ -142,62 +132,29 @@ namespace UnityEngine
         // Whether the routine may go on in this frame.
         internal bool Ready()
         {
-            if (done || lastFrame == World.frameCount)
-            {
-                return false;
-            }
-            switch (waitFor)
-            {
-                case WaitForSeconds _:
-                    return World.time + 1e-5 >= resumeAt;
-                case Coroutine c:
-                    return c.done;
-                case AsyncOperation op:
-                    return op.isDone;
-                default:
-                    return true;
-            }
+            return !done && lastFrame != World.frameCount && World.time + 1e-5 >= resumeAt;
         }
 
+        // Runs the routine up to its next yield: null waits a frame, WaitForSeconds that much game time.
         internal void Step()
         {
             lastFrame = World.frameCount;
-            while (!done && stack.Count > 0)
+            try
             {
-                IEnumerator top = stack.Peek();
-                bool more;
-                try
+                if (!routine.MoveNext())
                 {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
                     Stop();
-                    return;
                 }
-                if (done)
-                {
-                    return;
-                }
-                if (!more)
-                {
-                    stack.Pop();
-                    continue;
-                }
-                waitFor = top.Current;
-                if (waitFor is IEnumerator nested)
-                {
-                    stack.Push(nested);
-                    continue;
-                }
-                if (waitFor is WaitForSeconds w)
+                else if (routine.Current is WaitForSeconds w)
                 {
                     resumeAt = World.time + w.seconds;
                 }
-                return;
             }
-            Stop();
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+                Stop();
+            }
         }
     }
 
@@ -206,7 +163,7 @@ namespace UnityEngine
     {
         private static readonly Dictionary<Type, Messages> cache = new Dictionary<Type, Messages>();
 
-        public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationPause, OnApplicationQuit;
+        public MethodInfo Awake, OnEnable, Start, Update, OnDisable, OnDestroy, OnApplicationPause, OnApplicationQuit;
 
         public static Messages Of(Behaviour b)
         {
@@ -219,7 +176,6 @@ namespace UnityEngine
                     OnEnable = Find(type, "OnEnable", 0),
                     Start = Find(type, "Start", 0),
                     Update = Find(type, "Update", 0),
-                    LateUpdate = Find(type, "LateUpdate", 0),
                     OnDisable = Find(type, "OnDisable", 0),
                     OnDestroy = Find(type, "OnDestroy", 0),
                     OnApplicationPause = Find(type, "OnApplicationPause", 1),
@@ -231,7 +187,7 @@ namespace UnityEngine
         }
 
         // The most derived declaration wins; a virtual one is called through its override.
-        static MethodInfo Find(Type type, string name, int args)
+        internal static MethodInfo Find(Type type, string name, int args)
         {
             for (Type t = type; t != null && t.Assembly != typeof(Behaviour).Assembly; t = t.BaseType)
             {

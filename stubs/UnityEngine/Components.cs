@@ -1,12 +1,10 @@
 // Stand-in for the Unity engine: the plain components the scripts touch (colliders, the trail
 // renderer and its material, audio, uGUI's Text). Nothing is rendered or heard and there is no physics.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled = true;
     }
 
     public class BoxCollider : Collider
@@ -16,11 +14,8 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-
         public void SetColor(string name, Color color)
         {
-            colors[name] = color;
         }
     }
 

@@ -37,7 +37,7 @@ namespace UnityEngine
             build();
         }
 
-        // One frame: scene loads asked for, Start, Update, coroutines, LateUpdate, due destroys.
+        // One frame: scene loads asked for, Start, Update, coroutines, due destroys.
         public static void Frame(float deltaTime)
         {
             World.frameCount++;
@@ -57,7 +57,13 @@ namespace UnityEngine
                     }
                 }
             }
-            World.Broadcast(m => m.Update);
+            foreach (Behaviour b in World.behaviours.ToArray())
+            {
+                if (b.started && b.onEnabled && !b.destroyed)
+                {
+                    Messages.Call(b, Messages.Of(b).Update);
+                }
+            }
             foreach (Coroutine c in World.coroutines.ToArray())
             {
                 if (c.Ready())
@@ -65,7 +71,6 @@ namespace UnityEngine
                     c.Step();
                 }
             }
-            World.Broadcast(m => m.LateUpdate);
             foreach (KeyValuePair<Object, double> due in World.destroyQueue.ToArray())
             {
                 if (due.Value <= World.time + 1e-5)
@@ -168,17 +173,6 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children)
             {
                 Register(child.gameObject);
-            }
-        }
-
-        internal static void Broadcast(Func<Messages, System.Reflection.MethodInfo> message)
-        {
-            foreach (Behaviour b in behaviours.ToArray())
-            {
-                if (b.started && b.onEnabled && !b.destroyed)
-                {
-                    Messages.Call(b, message(Messages.Of(b)));
-                }
             }
         }
 

@@ -139,22 +139,12 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>()
         {
-            return GetComponentInChildren<T>(false);
-        }
-
-        internal T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
+            T[] all = GetComponentsInChildren<T>(false);
             if (all.Length > 0)
             {
                 return all[0];
             }
             return CanAdd(typeof(T)) ? (T)(object)AddComponent(typeof(T)) : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
         }
 
         // Depth first, this object first; inactive objects only when includeInactive.
@@ -178,52 +168,10 @@ namespace UnityEngine
             }
         }
 
-        // Finds an active object by name, or by path "a/b" (a leading "/" means from a root).
+        // The first active object of that name.
         public static GameObject Find(string name)
         {
-            string[] parts = name.TrimStart('/').Split('/');
-            foreach (GameObject root in World.Roots())
-            {
-                GameObject found = FindIn(root, parts, name.StartsWith("/"));
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
-        }
-
-        static GameObject FindIn(GameObject go, string[] parts, bool rootOnly)
-        {
-            if (!go.activeInHierarchy)
-            {
-                return null;
-            }
-            if (go.name == parts[0])
-            {
-                Transform t = go.transform;
-                for (int i = 1; i < parts.Length && t != null; i++)
-                {
-                    t = t.FindChild(parts[i], false);
-                }
-                if (t != null && t.gameObject.activeInHierarchy)
-                {
-                    return t.gameObject;
-                }
-            }
-            if (rootOnly)
-            {
-                return null;
-            }
-            foreach (Transform child in go.transform.children)
-            {
-                GameObject found = FindIn(child.gameObject, parts, false);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
+            return World.objects.Find(o => !o.destroyed && o.name == name && o.activeInHierarchy);
         }
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: value types and maths (Vector2, Vector3, Quaternion, Color, Mathf,
 // Random, AnimationCurve/Keyframe).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -17,8 +16,6 @@ namespace UnityEngine
         }
 
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-
-        public override string ToString() { return string.Format("({0:F2}, {1:F2})", x, y); }
     }
 
     public struct Vector3
@@ -37,15 +34,13 @@ namespace UnityEngine
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 
-        internal float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
             t = Mathf.Clamp01(t);
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
 
-        public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
+        public static float Distance(Vector3 a, Vector3 b) { Vector3 d = a - b; return (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z); }
         internal static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -57,7 +52,6 @@ namespace UnityEngine
 
         public override bool Equals(object other) { return other is Vector3 v && x == v.x && y == v.y && z == v.z; }
         public override int GetHashCode() { return HashCode.Combine(x, y, z); }
-        public override string ToString() { return string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z); }
     }
 
     public struct Quaternion
@@ -149,8 +143,6 @@ namespace UnityEngine
             float dx = q.y * cz - q.z * cy, dy = q.z * cx - q.x * cz, dz = q.x * cy - q.y * cx;
             return new Vector3(v.x + 2f * (q.w * cx + dx), v.y + 2f * (q.w * cy + dy), v.z + 2f * (q.w * cz + dz));
         }
-
-        public override string ToString() { return string.Format("({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w); }
     }
 
     public struct Color
@@ -171,8 +163,6 @@ namespace UnityEngine
         public Color(float r, float g, float b) : this(r, g, b, 1f)
         {
         }
-
-        public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
     }
 
     public static class Mathf
@@ -180,7 +170,6 @@ namespace UnityEngine
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
         public static int Max(int a, int b) { return a > b ? a : b; }
-        public static float Floor(float f) { return (float)Math.Floor(f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
     }
 
@@ -188,31 +177,19 @@ namespace UnityEngine
     {
         static readonly System.Random random = new System.Random();
 
-        // The upper bound is excluded for ints, as in Unity (and min is returned when max <= min).
+        // The upper bound is excluded, as in Unity for ints (and min is returned when max <= min).
         public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
-
-        // Both bounds are included for floats.
-        public static float Range(float min, float max)
-        {
-            float t = (float)(random.Next(0, (1 << 24) + 1) / (double)(1 << 24));
-            return min + (max - min) * t;
-        }
     }
 
     public struct Keyframe
     {
-        public float time;
-        public float value;
-        public float inTangent;
-        public float outTangent;
+        internal readonly float time;
+        internal readonly float value;
 
-        // Flat tangents, as Unity gives a key made from a time and a value.
         public Keyframe(float time, float value)
         {
             this.time = time;
             this.value = value;
-            inTangent = 0f;
-            outTangent = 0f;
         }
     }
 
@@ -220,44 +197,34 @@ namespace UnityEngine
     public class AnimationCurve
     {
         [SerializeField]
-        private List<Keyframe> m_Keys = new List<Keyframe>();
+        private Keyframe[] m_Keys;
 
+        // The keys in order of time.
         public AnimationCurve(params Keyframe[] keys)
         {
-            m_Keys.AddRange(keys);
-            m_Keys.Sort((a, b) => a.time.CompareTo(b.time));
+            m_Keys = keys;
         }
 
-        // Hermite interpolation between keys by their tangents; clamped outside the first and last key.
+        // Eased between keys (flat tangents, as Unity gives a key made from a time and a value);
+        // clamped outside the first and last key.
         public float Evaluate(float time)
         {
-            if (m_Keys.Count == 0)
-            {
-                return 0f;
-            }
             if (time <= m_Keys[0].time)
             {
                 return m_Keys[0].value;
             }
-            Keyframe last = m_Keys[m_Keys.Count - 1];
-            if (time >= last.time)
-            {
-                return last.value;
-            }
             int i = 1;
-            while (m_Keys[i].time < time)
+            while (i < m_Keys.Length && m_Keys[i].time < time)
             {
                 i++;
             }
-            Keyframe k0 = m_Keys[i - 1], k1 = m_Keys[i];
-            float dt = k1.time - k0.time;
-            if (dt <= 0f)
+            if (i == m_Keys.Length)
             {
-                return k1.value;
+                return m_Keys[i - 1].value;
             }
-            float t = (time - k0.time) / dt, t2 = t * t, t3 = t2 * t;
-            return (2f * t3 - 3f * t2 + 1f) * k0.value + (t3 - 2f * t2 + t) * k0.outTangent * dt
-                + (-2f * t3 + 3f * t2) * k1.value + (t3 - t2) * k1.inTangent * dt;
+            Keyframe k0 = m_Keys[i - 1], k1 = m_Keys[i];
+            float t = (time - k0.time) / (k1.time - k0.time);
+            return k0.value + (k1.value - k0.value) * t * t * (3f - 2f * t);
         }
     }
 }

@@ -45,11 +45,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return !(o is null) && !o.destroyed;
-        }
-
         public override bool Equals(object other)
         {
             return ReferenceEquals(this, other);
@@ -58,11 +53,6 @@ namespace UnityEngine
         public override int GetHashCode()
         {
             return base.GetHashCode();
-        }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
         }
 
         // The copy is a root object at the original's world position and rotation; Awake runs on it
@@ -125,7 +115,7 @@ namespace UnityEngine
             {
                 if (pair.Key is Component from && !(from is Transform))
                 {
-                    CopyFields(from, (Component)pair.Value, map);
+                    CopyFields(from, pair.Value, map, 0);
                 }
             }
             root.transform.localPosition = source.transform.position;
@@ -170,16 +160,16 @@ namespace UnityEngine
             return copy;
         }
 
-        static void CopyFields(object from, object to, Dictionary<Object, Object> map)
+        // The engine's own bases hold no serialized field (a behaviour's enabled is copied with it).
+        static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth)
         {
-            // The engine's own bases hold no serialized state of the component (enabled is copied above).
-            for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            for (Type t = from.GetType(); t != null; t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (IsSerialized(f))
                     {
-                        f.SetValue(to, CopyValue(f.GetValue(from), f.FieldType, map, 0));
+                        f.SetValue(to, CopyValue(f.GetValue(from), f.FieldType, map, depth));
                     }
                 }
             }
@@ -255,16 +245,7 @@ namespace UnityEngine
             object result = vt.IsValueType || vt.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
                 ? Activator.CreateInstance(vt, true)
                 : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(vt);
-            for (Type t = vt; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
-            {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (IsSerialized(f))
-                    {
-                        f.SetValue(result, CopyValue(f.GetValue(value), f.FieldType, map, depth + 1));
-                    }
-                }
-            }
+            CopyFields(value, result, map, depth + 1);
             return result;
         }
     }

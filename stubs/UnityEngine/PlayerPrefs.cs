@@ -68,29 +68,17 @@ namespace UnityEngine
             s.strings.Remove(key);
         }
 
-        public static void SetInt(string key, int value)
+        static void Set<T>(string key, T value, Func<Store, Dictionary<string, T>> kind)
         {
             Store s = Data;
             Remove(s, key);
-            s.ints[key] = value;
+            kind(s)[key] = value;
             Write();
         }
 
-        public static void SetFloat(string key, float value)
-        {
-            Store s = Data;
-            Remove(s, key);
-            s.floats[key] = value;
-            Write();
-        }
-
-        public static void SetString(string key, string value)
-        {
-            Store s = Data;
-            Remove(s, key);
-            s.strings[key] = value ?? string.Empty;
-            Write();
-        }
+        public static void SetInt(string key, int value) { Set(key, value, s => s.ints); }
+        public static void SetFloat(string key, float value) { Set(key, value, s => s.floats); }
+        public static void SetString(string key, string value) { Set(key, value ?? string.Empty, s => s.strings); }
 
         public static int GetInt(string key) { return Data.ints.TryGetValue(key, out int v) ? v : 0; }
         public static float GetFloat(string key) { return Data.floats.TryGetValue(key, out float v) ? v : 0f; }
@@ -110,9 +98,10 @@ namespace UnityEngine
 
         public static void DeleteAll()
         {
-            Data.ints.Clear();
-            store.floats.Clear();
-            store.strings.Clear();
+            Store s = Data;
+            s.ints.Clear();
+            s.floats.Clear();
+            s.strings.Clear();
             Write();
         }
     }

@@ -15,29 +15,17 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object
         {
-            return Load(path, typeof(T)) as T;
-        }
-
-        static Object Load(string path, Type type)
-        {
-            if (type == null || type == typeof(TextAsset))
+            Type type = typeof(T);
+            if (type == typeof(TextAsset))
             {
-                TextAsset text = LoadText(path);
-                if (text != null || type != null)
-                {
-                    return text;
-                }
+                return LoadText(path) as T;
             }
-            if (type == null || type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 GameObject prefab = (GameObject)Cached("prefab:" + path, () => new GameObject(Leaf(path), true, true, false));
-                return type == null || type == typeof(Object) || type == typeof(GameObject) ? prefab : prefab.GetOrAdd(type);
+                return type == typeof(GameObject) ? prefab as T : prefab.GetOrAdd(type) as T;
             }
-            if (type.IsAbstract)
-            {
-                return null;
-            }
-            return Cached(type.FullName + ":" + path, () =>
+            return (T)Cached(type.FullName + ":" + path, () =>
             {
                 Object placeholder = (Object)Activator.CreateInstance(type, true);
                 placeholder.name = Leaf(path);

@@ -10,12 +10,12 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return gameObjectRef; } }
         public Transform transform { get { return gameObjectRef.transform; } }
-        public string tag { get { return gameObjectRef.tag; } set { gameObjectRef.tag = value; } }
+        public string tag { get { return gameObjectRef.tag; } }
 
         public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
         public T[] GetComponents<T>() { return gameObjectRef.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObjectRef.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>() { return gameObjectRef.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>() { return gameObjectRef.GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
     }
 
@@ -131,7 +131,7 @@ namespace UnityEngine
             Transform t = this;
             foreach (string part in n.Split('/'))
             {
-                t = t.FindChild(part, true);
+                t = t.FindChild(part);
                 if (t is null)
                 {
                     return null;
@@ -140,7 +140,7 @@ namespace UnityEngine
             return t;
         }
 
-        internal Transform FindChild(string n, bool create)
+        Transform FindChild(string n)
         {
             foreach (Transform child in children)
             {
@@ -149,7 +149,7 @@ namespace UnityEngine
                     return child;
                 }
             }
-            if (!create || !gameObject.blank || destroyed)
+            if (!gameObject.blank || destroyed)
             {
                 return null;
             }

@@ -8,10 +8,6 @@ using System.Net.Http;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-    }
-
     public class DownloadHandler
     {
         public string text { get; internal set; }
@@ -38,7 +34,7 @@ namespace UnityEngine.Networking
         }
 
         // The answer is in when this returns; the operation is done.
-        public UnityWebRequestAsyncOperation SendWebRequest()
+        public AsyncOperation SendWebRequest()
         {
             if (Application.NetworkOff)
             {
@@ -65,7 +61,7 @@ namespace UnityEngine.Networking
                     Fetch();
                 }
             }
-            return new UnityWebRequestAsyncOperation { isDone = true };
+            return new AsyncOperation { isDone = true };
         }
 
         void Fetch()
