@@ -149,7 +149,10 @@ public sealed class HostSession : IDisposable
 
     IEnumerable<KeyValuePair<string, string>> Vars()
     {
-        return Env.Append(new KeyValuePair<string, string>("GAME_PREFS_DIR", PrefsDir));
+        // Unless a test maps it, the config server is an empty folder here: no request leaves the machine.
+        string web = Env.ContainsKey("GAME_WEB_MAP") ? null : "config.example=" + Path.Combine(PrefsDir, "no-config");
+        return Env.Append(new KeyValuePair<string, string>("GAME_PREFS_DIR", PrefsDir))
+            .Concat(web == null ? new KeyValuePair<string, string>[0] : new[] { new KeyValuePair<string, string>("GAME_WEB_MAP", web) });
     }
 
     public void Dispose()
