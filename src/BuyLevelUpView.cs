@@ -70,6 +70,7 @@ public class BuyLevelUpView : ViewBase
 
         GameManager.isItemLevelUping = true;
 
+        btnDiamond.gameObject.SetActive(true);
         btnVideo.gameObject.SetActive(true);
 
 

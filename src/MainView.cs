@@ -790,7 +790,7 @@ public class MainView : ViewBase
             {
                 isBox = true;
                 isGolden = (DragonEggType)objs[1] == DragonEggType.Golden;
-                data = ModuleManager.GetMergeItemModule().GetDataByLevel(GetRandomMergeItemLevel());
+                data = ModuleManager.GetMergeItemModule().GetDataByLevel(isGolden ? GetRandomGoldDragonEggLevel() : GetRandomMergeItemLevel());
                 isBuy = false;
             }
             else

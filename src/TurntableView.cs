@@ -345,6 +345,7 @@ public class TurntableView : ViewBase
         else
         {
             id = 4;
+            PlayerPrefsTool.SaveData(PlayerPrefsTool.Player_Turntable_RewardID, id);
             PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_First_Turntable, 1);
         }
 

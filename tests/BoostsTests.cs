@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -66,10 +67,11 @@ public class BoostsTests
     {
         using (HostSession session = new HostSession())
         {
-            Seed(session, 4, "1,1,0;", 3);
+            // Four golden eggs wait from an earlier chest.
+            Seed(session, 10, "1,1,0;", 3, () => PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_GoldenDragonEggQueue, 4));
             bool eggs = false;
             int queued = 0;
-            string output = session.RunInProcess("wait 12", "show " + Chest, "show @", "wait 33", "show " + Chest, "show @", "wait 80", "show " + Chest, "show @",
+            string output = session.RunInProcess("wait 12", "show MainView/GroupCell", "show " + Chest, "show @", "wait 33", "show " + Chest, "show @", "wait 80", "show " + Chest, "show @",
                 "wait 6", "show " + Chest, "show @", "click " + Chest + "/Group_Box_Move/Group_Box_Part", "wait 0.5", "show TreasureBoxView",
                 (Action)(() => eggs = Singleton<ViewManager>.GetSingleton().GetView<TreasureBoxView>("TreasureBoxView").transform.Find("GroupInfo/GroupBox").gameObject.activeSelf),
                 "click TreasureBoxView/GroupButton/btnDiamond", "wait 2", "show MainView/GroupCell",
@@ -82,6 +84,11 @@ public class BoostsTests
             // Shown at 12 s, gone by 45 s, not back at 125 s, back at 131 s.
             string[] shown = output.Split("no @\n");
             Assert.Equal(new[] { true, false, false, true }, shown.Take(4).Select(s => s.Contains(Chest + "/Group_Box_Move/Group_Box_Part: [UI_Icon_Treasure]")));
+            // The waiting golden eggs landed beside the level 1 dragon with golden-egg levels: 7-9 at
+            // dragon level 10 (a falling egg's are 5-7).
+            List<int> levels = Regex.Matches(shown[0], @"lblLevel: ""(\d+)""").Select(m => int.Parse(m.Groups[1].Value)).ToList();
+            Assert.Equal(5, levels.Count);
+            Assert.All(levels.Skip(1), level => Assert.InRange(level, 7, 9));
             Assert.Contains("TreasureBoxView/GroupButton/btnDiamond/lblMoney: \"3\"", output);
             Assert.Contains(eggs ? "GroupInfo/GroupBox: \"4 GOLDEN EGGS\"" : "GroupInfo/GroupEarning: \"5X EARNINGS 60S\"", output);
             // Golden eggs land in the free cells (closed, golden boxes), the rest wait in the queue.
@@ -116,10 +123,13 @@ public class BoostsTests
         using (HostSession session = new HostSession())
         {
             Seed(session, 4, "1,4,0;", 5);
+            // The first spin, not taken before quitting: given on the next start.
+            string first = session.RunInProcess("wait 2", Spin, "wait 0.5", SpinVideo, "wait 10", "show RewardView", "quit");
+            Assert.Contains("RewardView/RewardItem/lblItemNum: \"20 Diamonds\"", first);
+
             int id = 0;
             double gold = 0;
-            string first = session.RunInProcess("wait 2", Spin, "wait 0.5", SpinVideo, "wait 10", "show RewardView", TakeReward, "wait 0.5",
-                "show TurntableView/lblCount", "show TurntableView/GroupUp/lblDiamondsValue",
+            string next = session.RunInProcess("wait 3", Spin, "wait 0.5", "show TurntableView/lblCount", "show TurntableView/GroupUp/lblDiamondsValue",
                 "click TurntableView/GroupButton/btnDiamond", "wait 10", "show RewardView",
                 (Action)(() =>
                 {
@@ -131,27 +141,24 @@ public class BoostsTests
                     Assert.InRange(angle, item.stopAngleMin - 0.2f, item.stopAngleMax);
                     gold = Player.Gold;
                 }),
-                "quit");
-            Assert.Contains("RewardView/RewardItem/lblItemNum: \"20 Diamonds\"", first);
-            Assert.Contains("TurntableView/lblCount: \"4/5\"", first);
-            Assert.Contains("lblDiamondsValue: \"25\"", first);
-            string name = ModuleManager.GetTurntableModule().listTurntableData.Single(d => d.Data.id == id).Data.name;
-            Assert.EndsWith("RewardView/RewardItem/lblItemNum: \"" + name + "\"\n", first);
-
-            // Not taken before quitting: given on the next start.
-            session.RunInProcess("wait 3", (Action)(() =>
-            {
-                Assert.Equal(0, PlayerPrefsTool.GetDataForInt(PlayerPrefsTool.Player_Turntable_RewardID));
-                int[] given =
+                TakeReward, "wait 0.5",
+                (Action)(() =>
                 {
-                    Player.DoubleSpeedTime / 140, Player.FiveEarningTime / 55,
-                    (5 - Singleton<ViewManager>.GetSingleton().GetView<MainView>("MainView").GetNullCellItem().Count + Player.GoldenDragonEggQueue) / 4,
-                    Player.Diamonds == 40 ? 1 : 0,
-                    Math.Abs(Player.Gold - gold - GoldSecond(4) * ModuleManager.GetBoostsShopModule().GetDataByID(2).Multiple) < 1 ? 1 : 0,
-                    Math.Abs(Player.Gold - gold - GoldSecond(4) * ModuleManager.GetBoostsShopModule().GetDataByID(1).Multiple) < 1 ? 1 : 0,
-                };
-                Assert.Equal(Enumerable.Range(1, 6).Select(i => i == id ? 1 : 0), given);
-            }));
+                    Assert.Equal(0, PlayerPrefsTool.GetDataForInt(PlayerPrefsTool.Player_Turntable_RewardID));
+                    int[] given =
+                    {
+                        Player.DoubleSpeedTime / 140, Player.FiveEarningTime / 55,
+                        (5 - Singleton<ViewManager>.GetSingleton().GetView<MainView>("MainView").GetNullCellItem().Count + Player.GoldenDragonEggQueue) / 4,
+                        Player.Diamonds == 40 ? 1 : 0,
+                        Math.Abs(Player.Gold - gold - GoldSecond(4) * ModuleManager.GetBoostsShopModule().GetDataByID(2).Multiple) < 1 ? 1 : 0,
+                        Math.Abs(Player.Gold - gold - GoldSecond(4) * ModuleManager.GetBoostsShopModule().GetDataByID(1).Multiple) < 1 ? 1 : 0,
+                    };
+                    Assert.Equal(Enumerable.Range(1, 6).Select(i => i == id ? 1 : 0), given);
+                }));
+            Assert.Contains("TurntableView/lblCount: \"4/5\"", next);
+            Assert.Contains("lblDiamondsValue: \"25\"", next);
+            string name = ModuleManager.GetTurntableModule().listTurntableData.Single(d => d.Data.id == id).Data.name;
+            Assert.Contains("RewardView/RewardItem/lblItemNum: \"" + name + "\"\n", next);
         }
     }
 
@@ -166,7 +173,7 @@ public class BoostsTests
                 TurntableView view = Singleton<ViewManager>.GetSingleton().GetView<TurntableView>("TurntableView");
                 MethodInfo draw = typeof(TurntableView).GetMethod("GetRewardID", BindingFlags.NonPublic | BindingFlags.Instance);
                 Assert.Equal(4, draw.Invoke(view, new object[] { false }));
-                Assert.Equal(0, PlayerPrefsTool.GetDataForInt(PlayerPrefsTool.Player_Turntable_RewardID));
+                Assert.Equal(4, PlayerPrefsTool.GetDataForInt(PlayerPrefsTool.Player_Turntable_RewardID));
                 foreach (bool video in new[] { false, true })
                 {
                     int[] ids = Enumerable.Range(0, 5000).Select(_ => (int)draw.Invoke(view, new object[] { video })).ToArray();

@@ -148,6 +148,8 @@ public class ShopTests
             Assert.Equal(3, offered.Count(level => level > 1));
             Assert.Equal(3, Regex.Matches(output, @"picNowIcon: \[dragon_01\]").Count);
             Assert.Contains(Upgrade + "btnDiamond/lblMoney: \"3\"", output);
+            // Each time, the upgrade can be paid with diamonds again.
+            Assert.Equal(3, Regex.Matches(output, Upgrade + "btnDiamond: button").Count);
             Assert.Contains("[ad] rewarded video shown", output);
             List<int> board = Regex.Matches(output, @"lblLevel: ""(\d+)""").Select(m => int.Parse(m.Groups[1].Value)).ToList();
             Assert.Equal(new[] { 1, offered[0], offered[1] }.OrderBy(l => l), board.OrderBy(l => l));
