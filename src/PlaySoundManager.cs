@@ -1,7 +1,8 @@
 /*
  * Plays the game's sounds and background music from GameConfig.ResourcesPath_Music. It lives on
  * one object kept across scene loads (made on first use if no scene holds one; a later copy
- * removes itself), with one looping music source and one source for effects.
+ * removes itself, and the kept one takes up the saved options again, which a cleared save may have
+ * reset), with one looping music source and one source for effects.
  * The saved options (PlayerPrefsTool.Option_Sound / Option_Music, on unless turned off) mute each
  * source; SetSound and SetMusic switch them when the player changes an option.
  */
@@ -32,6 +33,7 @@ public class PlaySoundManager : MonoBehaviour
     {
         if (instance != null && instance != this)
         {
+            instance.ApplyOptions();
             Destroy(gameObject);
             return;
         }
@@ -40,6 +42,11 @@ public class PlaySoundManager : MonoBehaviour
         musicSource = gameObject.AddComponent<AudioSource>();
         musicSource.loop = true;
         soundSource = gameObject.AddComponent<AudioSource>();
+        ApplyOptions();
+    }
+
+    private void ApplyOptions()
+    {
         SetSound(PlayerPrefsTool.GetDataForBool(PlayerPrefsTool.Option_Sound, true));
         SetMusic(PlayerPrefsTool.GetDataForBool(PlayerPrefsTool.Option_Music, true));
     }

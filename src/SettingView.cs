@@ -35,6 +35,7 @@ public class SettingView : ViewBase
         btnMusic[1] = transform.Find("GroupInfo/item2/btn_off").GetComponent<UIButton>();
         btnADs = transform.Find("GroupInfo/item3/btn_on").GetComponent<UIButton>();
         OK = transform.Find("GroupInfo/item3/btn_on/OK").gameObject;
+        OK.GetComponent<UISprite>().spriteName = "UI_Icon_OK";
 
         // The saved values decide which button of each pair starts visible; a saved true sound
         // setting shows the on button and hides the off button.

@@ -77,7 +77,12 @@ public class WorldsTests
                 (Action)(() => Assert.All(PlaySoundManager.Instance.GetComponents<AudioSource>(), s => Assert.True(s.mute))),
                 "click MainView/GroupBottom/BtnQuickBuy", "wait 1", open, "wait 1", "click SettingView/GroupInfo/item1/btn_on",
                 "click SettingView/GroupButton/btnStart", "wait 1", "click QuestDataView/GroupButton/btnNO", "show MainView/GroupPlayerInfo",
-                "click SettingView/GroupButton/btnStart", "wait 1", "click QuestDataView/GroupButton/btnYES", "wait 3", "show");
+                "click SettingView/GroupButton/btnStart", "wait 1", "click QuestDataView/GroupButton/btnYES", "wait 3", "show",
+                (Action)(() => Assert.All(PlaySoundManager.Instance.GetComponents<AudioSource>(), s => Assert.False(s.mute))),
+                open, "wait 1", "show SettingView/GroupInfo");
+            // Cleared data turns sound and music on again; the ads consent stays with the device.
+            Assert.EndsWith("item1/btn_on: button\nSettingView/GroupInfo/item2/btn_on: button\nSettingView/GroupInfo/item3/btn_on: button\n"
+                + "SettingView/GroupInfo/item3/btn_on/OK: [UI_Icon_OK]\n", second);
             string[] parts = second.Split("nothing answered");
             Assert.Equal(2, parts.Length);
             Assert.Contains("lblGoldValue: \"9,900\"", parts[1]);

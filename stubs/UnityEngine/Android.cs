@@ -1,7 +1,11 @@
 // Stand-in for the Unity engine: the Android Java bridge. Calls do nothing; a typed call gives a
 // fresh bridge object when an AndroidJavaObject is asked for and the type's default otherwise, except
-// that isEurope answers from GAME_REGION (europe: true).
+// that isEurope answers from GAME_REGION (europe: true), and the device's personalized-ad consent:
+// setPersonalizedAdAgree keeps its value in personalized_ad_agree.txt beside the saved game (the
+// GAME_PREFS_DIR folder, kept when the game clears its data, as the device keeps it), and
+// isPersonalizedAdAgree answers it (false until set).
 using System;
+using System.IO;
 
 namespace UnityEngine
 {
@@ -17,6 +21,16 @@ namespace UnityEngine
 
         public void CallStatic(string methodName, params object[] args)
         {
+            if (methodName == "setPersonalizedAdAgree")
+            {
+                Directory.CreateDirectory(PlayerPrefs.Folder);
+                File.WriteAllText(ConsentPath, args[0].ToString());
+            }
+        }
+
+        static string ConsentPath
+        {
+            get { return Path.Combine(PlayerPrefs.Folder, "personalized_ad_agree.txt"); }
         }
 
         public T CallStatic<T>(string methodName, params object[] args)
@@ -35,6 +49,10 @@ namespace UnityEngine
             {
                 bool europe = string.Equals(Environment.GetEnvironmentVariable("GAME_REGION"), "europe", StringComparison.OrdinalIgnoreCase);
                 return (T)(object)europe;
+            }
+            if (name == "isPersonalizedAdAgree" && typeof(T) == typeof(bool))
+            {
+                return (T)(object)(File.Exists(ConsentPath) && bool.Parse(File.ReadAllText(ConsentPath)));
             }
             if (typeof(T) == typeof(AndroidJavaObject))
             {

@@ -20,7 +20,7 @@ namespace UnityEngine
         private static Store store;
         private static string loadedPath;
 
-        static string FilePath
+        internal static string Folder
         {
             get
             {
@@ -29,8 +29,13 @@ namespace UnityEngine
                 {
                     dir = Path.Combine(Directory.GetCurrentDirectory(), "prefs");
                 }
-                return Path.Combine(Path.GetFullPath(dir), "playerprefs.json");
+                return Path.GetFullPath(dir);
             }
+        }
+
+        static string FilePath
+        {
+            get { return Path.Combine(Folder, "playerprefs.json"); }
         }
 
         static Store Data
