@@ -220,7 +220,7 @@ public static class Program
         return Frame();
     }
 
-    /// <summary>Prints the active labels, sprites, sliders and texts under t, by path.</summary>
+    /// <summary>Prints the active labels, sprites (with their fill below 1), sliders and texts under t, by path.</summary>
     static void Show(Transform t, string path, TextWriter output)
     {
         if (!t.gameObject.activeInHierarchy)
@@ -231,9 +231,11 @@ public static class Program
         {
             output.WriteLine("{0}: \"{1}\"", path, label.text);
         }
-        foreach (UISprite sprite in t.gameObject.GetComponents<UISprite>().Where(s => s.enabled && !string.IsNullOrEmpty(s.spriteName)))
+        foreach (UISprite sprite in t.gameObject.GetComponents<UISprite>().Where(s => s.enabled && (!string.IsNullOrEmpty(s.spriteName) || s.fillAmount < 1)))
         {
-            output.WriteLine("{0}: [{1}]", path, sprite.spriteName);
+            string name = string.IsNullOrEmpty(sprite.spriteName) ? "" : " [" + sprite.spriteName + "]";
+            string fill = sprite.fillAmount < 1 ? string.Format(" fill {0:0.00}", sprite.fillAmount) : "";
+            output.WriteLine("{0}:{1}{2}", path, name, fill);
         }
         foreach (UIButton button in t.gameObject.GetComponents<UIButton>())
         {

@@ -226,9 +226,11 @@ public class BoardTests
     {
         using (HostSession session = new HostSession())
         {
-            string[] o = Play(session, "wait 3\n" + Repeat(Buy, 6) + "\n" + Drag(1, Cell(2)) + "\nwait 1\n" + Drag(3, Cell(4)) + "\nwait 1\nshow MainView",
+            string[] o = Play(session, "wait 3\n" + Repeat(Buy, 6) + "\n" + Drag(1, Cell(2)) + "\nwait 1\nshow MainView/GroupPlayerInfo/sliderExp\n" + Drag(3, Cell(4)) + "\nwait 1\nshow MainView",
                 "click UnLockNewMergeView/btnClose\nwait 1\nshow",
                 "click LevelUpView/btnClose\nwait 2\nshow MainView");
+            // The first merge's 3 exp of the 5 that level 1 needs.
+            Assert.Contains("sliderExp/picSliderFg: fill 0.60", o[0]);
             Assert.Contains("lblLevelValue: \"2\"", o[0]);
             Assert.Contains("LevelUpView/GroupLevel/lblLevel: \"2\"", o[1]);
             Assert.Contains("RewardItem1/lblValue: \"+2\"", o[1]);
