@@ -82,37 +82,13 @@ public class BoardTests
     /// dragon, gold, and other saved numbers.</summary>
     static void Seed(HostSession session, string cells, int maxLevel, string gold, params (string key, int value)[] more)
     {
-        Saved(session, () =>
+        session.SavePastTutorial(gold, maxLevel, cells, () =>
         {
-            for (int id = 1; id <= 11; id++)
-            {
-                new UserGuide { id = id }.IsPlay = true;
-            }
-            PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_ID, "1");
-            PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_Gold, gold);
-            PlayerPrefsTool.SaveData(PlayerPrefsTool.UnLockItemMaxLevel, maxLevel);
-            PlayerPrefsTool.SaveData(PlayerPrefsTool.Player_Cell_Info, cells);
             foreach (var (key, value) in more)
             {
                 PlayerPrefsTool.SaveData(key, value);
             }
-            return 0;
         });
-    }
-
-    static T Saved<T>(HostSession session, Func<T> use)
-    {
-        string dir = Environment.GetEnvironmentVariable("GAME_PREFS_DIR");
-        Environment.SetEnvironmentVariable("GAME_PREFS_DIR", session.PrefsDir);
-        EngineHost.Reset(); // reads the file again
-        try
-        {
-            return use();
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_PREFS_DIR", dir);
-        }
     }
 
     [Fact]
@@ -385,7 +361,8 @@ public class BoardTests
             Assert.Equal(new Dictionary<int, int> { { 2, 4 }, { 3, 2 } }, Board(output));
             Assert.Contains("lblRunwayCount: \"1/2\"", output);
             Assert.Contains("runwayParent/MergeRunItem(Clone)/picIcon: [dragon_04]", output);
-            string saved = Saved(session, () => PlayerPrefsTool.GetDataForString(PlayerPrefsTool.Player_Cell_Info));
+            string saved = null;
+            session.Prepare(() => saved = PlayerPrefsTool.GetDataForString(PlayerPrefsTool.Player_Cell_Info));
             Assert.Equal("0;1,4,1;1,2,0;" + string.Concat(Enumerable.Repeat("0;", 12)), saved);
         }
     }

@@ -352,22 +352,11 @@ public class BoostsTests
     /// ("1,level,running;" a cell), 10,000 gold and some diamonds.</summary>
     static void Seed(HostSession session, int maxLevel, string cells, int diamonds, Action more = null)
     {
-        session.Prepare(() =>
+        session.SavePastTutorial("10000", maxLevel, cells, () =>
         {
-            for (int id = 1; id <= 11; id++)
-            {
-                new UserGuide { id = id }.IsPlay = true;
-            }
-            PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_ID, "1");
-            PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_Gold, "10000");
             PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_Diamonds, diamonds);
-            PlayerPrefsTool.SaveData(PlayerPrefsTool.UnLockItemMaxLevel, maxLevel);
-            PlayerPrefsTool.SaveData(PlayerPrefsTool.Player_Cell_Info, cells);
             PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_Quests_Reset_Day, Today());
-            if (more != null)
-            {
-                more();
-            }
+            more?.Invoke();
         });
     }
 }

@@ -128,6 +128,26 @@ public sealed class HostSession : IDisposable
         }
     }
 
+    /// <summary>
+    /// Saves a game past the tutorial (its eleven steps done) as player 1 with this gold, highest dragon
+    /// and board (MainView's saved form, "1,level,running;" a cell) in the saved world; more runs after.
+    /// </summary>
+    public void SavePastTutorial(string gold, int maxLevel, string cells, Action more)
+    {
+        Prepare(() =>
+        {
+            for (int id = 1; id <= 11; id++)
+            {
+                new UserGuide { id = id }.IsPlay = true;
+            }
+            PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_ID, "1");
+            PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_Gold, gold);
+            PlayerPrefsTool.SaveData(PlayerPrefsTool.UnLockItemMaxLevel, maxLevel);
+            PlayerPrefsTool.SaveData(PlayerPrefsTool.Player_Cell_Info, cells);
+            more?.Invoke();
+        });
+    }
+
     sealed class Steps : TextReader
     {
         readonly Queue<object> queue;

@@ -41,14 +41,10 @@ public class ShopTests
     static HostSession Saved(int dragon, int diamonds = 0, int world = 1, Action more = null)
     {
         HostSession session = new HostSession();
-        session.Prepare(() =>
+        session.Prepare(() => PlayerPrefsTool.SceneID = world);
+        session.SavePastTutorial("10000", dragon, "", () =>
         {
-            PlayerPrefsTool.SceneID = world;
-            new UserGuide { id = 1 }.IsPlay = true; // MainView marks the other steps done
-            PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_ID, "1");
-            PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_Gold, "10000");
             PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_Diamonds, diamonds);
-            PlayerPrefsTool.SaveData(PlayerPrefsTool.UnLockItemMaxLevel, dragon);
             more?.Invoke();
         });
         return session;

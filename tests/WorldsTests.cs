@@ -335,17 +335,6 @@ public class WorldsTests
     /// </summary>
     static void Veteran(HostSession session, string cells)
     {
-        session.Prepare(() =>
-        {
-            Player.Id = 1;
-            Player.Set_Gold(1, 50000);
-            PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_Level, 3);
-            PlayerPrefsTool.SaveData(PlayerPrefsTool.UnLockItemMaxLevel, 7);
-            PlayerPrefsTool.SaveData(PlayerPrefsTool.Player_Cell_Info, cells);
-            for (int id = 1; id <= 11; id++)
-            {
-                new UserGuide { id = id }.IsPlay = true;
-            }
-        });
+        session.SavePastTutorial("50000", 7, cells, () => PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_Level, 3));
     }
 }
