@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static HostSession;
 
 public class BoardTests
 {
@@ -42,11 +43,6 @@ public class BoardTests
     static string Drag(int cell, string onto)
     {
         return "drag " + Cell(cell) + " " + onto;
-    }
-
-    static string Repeat(string commands, int times)
-    {
-        return string.Join("\n", Enumerable.Repeat(commands, times));
     }
 
     /// <summary>Runs groups of commands in one session; returns what each group printed.</summary>

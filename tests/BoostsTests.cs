@@ -10,6 +10,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static HostSession;
 
 public class BoostsTests
 {
@@ -52,7 +53,7 @@ public class BoostsTests
                 // At double speed 26 s hold four laps or more; at normal speed three at most.
                 (Action)(() => Assert.InRange(Player.Gold - gold, 4 * Lap(3), double.MaxValue)),
                 "show MainView/GroupBottom/BtnDoubleSpeed",
-                string.Join("\n", Enumerable.Repeat(SpeedVideo, 12)),
+                Repeat(SpeedVideo, 12),
                 (Action)(() => Assert.InRange(Player.DoubleSpeedTime, 1799, 1800)),
                 "wait 1", "show MainView/GroupBottom/BtnDoubleSpeed");
             string[] labels = output.Split('\n').Where(l => l.StartsWith("MainView/GroupBottom/BtnDoubleSpeed: \"")).ToArray();

@@ -128,6 +128,12 @@ public sealed class HostSession : IDisposable
         }
     }
 
+    /// <summary>The commands, one after the other, so many times.</summary>
+    public static string Repeat(string commands, int times)
+    {
+        return string.Join("\n", Enumerable.Repeat(commands, times));
+    }
+
     /// <summary>
     /// Saves a game past the tutorial (its eleven steps done) as player 1 with this gold, highest dragon
     /// and board (MainView's saved form, "1,level,running;" a cell) in the saved world; more runs after.

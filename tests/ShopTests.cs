@@ -8,6 +8,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static HostSession;
 
 public class ShopTests
 {
@@ -48,11 +49,6 @@ public class ShopTests
             more?.Invoke();
         });
         return session;
-    }
-
-    static string Repeat(string commands, int times)
-    {
-        return string.Join("\n", Enumerable.Repeat(commands, times));
     }
 
     static GameObject Part(string path)
