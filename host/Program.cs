@@ -159,8 +159,9 @@ public static class Program
                 if (arg != null && from == null)
                 {
                     output.WriteLine("no " + arg);
+                    break;
                 }
-                foreach (Transform top in arg == null ? Tops().ToList() : from == null ? new List<Transform>() : new List<Transform> { from })
+                foreach (Transform top in from == null ? Tops() : new[] { from })
                 {
                     Show(top, PathOf(top), output);
                 }

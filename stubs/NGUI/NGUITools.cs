@@ -10,7 +10,7 @@ public static class NGUITools
         int depth = -1;
         foreach (UIWidget w in go.transform.GetComponentsInChildren<UIWidget>())
         {
-            depth = Mathf.Max(depth, w.depth);
+            depth = System.Math.Max(depth, w.depth);
         }
         GameObject child = new GameObject("Sprite");
         child.transform.SetParent(go.transform, false);

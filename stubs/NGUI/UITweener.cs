@@ -74,16 +74,13 @@ public class UITweener : MonoBehaviour
             return;
         }
         mFactor += duration > 0f ? mDirection * delta / duration : mDirection;
-        if (duration <= 0f || mFactor > 1f || mFactor < 0f)
+        bool finished = duration <= 0f || mFactor > 1f || mFactor < 0f;
+        mFactor = Mathf.Clamp01(mFactor);
+        Sample(mFactor);
+        if (finished)
         {
-            mFactor = Mathf.Clamp01(mFactor);
-            Sample(mFactor);
             enabled = false;
             EventDelegate.Execute(onFinished);
-        }
-        else
-        {
-            Sample(mFactor);
         }
     }
 
@@ -120,7 +117,7 @@ public class TweenScale : UITweener
     }
 }
 
-// Fades the UIRects (widgets, panels) on its object.
+// Fades the widgets on its object.
 public class TweenAlpha : UITweener
 {
     public float from = 1f;
@@ -128,9 +125,9 @@ public class TweenAlpha : UITweener
 
     protected override void OnUpdate(float factor)
     {
-        foreach (UIRect rect in GetComponents<UIRect>())
+        foreach (UIWidget widget in GetComponents<UIWidget>())
         {
-            rect.alpha = Mathf.Lerp(from, to, factor);
+            widget.alpha = Mathf.Lerp(from, to, factor);
         }
     }
 }

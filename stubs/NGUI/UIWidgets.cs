@@ -1,13 +1,8 @@
-// Stand-in for NGUI's widgets and panels: UIRect, UIWidget, UILabel, UISprite, UITexture, UIPanel
+// Stand-in for NGUI's widgets and panels: UIWidget, UILabel, UISprite, UITexture, UIPanel
 // and UIAtlas. They hold what the game sets; there is no renderer, so nothing draws.
 using UnityEngine;
 
-public abstract class UIRect : MonoBehaviour
-{
-    public abstract float alpha { get; set; }
-}
-
-public class UIWidget : UIRect
+public class UIWidget : MonoBehaviour
 {
     public enum Pivot { Center }
 
@@ -17,7 +12,7 @@ public class UIWidget : UIRect
     public int height = 100;
     public int depth;
 
-    public override float alpha
+    public float alpha
     {
         get { return color.a; }
         set { color = new Color(color.r, color.g, color.b, value); }
@@ -46,17 +41,10 @@ public class UITexture : UIWidget
 {
 }
 
-public class UIPanel : UIRect
+public class UIPanel : MonoBehaviour
 {
     public int depth;
     public Vector2 clipOffset;
-    [SerializeField] float mAlpha = 1f;
-
-    public override float alpha
-    {
-        get { return mAlpha; }
-        set { mAlpha = Mathf.Clamp01(value); }
-    }
 }
 
 public class UIAtlas : MonoBehaviour

@@ -29,15 +29,13 @@ namespace UnityEngine
                 {
                     return;
                 }
-                if (value && !onEnabled)
+                if (value)
                 {
-                    onEnabled = true;
-                    Messages.Call(this, Messages.Of(this).OnEnable);
+                    World.Enable(this);
                 }
-                else if (!value && onEnabled)
+                else
                 {
-                    onEnabled = false;
-                    Messages.Call(this, Messages.Of(this).OnDisable);
+                    World.Disable(this);
                 }
             }
         }
@@ -72,13 +70,7 @@ namespace UnityEngine
 
         public void StopCoroutine(string methodName)
         {
-            foreach (Coroutine c in World.coroutines.ToArray())
-            {
-                if (ReferenceEquals(c.owner, this) && c.methodName == methodName)
-                {
-                    c.Stop();
-                }
-            }
+            World.StopCoroutines(this, methodName);
         }
     }
 

@@ -195,6 +195,15 @@ namespace UnityEngine
             }
         }
 
+        internal static void Disable(Behaviour b)
+        {
+            if (b.onEnabled)
+            {
+                b.onEnabled = false;
+                Messages.Call(b, Messages.Of(b).OnDisable);
+            }
+        }
+
         // The object has become active in the hierarchy: its behaviours and its active children's wake.
         internal static void Activate(GameObject go)
         {
@@ -223,10 +232,9 @@ namespace UnityEngine
         {
             foreach (Component c in go.components.ToArray())
             {
-                if (c is Behaviour b && b.onEnabled)
+                if (c is Behaviour b)
                 {
-                    b.onEnabled = false;
-                    Messages.Call(b, Messages.Of(b).OnDisable);
+                    Disable(b);
                 }
                 if (c is MonoBehaviour m)
                 {
@@ -242,11 +250,11 @@ namespace UnityEngine
             }
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner)
+        internal static void StopCoroutines(MonoBehaviour owner, string methodName = null)
         {
             foreach (Coroutine c in coroutines.ToArray())
             {
-                if (ReferenceEquals(c.owner, owner))
+                if (ReferenceEquals(c.owner, owner) && (methodName == null || c.methodName == methodName))
                 {
                     c.Stop();
                 }
@@ -307,11 +315,7 @@ namespace UnityEngine
             {
                 return;
             }
-            if (b.onEnabled)
-            {
-                b.onEnabled = false;
-                Messages.Call(b, Messages.Of(b).OnDisable);
-            }
+            Disable(b);
             if (b.awoken)
             {
                 Messages.Call(b, Messages.Of(b).OnDestroy);

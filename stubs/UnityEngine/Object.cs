@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.Object (null semantics of destroyed objects, Instantiate
 // with the copy of serialized fields, Destroy, DontDestroyOnLoad).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -115,7 +114,7 @@ namespace UnityEngine
             {
                 if (pair.Key is Component from && !(from is Transform))
                 {
-                    CopyFields(from, pair.Value, map, 0);
+                    CopyFields(from, pair.Value, map);
                 }
             }
             root.transform.localPosition = source.transform.position;
@@ -161,7 +160,7 @@ namespace UnityEngine
         }
 
         // The engine's own bases hold no serialized field (a behaviour's enabled is copied with it).
-        static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth)
+        static void CopyFields(object from, object to, Dictionary<Object, Object> map)
         {
             for (Type t = from.GetType(); t != null; t = t.BaseType)
             {
@@ -169,7 +168,8 @@ namespace UnityEngine
                 {
                     if (IsSerialized(f))
                     {
-                        f.SetValue(to, CopyValue(f.GetValue(from), f.FieldType, map, depth));
+                        object value = f.GetValue(from);
+                        f.SetValue(to, value is Object o && map.TryGetValue(o, out Object mapped) ? mapped : value);
                     }
                 }
             }
@@ -183,70 +183,8 @@ namespace UnityEngine
 
         static bool IsSerializableType(Type t)
         {
-            if (t.IsArray)
-            {
-                return t.GetArrayRank() == 1 && IsSerializableType(t.GetElementType());
-            }
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                return IsSerializableType(t.GetGenericArguments()[0]);
-            }
-            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t))
-            {
-                return true;
-            }
-            if (typeof(Delegate).IsAssignableFrom(t) || t.IsGenericType || t.IsAbstract || t.IsInterface || t.Assembly == typeof(object).Assembly)
-            {
-                return false;
-            }
-            return t.IsDefined(typeof(SerializableAttribute), false) || t.IsValueType && t.Assembly == typeof(Object).Assembly;
-        }
-
-        static object CopyValue(object value, Type type, Dictionary<Object, Object> map, int depth)
-        {
-            if (value is null)
-            {
-                return null;
-            }
-            if (value is Object o)
-            {
-                return map.TryGetValue(o, out Object mapped) ? mapped : o;
-            }
-            if (value is string || type.IsValueType && (type.IsPrimitive || type.IsEnum || type.Assembly == typeof(Object).Assembly))
-            {
-                return value;
-            }
-            if (depth > 10)
-            {
-                return null;
-            }
-            if (value is Array array)
-            {
-                Type et = type.GetElementType();
-                Array copy = Array.CreateInstance(et, array.Length);
-                for (int i = 0; i < array.Length; i++)
-                {
-                    copy.SetValue(CopyValue(array.GetValue(i), et, map, depth + 1), i);
-                }
-                return copy;
-            }
-            if (value is IList list && type.IsGenericType)
-            {
-                Type et = type.GetGenericArguments()[0];
-                IList copy = (IList)Activator.CreateInstance(type);
-                foreach (object item in list)
-                {
-                    copy.Add(CopyValue(item, et, map, depth + 1));
-                }
-                return copy;
-            }
-            // A [Serializable] class or struct of the game: a new one with its serialized fields copied.
-            Type vt = value.GetType();
-            object result = vt.IsValueType || vt.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                ? Activator.CreateInstance(vt, true)
-                : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(vt);
-            CopyFields(value, result, map, depth + 1);
-            return result;
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
+                || t.IsValueType && t.Assembly == typeof(Object).Assembly;
         }
     }
 }
