@@ -121,7 +121,7 @@ public class MenuView : ViewBase {
     }
 
     void OpenView(object value) {
-        switch (value == null ? Function.Boosts : (Function)value) {
+        switch ((Function)value) {
             case Function.Quests: OnBtnQuestsClick(); break;
             case Function.Spin: OnBtnSpinClick(); break;
             default: OnBtnBoostsClick(); break;

@@ -339,15 +339,13 @@ public class TurntableView : ViewBase
             int index = UnityEngine.Random.Range(0, ids.Count);
 
             id = ids[index];
-
-            PlayerPrefsTool.SaveData(PlayerPrefsTool.Player_Turntable_RewardID, id);
         }
         else
         {
             id = 4;
-            PlayerPrefsTool.SaveData(PlayerPrefsTool.Player_Turntable_RewardID, id);
             PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_First_Turntable, 1);
         }
+        PlayerPrefsTool.SaveData(PlayerPrefsTool.Player_Turntable_RewardID, id);
 
         if (isVideo)
         {
