@@ -18,6 +18,8 @@ public class BuyLevelUpView : ViewBase
     private MergeItemData buyItemData;
     private MergeItemData newItemData;
     private bool isLevelUp = false;
+    // The upgrade's price in diamonds, from the table, as the label shows it.
+    private int diamondPrice;
     private Dictionary<int, int> dicItemList = new Dictionary<int, int>();
 
     protected override void InitView()
@@ -63,7 +65,8 @@ public class BuyLevelUpView : ViewBase
         int stageMaxItemLevel = Singleton<PlayerInfo>.GetSingleton().UnLockMaxItemLevel;
         int levelDifference = stageMaxItemLevel - buyItemData.Data.level;
         BuyLevelUpData temp = ModuleManager.GetBuyLevelUpModule().GetDataByLevelDifference(levelDifference);
-        lblDiamond.text = temp.Data.Diamond.ToString();
+        diamondPrice = temp.Data.Diamond;
+        lblDiamond.text = diamondPrice.ToString();
         MergeItemData upMergeItemData = ModuleManager.GetMergeItemModule().GetDataByLevel(buyItemLevel);
         picNewIcon.spriteName = upMergeItemData.Data.cellIconName;
         picNowIcon.spriteName = buyItemData.Data.cellIconName;
@@ -181,9 +184,9 @@ public class BuyLevelUpView : ViewBase
 
     private void OnBtnDiamondClick()
     {
-        if (Singleton<PlayerInfo>.GetSingleton().Diamonds >= 3)
+        if (Singleton<PlayerInfo>.GetSingleton().Diamonds >= diamondPrice)
         {
-            Singleton<PlayerInfo>.GetSingleton().Diamonds -= 3;
+            Singleton<PlayerInfo>.GetSingleton().Diamonds -= diamondPrice;
             StartCoroutine(GetRewardResult());
         }
         else

@@ -39,6 +39,10 @@ public class DoubleSpeedView : ViewBase
     public override void OnCancelEvent()
     {
         base.OnCancelEvent();
+        this.btnVideo.onClick.Clear();
+        this.btnDiamonds.onClick.Clear();
+        this.btnClose.onClick.Clear();
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.GameTimer, RefreshDoubleSpeedTime);
     }
 
     public override void OnOpen()

@@ -13,7 +13,7 @@ public class ModuleManager : RegisterAble<string, DataModule> {
     }
     public void UnRegisterDataModule(DataModule dataModule)
     {
-        UnRegisterDataModule(dataModule);
+        base.UnRegister(dataModule.GetName());
     }
     //泛型获取数据类
     public T GetDataModule<T>(string name) where T : DataModule

@@ -188,7 +188,14 @@ public class PlayerInfo
             EventDispatcher.Instance.InvokeTrigger(EventNameList.OnExpChange, value);
             if (value >= MaxLevelExp)
             {
+                // The level up starts the next level at zero; the surplus is carried into it.
+                int level = Level;
+                double surplus = value - MaxLevelExp;
                 Level++;
+                if (Level > level)
+                {
+                    NowLevelExp = surplus;
+                }
             }
         }
     }

@@ -13,6 +13,11 @@ public class RegisterAble<K, V>
         registered[key] = value;
     }
 
+    public void UnRegister(K key)
+    {
+        registered.Remove(key);
+    }
+
     /// <summary>
     /// The value registered under key, or the type's default (null) when nothing is.
     /// </summary>

@@ -212,6 +212,8 @@ public class BoardTests
             Assert.DoesNotContain("CellItem(Clone)#8/picLock", o[2]);
             Assert.Contains("CellItem(Clone)#9/picLock", o[2]);
             Assert.Contains("lblRunwayCount: \"0/3\"", o[2]);
+            // The second merge's 3 exp passed the 5 by 1, which level 2 (15 exp) keeps.
+            Assert.Contains("sliderExp/picSliderFg: fill 0.07", o[2]);
         }
     }
 

@@ -81,7 +81,10 @@ public class BoostsTests
                     Assert.Equal(0, Player.Diamonds);
                     Assert.InRange(Player.FiveEarningTime, eggs ? 0 : 57, eggs ? 0 : 60);
                     queued = Player.GoldenDragonEggQueue;
-                }));
+                }),
+                // The reward's animation has left the screen.
+                "wait 2", (Action)(() => Assert.False(Singleton<ViewManager>.GetSingleton().GetView<MainView>("MainView").transform
+                    .Find(eggs ? "GroupGoldenDragonEggAni" : "GroupFiveEarningAni").gameObject.activeSelf)));
             // Shown at 12 s, gone by 45 s, not back at 125 s, back at 131 s.
             string[] shown = output.Split("no @\n");
             Assert.Equal(new[] { true, false, false, true }, shown.Take(4).Select(s => s.Contains(Chest + "/Group_Box_Move/Group_Box_Part: [UI_Icon_Treasure]")));

@@ -129,7 +129,11 @@ public class ShopTests
     {
         Action sure = () => Singleton<PlayerInfo>.GetSingleton().BuyLevelUpProbability = 100;
         string lucky = Buy(1) + "\nshow BuyLevelUpView";
+        // The table's price for dragon 1 below the highest dragon 8, set to 2 for this game.
+        LocalModels.Bean.BuyUpLevelConfig_Item price = Tables.GetBuyUpLevelConfig_ItemModelInstance().GetElementById(7);
+        price.Diamond = 2;
         using (HostSession session = Saved(8, diamonds: 3, more: sure))
+        try
         {
             string output = session.RunInProcess("wait 3", Open,
                 lucky, "click " + Upgrade + "btnDiamond", "wait 1", sure,
@@ -139,13 +143,17 @@ public class ShopTests
             List<int> offered = Regex.Matches(output, @"picNewIcon: \[dragon_(\d+)\]").Select(m => int.Parse(m.Groups[1].Value)).ToList();
             Assert.Equal(3, offered.Count(level => level > 1));
             Assert.Equal(3, Regex.Matches(output, @"picNowIcon: \[dragon_01\]").Count);
-            Assert.Contains(Upgrade + "btnDiamond/lblMoney: \"3\"", output);
+            Assert.Contains(Upgrade + "btnDiamond/lblMoney: \"2\"", output);
             // Each time, the upgrade can be paid with diamonds again.
             Assert.Equal(3, Regex.Matches(output, Upgrade + "btnDiamond: button").Count);
             Assert.Contains("[ad] rewarded video shown", output);
             List<int> board = Regex.Matches(output, @"lblLevel: ""(\d+)""").Select(m => int.Parse(m.Groups[1].Value)).ToList();
             Assert.Equal(new[] { 1, offered[0], offered[1] }.OrderBy(l => l), board.OrderBy(l => l));
-            Assert.EndsWith("lblDiamondsValue: \"0\"", output.Trim());
+            Assert.EndsWith("lblDiamondsValue: \"1\"", output.Trim());
+        }
+        finally
+        {
+            price.Diamond = 3;
         }
     }
 
