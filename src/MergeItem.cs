@@ -85,6 +85,7 @@ public class MergeItem : ItemBase
     {
         base.OnCancelEvent();
         btnClick.onClick.Clear();
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.OnDragItemStart, OnDragItemStart);
     }
 
     public bool IsBox

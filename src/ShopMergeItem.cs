@@ -234,14 +234,14 @@ public class ShopMergeItem : ItemBase
         if (itemList.Count > 0)
         {
             FlurryTools.m_instance.FlurryLogEvent("AD_ClickShopGetDragon");
-            btnBuy.gameObject.SetActive(true);
-            btnVideo.gameObject.SetActive(false);
 
             ZALBEDOR.ZALBEDORAnalytics.ClickEvent(ZALBEDORPoint.AD_GetDragon);
-            Singleton<ViewManager>.GetSingleton().GetView<ShopView>("ShopView").OnVideoRewardItemID(MData.Data.itemID);
 
             if (IronsourceSDK.Instance.IsReadyVideo())
             {
+                btnBuy.gameObject.SetActive(true);
+                btnVideo.gameObject.SetActive(false);
+                Singleton<ViewManager>.GetSingleton().GetView<ShopView>("ShopView").OnVideoRewardItemID(MData.Data.itemID);
                 Singleton<ViewManager>.GetSingleton().GetView<ShopView>("ShopView").isClickVideo = true;
                 IronsourceSDK.Instance.ShowVideo();
             }

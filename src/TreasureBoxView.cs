@@ -171,7 +171,7 @@ public class TreasureBoxView : ViewBase
         }
         else
         {
-            FlurryTools.m_instance.FlurryLogEvent("Box_OpenEgg");
+            FlurryTools.m_instance.FlurryLogEvent("Box_OpenGold");
             Singleton<PlayerInfo>.GetSingleton().FiveEarningTime += 60;
             Singleton<ViewManager>.GetSingleton().GetView<MainView>("MainView").OpenFiveEarningTween();
         }

@@ -161,6 +161,7 @@ public class TurntableView : ViewBase
             }
         }
 
+        points = null;
         for (int i = 0; i < 24; i++)
         {
             if (points == null || points.Count >= pointCount2)
@@ -571,6 +572,10 @@ public class TurntableView : ViewBase
                 points = turntablePointList2;
             }
 
+            if (lightIndex >= count)
+            {
+                lightIndex = 0;
+            }
             for (int i = 0; i < points.Count; i++)
             {
                 for (int j = 0; j < points[i].Count; j++)
@@ -582,10 +587,6 @@ public class TurntableView : ViewBase
                     else
                     {
                         points[i][j].IsLight = false;
-                    }
-                    if (lightIndex >= count)
-                    {
-                        lightIndex = 0;
                     }
                 }
             }

@@ -96,6 +96,7 @@ namespace ZALBEDOR
             }
 
             ZALBEDORAnalytics.Instance().CallStatic("logEvent", (int)ZALBEDORType, params1);
+            params1.Dispose();
         }
 
         //作为点击动作
