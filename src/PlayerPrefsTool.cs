@@ -24,9 +24,9 @@ public class PlayerPrefsTool
         {
             // Default when nothing is stored yet or the stored value is not a known scene.
             int id = 1;
-            if (PlayerPrefsTool.HasKey(GetSceneID))
+            if (PlayerPrefsTool.HasKey(SceneIDKey))
             {
-                id = PlayerPrefsTool.GetDataForInt(GetSceneID);
+                id = PlayerPrefsTool.GetDataForInt(SceneIDKey);
                 // Any stored ID outside Scenes falls back to 1. For example, a stored 3 reads as
                 // 1, and every scoped key built from SceneID then uses the scene 1 prefix.
                 if (Scenes.All(item => id != item))
@@ -41,7 +41,7 @@ public class PlayerPrefsTool
             // Writes any int without checking Scenes, so an unknown value is saved as it is but
             // read back as 1. Every scoped key property switches to the new scene on its next
             // read, because each one re-reads SceneID.
-            PlayerPrefsTool.SaveData(GetSceneID, value);
+            PlayerPrefsTool.SaveData(SceneIDKey, value);
         }
     }
 
@@ -62,7 +62,7 @@ public class PlayerPrefsTool
     /// <summary>
     /// 场景ID
     /// </summary>
-    public static string GetSceneID
+    public static string SceneIDKey
     {
         get
         {
@@ -702,18 +702,17 @@ public class PlayerPrefsTool
         return PlayerPrefs.GetFloat(key);
     }
 
-    public static bool GetDataForBool(string key, bool defultValue = false)
+    public static bool GetDataForBool(string key, bool defaultValue = false)
     {
-        // The HasKey check lets a missing key return defultValue instead of false. Any stored int
+        // The HasKey check lets a missing key return defaultValue instead of false. Any stored int
         // other than 1, such as 2, reads as false.
         if (PlayerPrefs.HasKey(key))
         {
-            int result = PlayerPrefs.GetInt(key);
-            return result == 1;
+            return PlayerPrefs.GetInt(key) == 1;
         }
         else
         {
-            return defultValue;
+            return defaultValue;
         }
     }
 
