@@ -491,8 +491,7 @@ public class GameManager : MonoBehaviour
     private void OnApplicationQuit()
     {
         OnQuitScene();
-        long time = GetTimeForScend();
-        PlayerPrefsTool.SaveData(PlayerPrefsTool.Application_Quit_Time, time.ToString());
+        PlayerPrefsTool.SaveData(PlayerPrefsTool.Application_Quit_Time, GetTimeForScend().ToString());
         EventDispatcher.Instance.InvokeTrigger(EventNameList.OnApplicationQuit, null);
 
     }
@@ -501,15 +500,13 @@ public class GameManager : MonoBehaviour
     {
         // Subtracts a fixed tick offset and divides by 10,000 ticks per millisecond, giving whole
         // milliseconds.
-        long now = (System.DateTime.Now.ToUniversalTime().Ticks - 621355968000000000L) / 10000L;
-        return now;
+        return (System.DateTime.Now.ToUniversalTime().Ticks - 621355968000000000L) / 10000L;
     }
     public long GetTimeForScend()
     {
         // Same offset divided by 10,000,000 ticks per second; these second stamps feed the pause
         // and world-leave records.
-        long now = (System.DateTime.Now.ToUniversalTime().Ticks - 621355968000000000L) / 10000000L;
-        return now;
+        return (System.DateTime.Now.ToUniversalTime().Ticks - 621355968000000000L) / 10000000L;
     }
     //播放移动动画
     public void PlayMergeItemMoveTween(Transform transform, Vector3 point,Action callBack)
@@ -539,8 +536,7 @@ public class GameManager : MonoBehaviour
                 if (videoRewardCd == 0)
                 {
                     DebugTool.Log("CD已满");
-                    bool isReady = false;
-                    isReady = IronsourceSDK.Instance.IsReadyVideo();
+                    bool isReady = IronsourceSDK.Instance.IsReadyVideo();
                     if (isReady)
                     {
                         isVideoReward = true;
@@ -568,8 +564,7 @@ public class GameManager : MonoBehaviour
                 if (TreasureRewardCD == 0)
                 {
                     DebugTool.Log("CD已满======");
-                    bool isReady = true;
-                    isReady = IronsourceSDK.Instance.IsReadyVideo();
+                    bool isReady = IronsourceSDK.Instance.IsReadyVideo();
                     if (isReady)
                     {
                         isTreasureReward = true;
