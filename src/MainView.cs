@@ -89,8 +89,8 @@ public class MainView : ViewBase
 
         private bool IsChangeSceneSecs()
         {
-            int i = GameManager.OffsetLevealScene();
-            return !(i == 0 || (i > 60));
+            int secondsSinceSceneChange = GameManager.OffsetLevealScene();
+            return !(secondsSinceSceneChange == 0 || (secondsSinceSceneChange > 60));
         }
         private bool IsHasFreeTimeForTurntable()
         {
@@ -99,8 +99,8 @@ public class MainView : ViewBase
 
         private bool IsInRewardGoldCDTime()
         {
-            int i = GameManager.GetGudieRewardTime();
-            return !( i == 0 || (i > GameConfig.RewardGoldCD));
+            int secondsSinceReward = GameManager.GetGudieRewardTime();
+            return !( secondsSinceReward == 0 || (secondsSinceReward > GameConfig.RewardGoldCD));
         }
 
         private bool IsCanBuyMaxDragonInShop()
@@ -122,12 +122,12 @@ public class MainView : ViewBase
            ShopItemData shopItemData =  ModuleManager.GetShopModule().GetDataByID(mergeItemData.Data.id);
            return Singleton<PlayerInfo>.GetSingleton().Gold >=  shopItemData.Price(ShopUnLockType.Gold);
         }
-        private  int GetIdleDragon()
+        private  int GetIdleDragonCount()
         {
             return  GetNormalMergeItem().Count;
         }
 
-        private int GetEmptyNum()
+        private int GetEmptyCellCount()
         {
             return  GetNullCellItem().Count;
         }
@@ -137,13 +137,13 @@ public class MainView : ViewBase
           return  Singleton<PlayerInfo>.GetSingleton().UnLockMaxItemLevel;
         }
         
-        public void CheckGudie(float value)
+        public void CheckGudie(float idleTime)
         {
             if (!IsCanGudie())
             {
                 return;
             }
-            if(value <= 3)
+            if(idleTime <= 3)
             {
                 picFinger.gameObject.SetActive(false);
                 return;
@@ -159,7 +159,7 @@ public class MainView : ViewBase
             bool isPlayGudie = true;
             if (dragonLevel <= 5)
             {
-                if (value >= 3)
+                if (idleTime >= 3)
                 {
                     IdleFuncEmptyNum();
                 }
@@ -172,7 +172,7 @@ public class MainView : ViewBase
             {
                 if(!IsInRewardGoldCDTime())
                 {
-                    if (value >= 5)
+                    if (idleTime >= 5)
                     {
                         isPlayGudie = IdleFuncBuyDragonShop();                    
                     }
@@ -181,7 +181,7 @@ public class MainView : ViewBase
                         isPlayGudie =false;
                     }
                 }else{
-                    if (value >= 5)
+                    if (idleTime >= 5)
                     {
                         IdleFuncTurnTable();                    
                     }
@@ -197,7 +197,7 @@ public class MainView : ViewBase
                 {
                      isPlayGudie = IdleFuncBuyDragonShop();
                 }
-                else if(value >= 5)
+                else if(idleTime >= 5)
                 {
                    List<Action> funcs = new List<Action>{IdleFuncScene,IdleFuncIdleDragon,IdleFuncTurnTable};
                    int index =  UnityEngine.Random.Range(0,funcs.Count);
@@ -235,8 +235,8 @@ public class MainView : ViewBase
         
         private void IdleFuncEmptyNum()
         {
-            int num = GetEmptyNum();
-            if (num >= 2)
+            int emptyCellCount = GetEmptyCellCount();
+            if (emptyCellCount >= 2)
             {
                 IdleFuncBuyDragonQuick();
             }
@@ -260,8 +260,8 @@ public class MainView : ViewBase
         private void IdleFuncIdleDragon()
         {
 
-             int num = GetIdleDragon();
-            if (num  >= 2)
+             int idleDragonCount = GetIdleDragonCount();
+            if (idleDragonCount  >= 2)
             {
                 MergeItem item =  GetMaxLevelItem();
                 PlayGudieAnim(item.transform.parent.localPosition, base.transform.Find("GroupRunway/Enter").localPosition);
