@@ -96,7 +96,7 @@ public class GameManager : MonoBehaviour
     /// Seconds the one-second timer counts down before it starts checking for a chest reward; from
     /// 10 it reaches zero on the tenth tick, so the first check runs on the eleventh.
     /// </summary>
-    public int TreasureRewardCD = 10;
+    public int TreasureRewardCD = GameConfig.TreasureRewardStartCD;
 
     public UIAtlas atlas_UI
     {
@@ -219,7 +219,7 @@ public class GameManager : MonoBehaviour
         {
             // Random.Range with int arguments excludes the upper bound, so the wait is 30 to 39
             // whole seconds.
-            int time = UnityEngine.Random.Range(30, 40);
+            int time = UnityEngine.Random.Range(GameConfig.CreateItemMinTime, GameConfig.CreateItemMaxTime);
             yield return new WaitForSeconds(time);
 
             // Items only appear once the last guide step reports IsPlay.
@@ -559,7 +559,7 @@ public class GameManager : MonoBehaviour
         {
             DebugTool.Log("教程已经过完======");
             //最大等级小于4不检测宝箱奖励
-            if (Singleton<PlayerInfo>.GetSingleton().UnLockMaxItemLevel >= 4)
+            if (Singleton<PlayerInfo>.GetSingleton().UnLockMaxItemLevel >= GameConfig.GetTreasureRewardMaxItemLevel)
             {
                 if (TreasureRewardCD == 0)
                 {
