@@ -29,9 +29,8 @@ public class PlayerInfo
             }
         }
 
-        string nowTimeStr = string.Empty;
         System.DateTime dt = System.DateTime.Now.ToUniversalTime();
-        nowTimeStr = string.Format("y:{0}_m:{1}_d:{2}", dt.Year, dt.Month, dt.Day);
+        string nowTimeStr = string.Format("y:{0}_m:{1}_d:{2}", dt.Year, dt.Month, dt.Day);
 
         InitTurntableCount(nowTimeStr);
         InitQuests(nowTimeStr);
@@ -52,10 +51,10 @@ public class PlayerInfo
         }
 
         long nowTime = GameManager.Instance.GetTimeForScend();
-        long qutiTime = 0;
-        if (long.TryParse(PlayerPrefsTool.GetDataForString(PlayerPrefsTool.Application_Quit_Time), out qutiTime))
+        long quitTime = 0;
+        if (long.TryParse(PlayerPrefsTool.GetDataForString(PlayerPrefsTool.Application_Quit_Time), out quitTime))
         {
-            long time = nowTime - qutiTime;
+            long time = nowTime - quitTime;
 
             DoubleSpeedTime -= (int)time;
             if (DoubleSpeedTime < 0) DoubleSpeedTime = 0;
@@ -73,16 +72,16 @@ public class PlayerInfo
     {
         if (PlayerPrefsTool.HasKey(PlayerPrefsTool.PlayerInfo_TurntableCount) == true)
         {
-            string turntableDataTemp = PlayerPrefsTool.GetDataForString(PlayerPrefsTool.Player_Turntable_Count_Reset_Day, string.Empty);
-            if (!turntableDataTemp.Equals(nowTimeStr))
+            string turntableResetDay = PlayerPrefsTool.GetDataForString(PlayerPrefsTool.Player_Turntable_Count_Reset_Day, string.Empty);
+            if (!turntableResetDay.Equals(nowTimeStr))
             {
-                TurntableCount = 5;
+                TurntableCount = GameConfig.TurntableCount;
                 PlayerPrefsTool.SaveData(PlayerPrefsTool.Player_Turntable_Count_Reset_Day, nowTimeStr);
             }
         }
         else
         {
-            TurntableCount = 5;
+            TurntableCount = GameConfig.TurntableCount;
             PlayerPrefsTool.SaveData(PlayerPrefsTool.Player_Turntable_Count_Reset_Day, nowTimeStr);
         }
     }
@@ -94,8 +93,8 @@ public class PlayerInfo
     void InitQuests(string nowTimeStr)
     {
         //每天首次初始化时重置小任务系统，即重置参考任务次数，和所有任务
-        string questsTetsetResetTime = PlayerPrefsTool.GetDataForString(PlayerPrefsTool.PlayerInfo_Quests_Reset_Day, string.Empty);
-        if (!questsTetsetResetTime.Equals(nowTimeStr))
+        string questsResetDay = PlayerPrefsTool.GetDataForString(PlayerPrefsTool.PlayerInfo_Quests_Reset_Day, string.Empty);
+        if (!questsResetDay.Equals(nowTimeStr))
         {
             for (int i = 0; i < ModuleManager.GetQuestsModule().listData.Count; i++)
             {
@@ -117,7 +116,6 @@ public class PlayerInfo
     {
         get
         {
-            string idTmp = PlayerPrefsTool.GetDataForString(PlayerPrefsTool.PlayerInfo_ID);
             long idLong = 0;
             if (long.TryParse(PlayerPrefsTool.GetDataForString(PlayerPrefsTool.PlayerInfo_ID), out idLong))
             {
@@ -235,13 +233,13 @@ public class PlayerInfo
             double oldValue = Gold;
             double add = value - oldValue;
             PlayerPrefsTool.SaveData(PlayerPrefsTool.PlayerInfo_Gold, value.ToString());
-            object[] parma = new object[]
+            object[] args = new object[]
             {
                 oldValue,
                 add,
                 value
             };
-            EventDispatcher.Instance.InvokeTrigger(EventNameList.OnGoldChange, parma);
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.OnGoldChange, args);
         }
     }
 
@@ -516,8 +514,7 @@ public class PlayerInfo
     {
         get
         {
-            int count = PlayerPrefsTool.GetDataForInt(PlayerPrefsTool.PlayerInfo_VideoCount);
-            return count;
+            return PlayerPrefsTool.GetDataForInt(PlayerPrefsTool.PlayerInfo_VideoCount);
         }
         set
         {
@@ -533,8 +530,7 @@ public class PlayerInfo
     {
         get
         {
-            int count = PlayerPrefsTool.GetDataForInt(PlayerPrefsTool.PlayerInfo_MergeCount);
-            return count;
+            return PlayerPrefsTool.GetDataForInt(PlayerPrefsTool.PlayerInfo_MergeCount);
         }
         set
         {
@@ -589,8 +585,7 @@ public class PlayerInfo
     {
         get
         {
-            int count = PlayerPrefsTool.GetDataForInt(PlayerPrefsTool.PlayerInfo_BuyLevelUpProbability);
-            return count;
+            return PlayerPrefsTool.GetDataForInt(PlayerPrefsTool.PlayerInfo_BuyLevelUpProbability);
         }
         set
         {
