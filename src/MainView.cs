@@ -611,16 +611,16 @@ public class MainView : ViewBase
                     case 6:
                         int level = ViewTools.GetAllCellMaxLevel();
                         MergeItemData data = ModuleManager.GetMergeItemModule().GetDataByLevel(level);
-                        int boostsid = 0;
+                        int boostID = 0;
                         if (rewardID == 5)
                         {
-                            boostsid = 2;
+                            boostID = (int)BoostID.ClickTimesThree;
                         }
                         else
                         {
-                            boostsid = 1;
+                            boostID = (int)BoostID.ClickTimesTwo;
                         }
-                        double gold = data.GoldSecond * ModuleManager.GetBoostsShopModule().GetDataByID(boostsid).Multiple;
+                        double gold = data.GoldSecond * ModuleManager.GetBoostsShopModule().GetDataByID(boostID).Multiple;
                         Singleton<PlayerInfo>.GetSingleton().Gold += gold;
                         break;
                 }
@@ -657,7 +657,7 @@ public class MainView : ViewBase
             }
             listCellItem.Clear();
 
-            for (int i = 0; i < 15; ++i)
+            for (int i = 0; i < GameConfig.CellMaxCount; ++i)
             {
                 CellItem item = Instantiate(ResourceManager.Load<CellItem>("Prefab/Game/UI/UIItem/" + "CellItem"));
                 item.transform.parent = GroupCell.transform;
@@ -1331,7 +1331,7 @@ public class MainView : ViewBase
               , out preQuitTime))
             {
                 long timeSpan = currentTime - preQuitTime;
-                int maxTime = 6*60*60;
+                int maxTime = GameConfig.MaxOffLineRewardTime*60*60;
                 if (timeSpan > maxTime)
                 {
                     timeSpan = maxTime;
@@ -1502,7 +1502,7 @@ public class MainView : ViewBase
             ShowTreasureReward(false);
 
             GameManager.Instance.isTreasureReward = false;
-            GameManager.Instance.TreasureRewardCD = 85;
+            GameManager.Instance.TreasureRewardCD = GameConfig.TreasureRewardCD;
             
             if(treasureTweenCoroutine!=null)
             {
@@ -1526,7 +1526,7 @@ public class MainView : ViewBase
 
             Singleton<ViewManager>.GetSingleton().OpenView<TreasureBoxView>("TreasureBoxView");
             GameManager.Instance.isTreasureReward = false;
-            GameManager.Instance.TreasureRewardCD = 85;
+            GameManager.Instance.TreasureRewardCD = GameConfig.TreasureRewardCD;
         }
 
         void OnBtnTurntableClick()
