@@ -156,8 +156,8 @@ public class GameManager : MonoBehaviour
         // NowGameVersionTime keeps the day this build was first launched.
         if (PlayerPrefsTool.HasKey(PlayerPrefsTool.NowGameVersion))
         {
-            string str = PlayerPrefsTool.GetDataForString(PlayerPrefsTool.NowGameVersion, string.Empty);
-            if (!str.Equals(Application.version))
+            string savedVersion = PlayerPrefsTool.GetDataForString(PlayerPrefsTool.NowGameVersion, string.Empty);
+            if (!savedVersion.Equals(Application.version))
             {
                 PlayerPrefsTool.SaveData(PlayerPrefsTool.NowGameVersion, Application.version);
                 PlayerPrefsTool.SaveData(PlayerPrefsTool.NowGameVersionTime, nowDateStr);
@@ -665,8 +665,8 @@ public class GameManager : MonoBehaviour
             {
                 return true;
             }
-            TimeSpan d3 = new TimeSpan(differenceValue);
-            if (d3.TotalSeconds >= GameConfig.InteralTimes)
+            TimeSpan elapsed = new TimeSpan(differenceValue);
+            if (elapsed.TotalSeconds >= GameConfig.InteralTimes)
             {
                 return true;
             }
@@ -814,14 +814,14 @@ public class GameManager : MonoBehaviour
             }
             
         }
-        IList<Scene_Open> arr = Singleton<LocalModels.LocalModelManager>.GetSingleton().GetScene_OpenModelInstance().GetAllElements();
+        IList<Scene_Open> worlds = Singleton<LocalModels.LocalModelManager>.GetSingleton().GetScene_OpenModelInstance().GetAllElements();
         // Starts at index 1, so the first Scene_Open entry is never unlocked here. Once maxLevel
         // reaches the threshold, every locked world is unlocked in the same pass.
-        for (int i = 1; i < arr.Count; i++)
+        for (int i = 1; i < worlds.Count; i++)
         {
-            if (maxLevel >= GameConfig.UnlockSceneDragonLevel && !IsUnlockScene(arr[i].scene))
+            if (maxLevel >= GameConfig.UnlockSceneDragonLevel && !IsUnlockScene(worlds[i].scene))
             {
-                PlayerPrefsTool.SaveData(PlayerPrefsTool.Get_UnLockScene(arr[i].scene), 1);
+                PlayerPrefsTool.SaveData(PlayerPrefsTool.Get_UnLockScene(worlds[i].scene), 1);
                 isOpen = true;
             }
         }
@@ -900,9 +900,9 @@ public class GameManager : MonoBehaviour
                 Singleton<PlayerInfo>.GetSingleton().Set_Gold(scene, value, true);
                 Singleton<PlayerInfo>.GetSingleton().Set_TotalEarnings(scene, value, true);
             }
-            float tenScends = 35;
+            float secondsPerEgg = 35;
             // One egg per 35 seconds away, truncated, so 100 s gives 2 eggs.
-            int dragonCount = (int)((quitScendsTime) / tenScends);
+            int dragonCount = (int)(quitScendsTime / secondsPerEgg);
             if (dragonCount > 0)
             {
                 Singleton<PlayerInfo>.GetSingleton().Set_DragonEggQueue(scene, dragonCount, true);
