@@ -659,7 +659,7 @@ public class MainView : ViewBase
 
             for (int i = 0; i < GameConfig.CellMaxCount; ++i)
             {
-                CellItem item = Instantiate(ResourceManager.Load<CellItem>("Prefab/Game/UI/UIItem/" + "CellItem"));
+                CellItem item = Instantiate(ResourceManager.Load<CellItem>(GameConfig.ResourcesPath_UIItem + "CellItem"));
                 item.transform.parent = GroupCell.transform;
                 item.transform.localScale = Vector3.one;
                 item.transform.localPosition = Vector3.zero;
@@ -845,7 +845,7 @@ public class MainView : ViewBase
        
         MergeItem CreateMergeItem(MergeItemData data, Transform parent, bool isBox, bool isBuy, bool isGolden)
         {
-            MergeItem item = Instantiate(ResourceManager.Load<MergeItem>("Prefab/Game/UI/UIItem/" + "MergeItem"));
+            MergeItem item = Instantiate(ResourceManager.Load<MergeItem>(GameConfig.ResourcesPath_UIItem + "MergeItem"));
             if (isBox)
             {
                 item.transform.localPosition =new Vector3(0,1000,0);
@@ -891,7 +891,7 @@ public class MainView : ViewBase
                 PlaySoundManager.Instance.PlayAudio("runway_In", 1);
 
                 item.IsRunState = true;
-                MergeRunItem mergeItem = Instantiate(ResourceManager.Load<MergeRunItem>("Prefab/Game/UI/UIItem/" + "MergeRunItem"));
+                MergeRunItem mergeItem = Instantiate(ResourceManager.Load<MergeRunItem>(GameConfig.ResourcesPath_UIItem + "MergeRunItem"));
                 mergeItem.SetData(item.mergeItemData);
                 mergeItem.transform.parent = runwayParent;
                 mergeItem.transform.localPosition = Vector3.zero;
@@ -956,11 +956,11 @@ public class MainView : ViewBase
             twn.ResetToBeginning(false);
             twn.PlayForward();
 
-            Transform addprompt = PoolManager.instance.poolEffect.Spwan("AddGoldPrompt",runwayEnd,Vector3.zero,Quaternion.identity, "Prefab/Game/UI/UIItem/");
+            Transform addprompt = PoolManager.instance.poolEffect.Spwan("AddGoldPrompt",runwayEnd,Vector3.zero,Quaternion.identity, GameConfig.ResourcesPath_UIItem);
            
             addprompt.GetComponent<AddGoldPrompt>().lblText.text = string.Format("+{0}",ViewTools.GoldToString((double)value));
 
-            Transform boom = PoolManager.instance.poolEffect.DoSpawnNew("Effect_GoldBom",runwayEnd,new Vector3(0,0,-1),1f);
+            Transform boom = PoolManager.instance.poolEffect.DoSpawnNew(GameConfig.Effect_GoldBom,runwayEnd,new Vector3(0,0,-1),1f);
             boom.GetComponent<UIPanelSort>().SetDepth( addprompt.GetComponent<UIPanel>(),1);
         }
 
@@ -1081,7 +1081,7 @@ public class MainView : ViewBase
             Singleton<PlayerInfo>.GetSingleton().Gold += item.mergeItemData.DeleteItemValue;
             Singleton<PlayerInfo>.GetSingleton().TotalEarnings += item.mergeItemData.DeleteItemValue;
 
-            Transform tm = PoolManager.instance.poolEffect.DoSpawnNew("Effect_Sell",picDelete.transform, new Vector3(0, 50, -1), 1.7f);
+            Transform tm = PoolManager.instance.poolEffect.DoSpawnNew(GameConfig.Effect_Sell,picDelete.transform, new Vector3(0, 50, -1), 1.7f);
             tm.GetComponent<UIPanelSort>().SetDepth(transform.GetComponent<UIPanel>(),1);
             SaveCellData();
         }
@@ -1207,7 +1207,7 @@ public class MainView : ViewBase
                     }
                     else
                     {
-                        TipsView.ShowTips("No More Position");
+                        TipsView.ShowTips(GameConfig.Tip_NoCell);
                     }
                 }
             }
