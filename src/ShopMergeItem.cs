@@ -137,7 +137,7 @@ public class ShopMergeItem : ItemBase
                 picIcon.atlas = GameManager.Instance.atlas_Dragon;
                 picIcon.spriteName = mergeItemData.Data.cellIconName;
                 lblPrice.text = ViewTools.GoldToString(itemData.Price(unLockType));
-                picCurrencyIcon.spriteName = "UI_Icon_01";
+                picCurrencyIcon.spriteName = GameConfig.GoldIconName;
                 picCurrencyIcon.gameObject.SetActive(true);
                 btnBuy.isEnabled = true;
                 picDragon.gameObject.SetActive(false);
@@ -149,7 +149,7 @@ public class ShopMergeItem : ItemBase
                 picIcon.atlas = GameManager.Instance.atlas_Dragon;
                 picIcon.spriteName = mergeItemData.Data.cellIconName;
                 lblPrice.text = itemData.Price(unLockType).ToString();
-                picCurrencyIcon.spriteName = "UI_Icon_09";
+                picCurrencyIcon.spriteName = GameConfig.DiamondsIconName;
                 picCurrencyIcon.gameObject.SetActive(true);
                 lblUnlockLevel.gameObject.SetActive(false);
                 picDragon.gameObject.SetActive(false);
@@ -161,7 +161,7 @@ public class ShopMergeItem : ItemBase
                 picIcon.atlas = GameManager.Instance.atlas_Dragon;
                 picIcon.spriteName = mergeItemData.Data.cellIconName;
                 lblPrice.text = "FREE!";
-                picCurrencyIcon.spriteName = "UI_Icon_04";
+                picCurrencyIcon.spriteName = GameConfig.VideoIconName;
         
                 picCurrencyIcon.gameObject.SetActive(true);
                 btnBuy.isEnabled = true;
@@ -181,7 +181,7 @@ public class ShopMergeItem : ItemBase
                 lblPrice.text = string.Empty;
                 lblUnlockLevel.text = "?";
                 lblUnlockLevel.gameObject.SetActive(true);
-                picCurrencyIcon.spriteName ="UI_Icon_02";
+                picCurrencyIcon.spriteName =GameConfig.LockIconName;
                 picCurrencyIcon.gameObject.SetActive(true);
                 btnBuy.isEnabled = false;
 
@@ -197,7 +197,7 @@ public class ShopMergeItem : ItemBase
                 lblPrice.text = string.Empty;
                 lblUnlockLevel.gameObject.SetActive(true);
                 lblUnlockLevel.text = level.ToString();
-                picCurrencyIcon.spriteName = "UI_Icon_02";
+                picCurrencyIcon.spriteName = GameConfig.LockIconName;
                 picCurrencyIcon.gameObject.SetActive(true);
                 btnBuy.isEnabled = false;
                 break;
@@ -205,25 +205,25 @@ public class ShopMergeItem : ItemBase
 
     }
     //添加X2 免费按钮
-    public void SetBtnVideoActive(bool isTrue)
+    public void SetBtnVideoActive(bool isActive)
     {
         isFree = true;
-        btnVideo.gameObject.SetActive(isTrue);
-        btnBuy.gameObject.SetActive(!isTrue);
+        btnVideo.gameObject.SetActive(isActive);
+        btnBuy.gameObject.SetActive(!isActive);
     }
 
     private void OnShopItemPriceChange(object value)
     {
-        ShopItemData temp = (ShopItemData)value;
-        if (temp.Data.id == MData.Data.id)
+        ShopItemData itemData = (ShopItemData)value;
+        if (itemData.Data.id == MData.Data.id)
         {
             if (unLockType == ShopUnLockType.Gold)
             {
-                lblPrice.text = ViewTools.GoldToString(temp.Price(unLockType));
+                lblPrice.text = ViewTools.GoldToString(itemData.Price(unLockType));
             }
             else
             {
-                lblPrice.text = temp.Price(unLockType).ToString();
+                lblPrice.text = itemData.Price(unLockType).ToString();
             }
         }
     }
@@ -252,7 +252,7 @@ public class ShopMergeItem : ItemBase
         }
         else
         {
-            TipsView.ShowTips("No More Position");
+            TipsView.ShowTips(GameConfig.Tip_NoCell);
         }
     }
 
@@ -312,7 +312,7 @@ public class ShopMergeItem : ItemBase
         }
         else
         {
-            TipsView.ShowTips("No More Position");
+            TipsView.ShowTips(GameConfig.Tip_NoCell);
         }
         if (!isConsum)
         {
@@ -329,7 +329,7 @@ public class ShopMergeItem : ItemBase
     private bool CheckBuyLevelUp(MergeItemData buyItem)
     {
         bool isBuyLevelUp = false;
-        if (Singleton<PlayerInfo>.GetSingleton().UnLockMaxItemLevel < 6)
+        if (Singleton<PlayerInfo>.GetSingleton().UnLockMaxItemLevel < GameConfig.BuyLevelUpOpenLevel)
         {
             return isBuyLevelUp;
         }
@@ -348,9 +348,8 @@ public class ShopMergeItem : ItemBase
             }
 
             listRule = ViewTools.RandomList(listRule);
-            int rando = UnityEngine.Random.Range(0, listRule.Count);
-            int get = listRule[rando];
-            if (get == 1)
+            int randomIndex = UnityEngine.Random.Range(0, listRule.Count);
+            if (listRule[randomIndex] == 1)
             {
                 //刷新概率
                 Singleton<PlayerInfo>.GetSingleton().BuyLevelUpProbability = 0;
@@ -397,21 +396,21 @@ public class ShopMergeItem : ItemBase
         {
             return;
         }
-        bool isEnbaled = true;
+        bool isEnabled = true;
 
         if (unLockType == ShopUnLockType.Gold)
         {
-            isEnbaled = Singleton<PlayerInfo>.GetSingleton().Gold >= MData.Price(unLockType);
+            isEnabled = Singleton<PlayerInfo>.GetSingleton().Gold >= MData.Price(unLockType);
         }
         else if (unLockType == ShopUnLockType.Diamonds)
         {
-            isEnbaled = true;
+            isEnabled = true;
         }
         else
         {
             return;
         }
-        ViewTools.SetBtnState(btnBuy, isEnbaled);
+        ViewTools.SetBtnState(btnBuy, isEnabled);
     }
 
     #endregion
