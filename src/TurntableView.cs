@@ -238,7 +238,7 @@ public class TurntableView : ViewBase
         lightCoroutine = StartCoroutine(YieldLightTween());
 
         btnVideo.isEnabled = Singleton<PlayerInfo>.GetSingleton().TurntableCount > 0;
-        lblCount.text = string.Format("{0}/{1}", Singleton<PlayerInfo>.GetSingleton().TurntableCount, 5);
+        lblCount.text = string.Format("{0}/{1}", Singleton<PlayerInfo>.GetSingleton().TurntableCount, GameConfig.TurntableCount);
     }
 
     public override void OnClose()
@@ -351,7 +351,7 @@ public class TurntableView : ViewBase
         if (isVideo)
         {
             Singleton<PlayerInfo>.GetSingleton().TurntableCount--;
-            lblCount.text = string.Format("{0}/{1}", Singleton<PlayerInfo>.GetSingleton().TurntableCount, 5);
+            lblCount.text = string.Format("{0}/{1}", Singleton<PlayerInfo>.GetSingleton().TurntableCount, GameConfig.TurntableCount);
             btnVideo.isEnabled = Singleton<PlayerInfo>.GetSingleton().TurntableCount > 0;
 
             FlurryTools.m_instance.FlurryLogEvent("Spin_ADResult", id.ToString());
@@ -517,10 +517,10 @@ public class TurntableView : ViewBase
         switch (rewardID)
         {
             case 1:
-                Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime += 150;
+                Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime += GameConfig.DoubleTime;
                 break;
             case 2:
-                Singleton<PlayerInfo>.GetSingleton().FiveEarningTime += 60;
+                Singleton<PlayerInfo>.GetSingleton().FiveEarningTime += GameConfig.FiveEarningTime;
                 Singleton<ViewManager>.GetSingleton().GetView<MainView>("MainView").OpenFiveEarningTween();
                 break;
             case 3:
