@@ -37,7 +37,7 @@ public class ShopGiftView : ViewBase
     /// Timer label that the countdown writes to; OnRefresh points it at the last gift item it
     /// builds.
     /// </summary>
-    private UILabel giftLimitLable = null;
+    private UILabel giftLimitLabel = null;
 
     private List<ShopMergeItem> listItem = new List<ShopMergeItem>();
     private List<Shop_Config> giftData = new List<Shop_Config>();
@@ -118,7 +118,6 @@ public class ShopGiftView : ViewBase
         lblGold.text = ViewTools.GoldToString(Singleton<PlayerInfo>.GetSingleton().Gold);
 
         float gap = 30;
-        int newCount = 0;
         float posX = 153;
         float posY = 100;
         // When this is false, the gift section stays hidden even if gift configs exist.
@@ -128,7 +127,6 @@ public class ShopGiftView : ViewBase
         if (openLimit)
         {
             int count = giftData.Count;
-            newCount = count;
             // The template item of each section is kept hidden; the visible items are copies made
             // by GetObjT.
             giftView.shopItem.gameObject.SetActive(false);
@@ -152,7 +150,7 @@ public class ShopGiftView : ViewBase
                 item.nameLabel.text = config.nameIndex.ToString();
                 // Each pass overwrites this, so after the loop the countdown writes only to the
                 // last gift item's label.
-                giftLimitLable = item.timerLabel;
+                giftLimitLabel = item.timerLabel;
 
                 switch (config.getWay)
                 {
@@ -200,13 +198,13 @@ public class ShopGiftView : ViewBase
         diamonView.grid.enabled = false;
         // The diamond grid's own layout component is switched off just above, because these items
         // are positioned by hand further down.
-        int namcount = diamonData.Count;
+        int diamondCount = diamonData.Count;
         diamonView.shopItem.gameObject.SetActive(false);
         diamonData.Sort((x,y)=> {
             return x.sortIndex.CompareTo(y.sortIndex);
         });
-        SetObjState<Shop_Diamon_Item>(diamonItemList, namcount);
-        for (int i = 0; i < namcount; i++)
+        SetObjState<Shop_Diamon_Item>(diamonItemList, diamondCount);
+        for (int i = 0; i < diamondCount; i++)
         {
             Shop_Diamon_Item item = GetObjT<Shop_Diamon_Item>(diamonItemList,i, (Shop_Diamon_Item)diamonView.shopItem, diamonView.grid.transform);
             Shop_Config config = diamonData[i];
@@ -241,13 +239,13 @@ public class ShopGiftView : ViewBase
                 }
             }
         }
-        // The row count is (namcount - 1) / 3 + 1, so five items give 4 / 3 + 1 = 2 rows and a
+        // The row count is (diamondCount - 1) / 3 + 1, so five items give 4 / 3 + 1 = 2 rows and a
         // background of two cell heights plus 30.
-        diamonView.bg.height = (int)((((namcount - 1) / 3) + 1) * diamonView.grid.cellHeight) + (int)gap;
-        diamonView.gameObject.SetActive(!(namcount == 0));
+        diamonView.bg.height = (int)((((diamondCount - 1) / 3) + 1) * diamonView.grid.cellHeight) + (int)gap;
+        diamonView.gameObject.SetActive(!(diamondCount == 0));
         diamonView.transform.localPosition = new Vector3(posX,posY,0);
         
-        posY -= namcount == 0 ? 0 : ((diamonView.grid.cellHeight * namcount) + 20);
+        posY -= diamondCount == 0 ? 0 : ((diamonView.grid.cellHeight * diamondCount) + 20);
         scrollView.enabled = false;
     }
 
@@ -274,13 +272,13 @@ public class ShopGiftView : ViewBase
     }
 
     /// <summary>
-    /// Here index is a count: items at positions below it are shown and the rest are hidden.
+    /// Items at positions below count are shown and the rest are hidden.
     /// </summary>
-    private void SetObjState<T>(List<T> list, int index) where T : MonoBehaviour
+    private void SetObjState<T>(List<T> list, int count) where T : MonoBehaviour
     {
         for (int i = 0; i < list.Count; i++)
         {
-            list[i].gameObject.SetActive(i < index);
+            list[i].gameObject.SetActive(i < count);
         }
     }
 
@@ -308,14 +306,14 @@ public class ShopGiftView : ViewBase
     
     private void OnGoldChange(object value)
     {
-        // The payload is an object array of three boxed doubles, read as the new, start and change
+        // The payload is an object array of three boxed doubles, read as the old, added and new
         // amounts; other element types throw when unboxed.
-        object[] o = (object[])value;
-        double newNum = (double)o[0];
-        double startNum = (double)o[1];
-        double valueNum = (double)o[2];
+        object[] values = (object[])value;
+        double oldGold = (double)values[0];
+        double addGold = (double)values[1];
+        double newGold = (double)values[2];
 
-        GameManager.Instance.OnGoldLabelAni(lblGold,newNum, startNum, valueNum);
+        GameManager.Instance.OnGoldLabelAni(lblGold,oldGold, addGold, newGold);
     }
 
     private void OnDiamondsChange(object value)
@@ -353,9 +351,9 @@ public class ShopGiftView : ViewBase
         }
         while (giftLimitTime > 0)
         {
-            if (giftLimitLable != null)
+            if (giftLimitLabel != null)
             {
-                giftLimitLable.text = new TimeSpan(0, 0, giftLimitTime).ToString();
+                giftLimitLabel.text = new TimeSpan(0, 0, giftLimitTime).ToString();
             }
             yield return new WaitForSeconds(1);
             giftLimitTime--;
