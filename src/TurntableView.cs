@@ -294,8 +294,8 @@ public class TurntableView : ViewBase
         {
             return;
         }
-        VideoCallBack _result = ((VideoCallBack)data);
-        if (_result == VideoCallBack.Reward)
+        VideoCallBack result = (VideoCallBack)data;
+        if (result == VideoCallBack.Reward)
         {
             DoReward();
         }
@@ -438,15 +438,15 @@ public class TurntableView : ViewBase
                     angle += roundSpeed;
                     break;
                 case RotateState.End:
-                    float t = 0.5f / Time.deltaTime;
-                    float s = allAngle / t; //增减速
-                    s = (float)Math.Round(s, 2, MidpointRounding.AwayFromZero); //保留两位小数
-                    if (s < 0.2f)
+                    float frames = 0.5f / Time.deltaTime;
+                    float step = allAngle / frames; //增减速
+                    step = (float)Math.Round(step, 2, MidpointRounding.AwayFromZero); //保留两位小数
+                    if (step < 0.2f)
                     {
-                        s = 0.2f;
+                        step = 0.2f;
                     }
-                    allAngle -= s;
-                    angle += s;
+                    allAngle -= step;
+                    angle += step;
                     break;
             }
             groupRotate.transform.localRotation = AxialEuler(Quaternion.Euler(0f, 0f, -angle - 9.6f));
@@ -533,8 +533,8 @@ public class TurntableView : ViewBase
                 break;
             case 5:
             case 6:
-                int id = ViewTools.GetAllCellMaxLevel();
-                MergeItemData itemData = ModuleManager.GetMergeItemModule().GetDataByLevel(id);
+                int maxLevel = ViewTools.GetAllCellMaxLevel();
+                MergeItemData itemData = ModuleManager.GetMergeItemModule().GetDataByLevel(maxLevel);
                 int boostID = 0;
                 if (rewardID == 5)
                 {
@@ -685,11 +685,11 @@ public class TurntableView : ViewBase
 
     private void OnGoldChange(object value)
     {
-        object[] tempList = (object[])value;
-        double lastValue = (double)tempList[0];
-        double curValue = (double)tempList[1];
-        double timer = (double)tempList[2];
-        GameManager.Instance.OnGoldLabelAni(lblGoldValue, lastValue, curValue, timer);
+        object[] values = (object[])value;
+        double oldGold = (double)values[0];
+        double addedGold = (double)values[1];
+        double newGold = (double)values[2];
+        GameManager.Instance.OnGoldLabelAni(lblGoldValue, oldGold, addedGold, newGold);
     }
 
     private void OnDiamondsChange(object value)
