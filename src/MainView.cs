@@ -707,8 +707,7 @@ public class MainView : ViewBase
             lblName.text = Singleton<PlayerInfo>.GetSingleton().UserName;
             lblGold.text = ViewTools.GoldToString(Singleton<PlayerInfo>.GetSingleton().Gold);
             lblDiamonds.text = Singleton<PlayerInfo>.GetSingleton().Diamonds.ToString();
-            float figure = (float)Singleton<PlayerInfo>.GetSingleton().NowLevelExp / (float)Singleton<PlayerInfo>.GetSingleton().MaxLevelExp;
-            sliderExp.fillAmount = figure;
+            sliderExp.fillAmount = (float)Singleton<PlayerInfo>.GetSingleton().NowLevelExp / (float)Singleton<PlayerInfo>.GetSingleton().MaxLevelExp;
             lblLevel.text = Singleton<PlayerInfo>.GetSingleton().Level.ToString();
             RefreshRunwayCount(false, false);
             CheckBtnState();
@@ -741,9 +740,8 @@ public class MainView : ViewBase
 
         void OnExpChange(object value)
         {
-            double add = (double)value;
-            float figure = (float)add / (float)Singleton<PlayerInfo>.GetSingleton().MaxLevelExp;
-            sliderExp.fillAmount = figure;
+            double levelExp = (double)value;
+            sliderExp.fillAmount = (float)levelExp / (float)Singleton<PlayerInfo>.GetSingleton().MaxLevelExp;
         }
         void OnDiamondsChange(object value)
         {
@@ -885,7 +883,6 @@ public class MainView : ViewBase
                         StartCoroutine(YieldStartGuide());
                     }
 
-                    int id= GameManager.Instance.guideView.NowGuideID;
                     GameManager.Instance.guideView.CloseGuide(GameManager.Instance.guideView.NowGuideID);
                }
                 PlaySoundManager.Instance.PlayAudio("runway_In", 1);
@@ -968,8 +965,7 @@ public class MainView : ViewBase
         {
              int level = (int)value;            
             lblLevel.text = level.ToString();
-            float figure = (float)0 / (float)Singleton<PlayerInfo>.GetSingleton().MaxLevelExp;
-            sliderExp.fillAmount = figure;
+            sliderExp.fillAmount = 0f / (float)Singleton<PlayerInfo>.GetSingleton().MaxLevelExp;
 
             SetEvent();
             
@@ -1017,8 +1013,6 @@ public class MainView : ViewBase
 
         void OnUnLockItemMaxLevelChange(object value)
         {
-            int level = (int)value;
-          
             RefreshQuickBuyItem();
         }
 
@@ -1126,7 +1120,7 @@ public class MainView : ViewBase
                     {
                        MergeItemData mergeItemData= ModuleManager.GetMergeItemModule().GetDataByLevel(int.Parse(cellInfo[1]));
                        MergeItem  mergeItem = CreateMergeItem(mergeItemData, listCellItem[i].transform, false, false, false);
-                        mergeItem.IsRunState =  cellInfo[2] == "1" ? true : false;
+                        mergeItem.IsRunState =  cellInfo[2] == "1";
                         if(mergeItem.IsRunState)
                         {
                             listRunItem.Add(mergeItem);
@@ -1371,11 +1365,10 @@ public class MainView : ViewBase
             PlaySoundManager.Instance.PlayAudio("double_Speed", 1);
             groupTweenDoubleSpeedDragon.SetActive(true);
             groupTweenDoubleSpeed.SetActive(true);
-            TweenElement tweenElement = null;
             UITweener twn = this.groupTweenDoubleSpeed.GetComponent<UITweener>();
             twn.ResetToBeginning(false);
             twn.PlayForward();
-            ViewTools.PlayTweenElement(tweenElement,this.groupTweenDoubleSpeed.transform, TweentriggerType._selected, 0);
+            ViewTools.PlayTweenElement(null,this.groupTweenDoubleSpeed.transform, TweentriggerType._selected, 0);
             groupTweenDoubleSpeedDragon.GetComponent<UITweener>().ResetToBeginning(false);
             groupTweenDoubleSpeedDragon.transform.localPosition = new Vector3(-750, groupTweenDoubleSpeedDragon.transform.localPosition.y, 0);
         }
@@ -1478,23 +1471,20 @@ public class MainView : ViewBase
                 ZALBEDOR.ZALBEDORAnalytics.ShowEvent(ZALBEDORPoint.BoxShow);
             }
             groupTreasure.SetActive(isShow);
-            TweenElement tweenElement = null;
-            tweenElement = ViewTools.ResetTweenElement(tweenElement,groupTreasure.transform,TweentriggerType._selected,0);
-            tweenElement = ViewTools.PlayTweenElement(tweenElement,groupTreasure.transform,TweentriggerType._selected,2);
+            TweenElement tweenElement = ViewTools.ResetTweenElement(null,groupTreasure.transform,TweentriggerType._selected,0);
+            ViewTools.PlayTweenElement(tweenElement,groupTreasure.transform,TweentriggerType._selected,2);
         }
 
         public void TreasureTween1()
         {
-            TweenElement tweenElement = null;
-            tweenElement = ViewTools.PlayTweenElement(tweenElement,groupTreasure.transform, TweentriggerType._selected, 1);
+            ViewTools.PlayTweenElement(null,groupTreasure.transform, TweentriggerType._selected, 1);
             treasureTweenCoroutine = StartCoroutine(YieldTreasureTween2());
         }
 
         public System.Collections.IEnumerator YieldTreasureTween2()
         {
            yield return new WaitForSeconds(30);
-           TweenElement tweenElement = null;
-           tweenElement = ViewTools.PlayTweenElement(tweenElement,groupTreasure.transform, TweentriggerType._selected, 3);
+           ViewTools.PlayTweenElement(null,groupTreasure.transform, TweentriggerType._selected, 3);
         }
 
         public void TreasureTween3()
@@ -1541,11 +1531,10 @@ public class MainView : ViewBase
             PlaySoundManager.Instance.PlayAudio("double_Speed", 1);
             groupTweenFiveEarning.SetActive(true);
             groupTweenFiveEarningItem.SetActive(true);
-            TweenElement tweenElement = null;
             UITweener twn = this.groupTweenFiveEarning.GetComponent<UITweener>();
             twn.ResetToBeginning(false);
             twn.PlayForward();
-            ViewTools.PlayTweenElement(tweenElement, this.groupTweenFiveEarning.transform, TweentriggerType._selected, 0);
+            ViewTools.PlayTweenElement(null, this.groupTweenFiveEarning.transform, TweentriggerType._selected, 0);
             groupTweenFiveEarningItem.GetComponent<UITweener>().ResetToBeginning(false);
             groupTweenFiveEarningItem.transform.localPosition = new Vector3(-750, groupTweenFiveEarningItem.transform.localPosition.y, 0);
         }
@@ -1563,11 +1552,10 @@ public class MainView : ViewBase
             PlaySoundManager.Instance.PlayAudio("double_Speed", 1);
             groupTweenGoldenDragonEgg.SetActive(true);
             groupTweenGoldenDragonEggItem.SetActive(true);
-            TweenElement tweenElement = null;
             UITweener twn = this.groupTweenGoldenDragonEgg.GetComponent<UITweener>();
             twn.ResetToBeginning(false);
             twn.PlayForward();
-            ViewTools.PlayTweenElement(tweenElement, this.groupTweenGoldenDragonEgg.transform, TweentriggerType._selected, 0);
+            ViewTools.PlayTweenElement(null, this.groupTweenGoldenDragonEgg.transform, TweentriggerType._selected, 0);
             groupTweenGoldenDragonEggItem.GetComponent<UITweener>().ResetToBeginning(false);
             groupTweenGoldenDragonEggItem.transform.localPosition = new Vector3(-750, groupTweenGoldenDragonEggItem.transform.localPosition.y, 0);
         }
@@ -1700,7 +1688,6 @@ public class MainView : ViewBase
                  GameObject moveObj = new GameObject();
                 moveObj.transform.parent = parent.parent;
                 moveObj.transform.localPosition = parent.localPosition;
-                Transform par = moveObj.transform.parent;
                 moveObj.transform.parent = this.groupLevelUpReward.transform;
                 twnPos.to = moveObj.transform.localPosition;
                 Destroy(moveObj);
@@ -1833,8 +1820,7 @@ public class MainView : ViewBase
        {
             picFunctionUnLockIcon.spriteName = iconName;
             groupFunctionUnLock.SetActive(true);
-            TweenElement tweenElement = null;
-            ViewTools.PlayTweenElement(tweenElement,groupFunctionUnLock.transform, TweentriggerType._selected, 0); 
+            ViewTools.PlayTweenElement(null,groupFunctionUnLock.transform, TweentriggerType._selected, 0); 
             StartCoroutine(YildCloseFunctionUnlock());
        }
 
@@ -1854,8 +1840,7 @@ public class MainView : ViewBase
 
        void ShowNewIcon(object value)
        {
-           bool isShow = (bool)value;
-           picNewIcon.gameObject.SetActive(isShow);
+           picNewIcon.gameObject.SetActive((bool)value);
        }
        void OnBtnCareerClick()
         {
