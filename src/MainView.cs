@@ -827,7 +827,7 @@ public class MainView : ViewBase
             List<int> resultLevelList = new List<int> ();
             for(int i = 0; i < downAllData.Count; ++i)
             {
-                float figure = (float)downAllData[i].Data.weight / (float)totalWeight;
+                float figure = (float)downAllData[i].Data.weight / totalWeight;
                 for (int j = 0; j < (int)(figure*100); ++j)
                 {
                     resultLevelList.Add(downAllData[i].Level);
@@ -1340,14 +1340,14 @@ public class MainView : ViewBase
                     offsetTime += hour;
                     if (timeSpan >= hour)
                     {
-                        double one = (double)hour * Singleton<PlayerInfo>.GetSingleton().ScendGold * item.Value;
+                        double one = hour * Singleton<PlayerInfo>.GetSingleton().ScendGold * item.Value;
                         double nowGoldCost = System.Math.Round(one, 0, MidpointRounding.AwayFromZero);
                         result += nowGoldCost;
                         timeSpan = timeSpan - hour;
                     }
                     else
                     {
-                        double nextGoldCost = (double)timeSpan * Singleton<PlayerInfo>.GetSingleton().ScendGold * item.Value;
+                        double nextGoldCost = timeSpan * Singleton<PlayerInfo>.GetSingleton().ScendGold * item.Value;
                         double nowGoldNextCost = System.Math.Round(nextGoldCost, 0, MidpointRounding.AwayFromZero);
                         result += nowGoldNextCost;
                         break;
@@ -1594,7 +1594,7 @@ public class MainView : ViewBase
             List<int> resultLevelList = new List<int>();
             for (int i = 0; i < downAllData.Count; ++i)
             {
-                float figure = (float)downAllData[i].Data.weight / (float)totalWeight;
+                float figure = (float)downAllData[i].Data.weight / totalWeight;
                 for (int j = 0; j < (int)(figure * 100); ++j)
                 {
                     resultLevelList.Add(downAllData[i].Level);
