@@ -102,19 +102,19 @@ public class MergeItem : ItemBase
 
     public void RefreshItem(MergeItemData mergeItemData, bool isBox, bool isBuy, bool isGolden)
     {
-        Vector3 index;
+        Vector3 iconPos;
         // The level selects an icon offset at index level-1 of the GameManager list, and levels
         // past its end fall back to zero. For example, with 10 entries, level 10 uses entry 9 and
         // level 11 gets a zero offset.
         if (mergeItemData.Data.level - 1 >= GameManager.Instance.listCellDrogonPos.Count)
         {
-            index = Vector3.zero;
+            iconPos = Vector3.zero;
         }
         else
         {
-            index = GameManager.Instance.listCellDrogonPos[mergeItemData.Data.level - 1];
+            iconPos = GameManager.Instance.listCellDrogonPos[mergeItemData.Data.level - 1];
         }
-        picIcon.transform.localPosition = index;
+        picIcon.transform.localPosition = iconPos;
         // Reads the parent CellItem, so the tile must already sit under a cell when it is
         // refreshed.
         dragIndex = GetCellItem.CellIndex;
@@ -145,7 +145,7 @@ public class MergeItem : ItemBase
                 }
             }
             // Every boxed refresh starts a new timer, and the stored handle lets a tap cancel it.
-            openBoxCoroutine = StartCoroutine(YiledOpenBox());
+            openBoxCoroutine = StartCoroutine(YieldOpenBox());
         }
         else
         {
@@ -216,7 +216,7 @@ public class MergeItem : ItemBase
                 GameManager.Instance.CheckSceneOpen();
             }
             PlaySoundManager.Instance.PlayAudio("get_MergeDragon", 1f);
-            PoolManager.instance.poolEffect.DoSpawnNew("EffectNewItem", this.transform, new Vector3(0, 25, 0), 1.2f);
+            PoolManager.instance.poolEffect.DoSpawnNew(GameConfig.Effect_NewItem, this.transform, new Vector3(0, 25, 0), 1.2f);
             // The tile is refreshed in place as an unboxed, non-golden tile at the next level.
             RefreshItem(nextMergeData, false, false, false);
         }
@@ -232,7 +232,7 @@ public class MergeItem : ItemBase
     {
     }
 
-    IEnumerator YiledOpenBox()
+    IEnumerator YieldOpenBox()
     {
         yield return new WaitForSeconds(4);
         OpenBox();
@@ -266,7 +266,7 @@ public class MergeItem : ItemBase
         picIcon.gameObject.SetActive(true);
         objEffect.SetActive(false);
         PlaySoundManager.Instance.PlayAudio("get_OpenDradon", 1f);
-        PoolManager.instance.poolEffect.DoSpawnNew("EffectNewItem", this.transform, new Vector3(0, 25, 0), 1f);
+        PoolManager.instance.poolEffect.DoSpawnNew(GameConfig.Effect_NewItem, this.transform, new Vector3(0, 25, 0), 1f);
     }
 
     bool isClick;
@@ -317,17 +317,14 @@ public class MergeItem : ItemBase
         picTweenIcon2.spriteName = mergeItemData.Data.cellIconName;
         picTweenIcon1.gameObject.SetActive(true);
         picTweenIcon2.gameObject.SetActive(true);
-        TweenElement t1 = null;
-        t1 = ViewTools.PlayTweenElement(t1, picTweenIcon1.transform, TweentriggerType._selected);
-        TweenElement t2 = null;
-        t2 = ViewTools.PlayTweenElement(t2, picTweenIcon2.transform, TweentriggerType._selected);
+        ViewTools.PlayTweenElement(null, picTweenIcon1.transform, TweentriggerType._selected);
+        ViewTools.PlayTweenElement(null, picTweenIcon2.transform, TweentriggerType._selected);
     }
 
     public void PlayMergeSuccessTween()
     {
         picTweenIcon1.gameObject.SetActive(false);
         picTweenIcon2.gameObject.SetActive(false);
-        TweenElement t = null;
-        t = ViewTools.PlayTweenElement(t, picIcon.transform, TweentriggerType._selected);
+        ViewTools.PlayTweenElement(null, picIcon.transform, TweentriggerType._selected);
     }
 }
