@@ -91,7 +91,7 @@ public class TurntableView : ViewBase
 
     private float lightTime = 1f;
 
-    private Coroutine lightShanCoroutine;
+    private Coroutine lightFlashCoroutine;
 
     private bool isLight;
 
@@ -400,7 +400,7 @@ public class TurntableView : ViewBase
                     {
                         StopCoroutine(lightCoroutine);
                     }
-                    StartCoroutine(YieldShowLightShan());
+                    StartCoroutine(YieldShowLightFlash());
                 }
                 rotateState = RotateState.Start;
             }
@@ -474,7 +474,7 @@ public class TurntableView : ViewBase
                         StopCoroutine(lightCoroutine);
                         lightCoroutine = null;
                     }
-                    lightShanCoroutine = StartCoroutine(ShowLightShan());
+                    lightFlashCoroutine = StartCoroutine(ShowLightFlash());
 
                     StartCoroutine(YildOpenGroupReward());
                 }
@@ -482,7 +482,7 @@ public class TurntableView : ViewBase
         }
     }
 
-    IEnumerator ShowLightShan()
+    IEnumerator ShowLightFlash()
     {
         while (true)
         {
@@ -509,9 +509,9 @@ public class TurntableView : ViewBase
 
     private void OnBtnRewardClick()
     {
-        if (lightShanCoroutine != null)
+        if (lightFlashCoroutine != null)
         {
-            StopCoroutine(lightShanCoroutine);
+            StopCoroutine(lightFlashCoroutine);
             lightCoroutine = StartCoroutine(YieldLightTween());
         }
         switch (rewardID)
@@ -596,7 +596,7 @@ public class TurntableView : ViewBase
         }
     }
 
-    IEnumerator YieldShowLightShan()
+    IEnumerator YieldShowLightFlash()
     {
         for (int i = 0; i < turntablePointList1.Count; i++)
         {
