@@ -745,8 +745,8 @@ public class MainView : ViewBase
         }
         void OnDiamondsChange(object value)
         {
-            int add = (int)value;
-            lblDiamonds.text = add.ToString();
+            int diamonds = (int)value;
+            lblDiamonds.text = diamonds.ToString();
         }
 
         void OnCreateMergeItem(object mData)
@@ -928,13 +928,13 @@ public class MainView : ViewBase
 
         void RefreshGoldSecond()
         {
-            double all = 0;
+            double totalGoldSecond = 0;
             for (int i = 0; i < listMergeRunItem.Count; ++i)
             {
-                all += listMergeRunItem[i].mData.GoldSecond;
+                totalGoldSecond += listMergeRunItem[i].mData.GoldSecond;
             }
 
-            double resultGold = Math.Round(all, 0, MidpointRounding.AwayFromZero);
+            double resultGold = Math.Round(totalGoldSecond, 0, MidpointRounding.AwayFromZero);
             lblGoldSecond.text = string.Format("{0}/sec", ViewTools.GoldToString(resultGold));
             Singleton<PlayerInfo>.GetSingleton().ScendGold = resultGold;
             EventDispatcher.Instance.InvokeTrigger(EventNameList.OnScendGoldChange, ViewTools.GoldToString(resultGold));
@@ -1335,15 +1335,15 @@ public class MainView : ViewBase
                 int offsetTime = 0;
                 foreach (var item in GameConfig.OffLineRewardTable)
                 {
-                    int hour = item.Key * 60 * 60;
-                    hour = hour - offsetTime;
-                    offsetTime += hour;
-                    if (timeSpan >= hour)
+                    int periodSeconds = item.Key * 60 * 60;
+                    periodSeconds = periodSeconds - offsetTime;
+                    offsetTime += periodSeconds;
+                    if (timeSpan >= periodSeconds)
                     {
-                        double one = hour * Singleton<PlayerInfo>.GetSingleton().ScendGold * item.Value;
-                        double nowGoldCost = System.Math.Round(one, 0, MidpointRounding.AwayFromZero);
+                        double periodGold = periodSeconds * Singleton<PlayerInfo>.GetSingleton().ScendGold * item.Value;
+                        double nowGoldCost = System.Math.Round(periodGold, 0, MidpointRounding.AwayFromZero);
                         result += nowGoldCost;
-                        timeSpan = timeSpan - hour;
+                        timeSpan = timeSpan - periodSeconds;
                     }
                     else
                     {
