@@ -4,10 +4,6 @@ public class ComingSoonView : ViewBase
 {
     private UIButton btnClose;
 
-    public ComingSoonView()
-    {
-    }
-
     protected override void InitView()
     {
         base.InitView();
@@ -17,7 +13,7 @@ public class ComingSoonView : ViewBase
     public override void OnRegisterEvent()
     {
         base.OnRegisterEvent();
-        this.btnClose.onClick.Add(new EventDelegate(new EventDelegate.Callback(OnClose)));
+        this.btnClose.onClick.Add(new EventDelegate(OnClose));
     }
 
     public override void OnCancelEvent()
