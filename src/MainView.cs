@@ -1075,8 +1075,8 @@ public class MainView : ViewBase
             Singleton<PlayerInfo>.GetSingleton().Gold += item.mergeItemData.DeleteItemValue;
             Singleton<PlayerInfo>.GetSingleton().TotalEarnings += item.mergeItemData.DeleteItemValue;
 
-            Transform tm = PoolManager.instance.poolEffect.DoSpawnNew(GameConfig.Effect_Sell,picDelete.transform, new Vector3(0, 50, -1), 1.7f);
-            tm.GetComponent<UIPanelSort>().SetDepth(transform.GetComponent<UIPanel>(),1);
+            Transform sellEffect = PoolManager.instance.poolEffect.DoSpawnNew(GameConfig.Effect_Sell,picDelete.transform, new Vector3(0, 50, -1), 1.7f);
+            sellEffect.GetComponent<UIPanelSort>().SetDepth(transform.GetComponent<UIPanel>(),1);
             SaveCellData();
         }
 
