@@ -7,10 +7,6 @@ public class FunctionUnLockView : ViewBase
     private UILabel lblText;
     private string iconName;
 
-    public FunctionUnLockView()
-    {
-    }
-
     protected override void InitView()
     {
         base.InitView();
@@ -22,7 +18,7 @@ public class FunctionUnLockView : ViewBase
     public override void OnRegisterEvent()
     {
         base.OnRegisterEvent();
-        this.btnClose.onClick.Add(new EventDelegate(new EventDelegate.Callback(OnBtnCloseClick)));
+        this.btnClose.onClick.Add(new EventDelegate(OnBtnCloseClick));
     }
 
     public override void OnCancelEvent()
