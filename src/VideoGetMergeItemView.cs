@@ -14,11 +14,6 @@ public class VideoGetMergeItemView : ViewBase
     private UIPanel effectPanel;
     private UIPanel panel;
 
-    public VideoGetMergeItemView()
-    {
-
-    }
-
     protected override void InitView()
     {
         base.InitView();
