@@ -6,8 +6,8 @@ public class CareerView : ViewBase {
     private UILabel lblGoldValue;
     //钻石数量
     private UILabel lblDiamondValue;
-    //增加金币按钮
-    private UIButton btnAddGold;
+    //增加钻石按钮
+    private UIButton btnAddDiamond;
     private UIButton btnClose;
     private UIButton btnStats;
     private UIButton btnSetting;
@@ -27,7 +27,7 @@ public class CareerView : ViewBase {
         base.InitView();
         lblGoldValue = transform.Find("GroupUp/lblGoldValue").GetComponent<UILabel>();
         lblDiamondValue = transform.Find("GroupUp/lblDiamondsValue").GetComponent<UILabel>();
-        btnAddGold = transform.Find("GroupUp/btnAddDiamond").GetComponent<UIButton>();
+        btnAddDiamond = transform.Find("GroupUp/btnAddDiamond").GetComponent<UIButton>();
 
         btnClose = transform.Find("btnClose").GetComponent<UIButton>();
         btnStats = transform.Find("GroupButton/btnInfo").GetComponent<UIButton>();
@@ -49,7 +49,7 @@ public class CareerView : ViewBase {
     {
         base.OnRegisterEvent();
         btnClose.onClick.Add(new EventDelegate(OnBtnCloseClick));
-        btnAddGold.onClick.Add(new EventDelegate(OnBtnAddGoldClick));
+        btnAddDiamond.onClick.Add(new EventDelegate(OnBtnAddDiamondClick));
         btnStats.onClick.Add(new EventDelegate(OnBtnStatsClick));
         
         btnSetting.onClick.Add(new EventDelegate(OnBtnSettingClick));
@@ -61,7 +61,7 @@ public class CareerView : ViewBase {
         base.OnCancelEvent();
 
         btnClose.onClick.Clear();
-        btnAddGold.onClick.Clear();
+        btnAddDiamond.onClick.Clear();
         btnStats.onClick.Clear();
       
         btnSetting.onClick.Clear();
@@ -133,7 +133,7 @@ public class CareerView : ViewBase {
         OnClose();
     }
 
-    private void OnBtnAddGoldClick()
+    private void OnBtnAddDiamondClick()
     {
         Singleton<ViewManager>.GetSingleton().OpenView<ShopGiftView>("ShopGiftView");
     }
