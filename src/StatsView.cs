@@ -58,14 +58,12 @@ public class StatsView:MonoBehaviour
 
     void OnScendGoldChange(object value)
     {
-        string val = (string)value;
-        lblEarningsSec.text = val;
+        lblEarningsSec.text = (string)value;
     }
 
     void OnTotalEarningsChange(object value)
     {
-        double val = (double)value;
-        lblTotalEarnings.text = ViewTools.GoldToString(val);
+        lblTotalEarnings.text = ViewTools.GoldToString((double)value);
     }
 
     public void OnClose()
