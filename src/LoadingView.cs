@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 public class LoadingView : MonoBehaviour
 {
     private float maxTime = 1f;
-    private AsyncOperation Async;
+    private AsyncOperation loadOperation;
     private bool isLoading = true;
     public UISlider slider;
     private float curTime;
@@ -34,7 +34,7 @@ public class LoadingView : MonoBehaviour
 	    if(isLoading == false)
 	        return;
 
-        if (curTime >= maxTime*0.8f && Async != null && Async.isDone == false)
+        if (curTime >= maxTime*0.8f && loadOperation != null && loadOperation.isDone == false)
         {
             
         }
@@ -43,13 +43,13 @@ public class LoadingView : MonoBehaviour
             curTime += Time.deltaTime;
         }
 
-        float t = curTime / maxTime;
-        t = Mathf.Clamp(t, 0f, 1f);
-        SetProcess(t);
+        float progress = curTime / maxTime;
+        progress = Mathf.Clamp(progress, 0f, 1f);
+        SetProgress(progress);
 
-        if (t >= 1f)
+        if (progress >= 1f)
         {
-            Async = null;
+            loadOperation = null;
             SetState(false);
         }
 	}
@@ -67,7 +67,7 @@ public class LoadingView : MonoBehaviour
 
     public void ResetLoading()
     {
-        SetProcess(0);
+        SetProgress(0);
         SetState(true);
         if (PlayerPrefsTool.HasKey("GDPR"))
         {
@@ -91,13 +91,13 @@ public class LoadingView : MonoBehaviour
             }
         }
 
-        Async = SceneManager.LoadSceneAsync(1);
+        loadOperation = SceneManager.LoadSceneAsync(1);
         slider.value = 0f;
         curTime = 0f;
     }
 
-    public void SetProcess(float t)
+    public void SetProgress(float progress)
     {
-        slider.value = t;
+        slider.value = progress;
     }
 }
