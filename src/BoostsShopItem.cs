@@ -25,7 +25,7 @@ public class BoostsShopItem : ItemBase
     private UILabel lblGold;
     private UILabel lblDiamond;
     private UILabel lblDes;
-    private UIButton btnDianmond;
+    private UIButton btnDiamond;
     private UILabel lblName;
     private bool isInit;
 
@@ -43,7 +43,7 @@ public class BoostsShopItem : ItemBase
             this.lblGold = this.transform.Find("lblGoldNum").GetComponent<UILabel>();
             this.lblDiamond = this.transform.Find("btnBuy/Label").GetComponent<UILabel>();
             this.lblDes = this.transform.Find("lblDes").GetComponent<UILabel>();
-            this.btnDianmond = this.transform.Find("btnBuy").GetComponent<UIButton>();
+            this.btnDiamond = this.transform.Find("btnBuy").GetComponent<UIButton>();
             this.lblName = this.transform.Find("lblName").GetComponent<UILabel>();
             isInit = true;
         }
@@ -52,7 +52,7 @@ public class BoostsShopItem : ItemBase
     protected override void OnRegisterEvent()
     {
         base.OnRegisterEvent();
-        this.btnDianmond.onClick.Add(new EventDelegate(OnBtnDiamondClick));
+        this.btnDiamond.onClick.Add(new EventDelegate(OnBtnDiamondClick));
     }
 
     protected override void OnCancelEvent()
@@ -60,7 +60,7 @@ public class BoostsShopItem : ItemBase
         base.OnCancelEvent();
         // Clear removes every click delegate on the button, not only the one added in
         // OnRegisterEvent.
-        this.btnDianmond.onClick.Clear();
+        this.btnDiamond.onClick.Clear();
     }
 
     public BoostsShopData Data
@@ -88,9 +88,9 @@ public class BoostsShopItem : ItemBase
         // 720,000, shown as "720,000" because it is below the 1,000,000 "K" threshold.
         int level = ViewTools.GetAllCellMaxLevel();
 
-        MergeItemData mMergeItemData = ModuleManager.GetMergeItemModule().GetDataByLevel(level);
+        MergeItemData mergeItemData = ModuleManager.GetMergeItemModule().GetDataByLevel(level);
 
-        goldValue = mMergeItemData.GoldSecond * data.Multiple;
+        goldValue = mergeItemData.GoldSecond * data.Multiple;
 
         this.lblGold.text = ViewTools.GoldToString(goldValue);
     }
