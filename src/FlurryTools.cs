@@ -29,29 +29,29 @@ public class FlurryTools : MonoBehaviour
     {
         if (mActivity == null)
         {
-            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            mActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            mActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         }
         return mActivity;
     }
 
-    public void FlurryLogEvent(string mEventID)
+    public void FlurryLogEvent(string eventId)
     {
         if (PlayerPrefsTool.SceneID != 1)
         {
-            mEventID = mEventID + "_scene" + PlayerPrefsTool.SceneID;
+            eventId = eventId + "_scene" + PlayerPrefsTool.SceneID;
         }
 
-        GetActivity().Call("FlurryLogEvent", mEventID);
+        GetActivity().Call("FlurryLogEvent", eventId);
     }
 
-    public void FlurryLogEvent(string mEventID,string mEventValue)
+    public void FlurryLogEvent(string eventId,string eventValue)
     {
         if(PlayerPrefsTool.SceneID != 1)
         {
-            mEventID = mEventID + "_scene" + PlayerPrefsTool.SceneID;
+            eventId = eventId + "_scene" + PlayerPrefsTool.SceneID;
         }
 
-        GetActivity().Call("FlurryLogEvent", mEventID,mEventValue);
+        GetActivity().Call("FlurryLogEvent", eventId,eventValue);
     }
 }
