@@ -40,11 +40,11 @@ public class TweenLoop : MonoBehaviour
         }
     }
 
-    IEnumerator YieldLoop(float mTime)
+    IEnumerator YieldLoop(float loopTime)
     {
         while (gameObject.activeSelf)
         {
-            yield return new WaitForSeconds(mTime);
+            yield return new WaitForSeconds(loopTime);
             for (int i = 0; i < tweens.Length; i++)
             {
                 if (tweens[i].isNewLoop)
