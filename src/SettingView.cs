@@ -21,7 +21,7 @@ public class SettingView : ViewBase
     /// </summary>
     private UIButton[] btnSounds = new UIButton[2];
     private UIButton[] btnMusic = new UIButton[2];
-    private GameObject OK;
+    private GameObject checkMark;
 
     protected override void InitView()
     {
@@ -34,8 +34,8 @@ public class SettingView : ViewBase
         btnMusic[0] = transform.Find("GroupInfo/item2/btn_on").GetComponent<UIButton>();
         btnMusic[1] = transform.Find("GroupInfo/item2/btn_off").GetComponent<UIButton>();
         btnADs = transform.Find("GroupInfo/item3/btn_on").GetComponent<UIButton>();
-        OK = transform.Find("GroupInfo/item3/btn_on/OK").gameObject;
-        OK.GetComponent<UISprite>().spriteName = "UI_Icon_OK";
+        checkMark = transform.Find("GroupInfo/item3/btn_on/OK").gameObject;
+        checkMark.GetComponent<UISprite>().spriteName = "UI_Icon_OK";
 
         // The saved values decide which button of each pair starts visible; a saved true sound
         // setting shows the on button and hides the off button.
@@ -77,12 +77,12 @@ public class SettingView : ViewBase
         }));
 
         // The check mark starts from the stored consent value.
-        OK.SetActive(ZALBEDOR.ZALBEDORAnalytics.IsPersonalizedAdAgree());
+        checkMark.SetActive(ZALBEDOR.ZALBEDORAnalytics.IsPersonalizedAdAgree());
         btnADs.onClick.Add(new EventDelegate(() => {
             // The check mark is flipped first and its new visibility is then reported, so the
             // saved consent matches what is shown.
-            OK.SetActive(!OK.activeSelf);
-            ZALBEDOR.ZALBEDORAnalytics.SetPersonalizedAdAgree(OK.activeSelf);
+            checkMark.SetActive(!checkMark.activeSelf);
+            ZALBEDOR.ZALBEDORAnalytics.SetPersonalizedAdAgree(checkMark.activeSelf);
         }));
     }
 
