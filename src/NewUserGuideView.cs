@@ -56,7 +56,6 @@ public class NewUserGuideView : MonoBehaviour {
             }
             isOpen = false;
             userGuide.IsPlay = true;
-            userGuide = null;
             NowGuideID = 0;
             this.gameObject.SetActive(false);
         }
