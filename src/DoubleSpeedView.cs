@@ -63,14 +63,13 @@ public class DoubleSpeedView : ViewBase
 
     private void RefreshLblDiamond()
     {
-        this.lblDiamonds.text = 3.ToString();
+        this.lblDiamonds.text = GameConfig.DoubleSpeedDiamonds.ToString();
     }
 
     private void CheckBtnState()
     {
         if (this.btnDiamonds == null) return;
-        bool state = true;
-        ViewTools.SetBtnState(this.btnDiamonds, state);
+        ViewTools.SetBtnState(this.btnDiamonds, true);
     }
 
     private void RefreshDoubleSpeedTime(object value)
@@ -78,27 +77,27 @@ public class DoubleSpeedView : ViewBase
         if (Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime >= 0)
         {
             int doubleSpeedTime = Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime;
-            int num2 = doubleSpeedTime / 60;
-            int num3 = doubleSpeedTime % 60;
-            string text = string.Empty;
-            if (num2 < 10)
+            int minutes = doubleSpeedTime / 60;
+            int seconds = doubleSpeedTime % 60;
+            string timeText = string.Empty;
+            if (minutes < 10)
             {
-                text = text + "0" + num2;
+                timeText = timeText + "0" + minutes;
             }
             else
             {
-                text = text + num2;
+                timeText = timeText + minutes;
             }
-            text = text + ":";
-            if (num3 < 10)
+            timeText = timeText + ":";
+            if (seconds < 10)
             {
-                text = text + "0" + num3;
+                timeText = timeText + "0" + seconds;
             }
             else
             {
-                text = text + num3;
+                timeText = timeText + seconds;
             }
-            this.lblDoubleSpeedTime.text = text;
+            this.lblDoubleSpeedTime.text = timeText;
             this.picSlider.fillAmount = doubleSpeedTime / 1800f;
         }
     }
@@ -120,9 +119,9 @@ public class DoubleSpeedView : ViewBase
 
     private bool IsGuideDoubleSpeed()
     {
-        UserGuide userGuide = GameManager.Instance.guideView.GetUserGuide(9);
-        UserGuide userGuide2 = GameManager.Instance.guideView.GetUserGuide(10);
-        if (userGuide2 != null && !userGuide2.IsPlay && userGuide != null && userGuide.IsPlay)
+        UserGuide openGuide = GameManager.Instance.guideView.GetUserGuide(9);
+        UserGuide buyGuide = GameManager.Instance.guideView.GetUserGuide(10);
+        if (buyGuide != null && !buyGuide.IsPlay && openGuide != null && openGuide.IsPlay)
         {
             return true;
         }
@@ -131,28 +130,28 @@ public class DoubleSpeedView : ViewBase
 
     private void OnBtnDiamondClick()
     {
-        int num = 1800;
-        if (Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime < num)
+        int maxDoubleSpeedTime = 1800;
+        if (Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime < maxDoubleSpeedTime)
         {
-            int num2 = 3;
+            int diamondPrice = GameConfig.DoubleSpeedDiamonds;
             if (this.IsGuideDoubleSpeed())
             {
-                ViewTools.DoConsume(ItemType.Diamon, 3);
+                ViewTools.DoConsume(ItemType.Diamon, diamondPrice);
                 this.isGuide = true;
                 GameManager.Instance.guideView.CloseGuide(10);
                 GameManager.Instance.guideView.StartGuide(11);
             }
-            if (Singleton<PlayerInfo>.GetSingleton().Diamonds >= num2)
+            if (Singleton<PlayerInfo>.GetSingleton().Diamonds >= diamondPrice)
             {
                 ZALBEDORAnalytics.ShowEvent(ZALBEDORPoint.DiaDoubleSpeed);
-                Singleton<PlayerInfo>.GetSingleton().Diamonds -= num2;
-                Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime += 150;
+                Singleton<PlayerInfo>.GetSingleton().Diamonds -= diamondPrice;
+                Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime += GameConfig.DoubleTime;
                 this.isBuyDoubleSpeed = true;
-                if (Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime > num)
+                if (Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime > maxDoubleSpeedTime)
                 {
                     FlurryTools.m_instance.FlurryLogEvent("Dia_DoubleSpeed");
-                    Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime = num;
-                    if (num2 != 0)
+                    Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime = maxDoubleSpeedTime;
+                    if (diamondPrice != 0)
                     {
                         ZALBEDORAnalytics.CountEvent("Dia_DoubleSpeed");
                     }
@@ -206,14 +205,14 @@ public class DoubleSpeedView : ViewBase
 
     private void DoReward()
     {
-        int num = 1800;
-        if (Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime < num)
+        int maxDoubleSpeedTime = 1800;
+        if (Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime < maxDoubleSpeedTime)
         {
-            Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime += 150;
+            Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime += GameConfig.DoubleTime;
             this.isBuyDoubleSpeed = true;
-            if (Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime > num)
+            if (Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime > maxDoubleSpeedTime)
             {
-                Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime = num;
+                Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime = maxDoubleSpeedTime;
             }
             this.CheckBtnState();
         }
