@@ -89,33 +89,32 @@ public class LevelUpView : ViewBase
         }
         for (int i = 0; i < list.Count; i += 3)
         {
-            int[] arry = new int[3];
-            arry[0] = list[i];
+            int[] group = new int[3];
+            group[0] = list[i];
             if (i + 1 < list.Count)
             {
-                arry[1] = list[i + 1];
+                group[1] = list[i + 1];
             }
             if (i + 2 < list.Count)
             {
-                arry[2] = list[i + 2];
+                group[2] = list[i + 2];
             }
-            this.listLevelGroup.Add(arry);
+            this.listLevelGroup.Add(group);
         }
     }
 
     private void RefreshUI()
     {
-        int[] array = null;
-        array = this.listLevelGroup[0];
+        int[] array = this.listLevelGroup[0];
         int startLv = 1;
-        int num = 0;
+        int groupEndLv = 0;
         for (int i = 0; i < this.listLevelGroup.Count; i++)
         {
             for (int j = 0; j < this.listLevelGroup[i].Length; j++)
             {
                 if (this.listLevelGroup[i][j] > 0)
                 {
-                    num = this.listLevelGroup[i][j];
+                    groupEndLv = this.listLevelGroup[i][j];
                 }
             }
             if (Singleton<PlayerInfo>.GetSingleton().Level == Singleton<PlayerInfo>.GetSingleton().listPlayerTemp[Singleton<PlayerInfo>.GetSingleton().listPlayerTemp.Count - 1].leveL)
@@ -124,7 +123,7 @@ public class LevelUpView : ViewBase
                 array = this.listLevelGroup[this.listLevelGroup.Count - 1];
                 break;
             }
-            if (Singleton<PlayerInfo>.GetSingleton().Level < num)
+            if (Singleton<PlayerInfo>.GetSingleton().Level < groupEndLv)
             {
                 if (i > 0)
                 {
@@ -148,7 +147,7 @@ public class LevelUpView : ViewBase
                 {
                     this.sliderRewards[j].level = array[j];
                     this.sliderRewards[j].parent.SetActive(true);
-                    this.sliderRewards[j].picIcon.spriteName = "UI_Icon_09";
+                    this.sliderRewards[j].picIcon.spriteName = GameConfig.DiamondsIconName;
                     this.sliderRewards[j].lblLevel.text = "LV." + array[j].ToString();
                 }
             }
@@ -161,79 +160,79 @@ public class LevelUpView : ViewBase
                     belongLv = array[i];
                 }
             }
-            long num2 = Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(belongLv).leveL - Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(startLv).leveL;
+            long levelSpan = Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(belongLv).leveL - Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(startLv).leveL;
             for (int j = 0; j < this.sliderRewards.Length; j++)
             {
                 if (this.sliderRewards[j].level > 0)
                 {
-                    Player_Item dataByLevel = Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(array[j]);
-                    float num3 = (float)(dataByLevel.leveL - Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(startLv).leveL) / (float)num2;
-                    float num4 = num3 * width;
-                    this.sliderRewards[j].parent.transform.localPosition = new Vector3(num4, 45f, 0f);
+                    Player_Item rewardLevelData = Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(array[j]);
+                    float share = (float)(rewardLevelData.leveL - Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(startLv).leveL) / levelSpan;
+                    float x = share * width;
+                    this.sliderRewards[j].parent.transform.localPosition = new Vector3(x, 45f, 0f);
                 }
             }
-            long num5 = Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(Singleton<PlayerInfo>.GetSingleton().Level).leveL - Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(startLv).leveL;
-            this.expSlider.fillAmount = (float)num5 / (float)num2;
+            long levelsReached = Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(Singleton<PlayerInfo>.GetSingleton().Level).leveL - Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(startLv).leveL;
+            this.expSlider.fillAmount = (float)levelsReached / levelSpan;
         }
         this.lblLevel.text = Singleton<PlayerInfo>.GetSingleton().Level.ToString();
-        Player_Item dataByLevel2 = Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(Singleton<PlayerInfo>.GetSingleton().Level);
-        Player_Item dataByLevel3 = Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(Singleton<PlayerInfo>.GetSingleton().Level - 1);
-        if (dataByLevel2.cellCount > dataByLevel3.cellCount)
+        Player_Item levelData = Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(Singleton<PlayerInfo>.GetSingleton().Level);
+        Player_Item previousLevelData = Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(Singleton<PlayerInfo>.GetSingleton().Level - 1);
+        if (levelData.cellCount > previousLevelData.cellCount)
         {
             if (!this.levelUpRewardItems[0].isRefresh)
             {
-                this.levelUpRewardItems[0].RefreshItem(LevelUpRewardType.CellUnLock, dataByLevel2.cellCount - dataByLevel3.cellCount);
+                this.levelUpRewardItems[0].RefreshItem(LevelUpRewardType.CellUnLock, levelData.cellCount - previousLevelData.cellCount);
                 this.type[0] = LevelUpRewardType.CellUnLock;
-                this.values[0] = dataByLevel2.cellCount - dataByLevel3.cellCount;
+                this.values[0] = levelData.cellCount - previousLevelData.cellCount;
             }
             else if (!this.levelUpRewardItems[1].isRefresh)
             {
-                this.levelUpRewardItems[1].RefreshItem(LevelUpRewardType.CellUnLock, dataByLevel2.cellCount - dataByLevel3.cellCount);
+                this.levelUpRewardItems[1].RefreshItem(LevelUpRewardType.CellUnLock, levelData.cellCount - previousLevelData.cellCount);
                 this.type[1] = LevelUpRewardType.CellUnLock;
-                this.values[1] = dataByLevel2.cellCount - dataByLevel3.cellCount;
+                this.values[1] = levelData.cellCount - previousLevelData.cellCount;
             }
         }
-        if (dataByLevel2.runwayCount > dataByLevel3.runwayCount)
+        if (levelData.runwayCount > previousLevelData.runwayCount)
         {
             if (!this.levelUpRewardItems[0].isRefresh)
             {
-                this.levelUpRewardItems[0].RefreshItem(LevelUpRewardType.RunwayUnLock, dataByLevel2.runwayCount - dataByLevel3.runwayCount);
+                this.levelUpRewardItems[0].RefreshItem(LevelUpRewardType.RunwayUnLock, levelData.runwayCount - previousLevelData.runwayCount);
                 this.type[0] = LevelUpRewardType.RunwayUnLock;
-                this.values[0] = dataByLevel2.runwayCount - dataByLevel3.runwayCount;
+                this.values[0] = levelData.runwayCount - previousLevelData.runwayCount;
             }
             else if (!this.levelUpRewardItems[1].isRefresh)
             {
-                this.levelUpRewardItems[1].RefreshItem(LevelUpRewardType.RunwayUnLock, dataByLevel2.runwayCount - dataByLevel3.runwayCount);
+                this.levelUpRewardItems[1].RefreshItem(LevelUpRewardType.RunwayUnLock, levelData.runwayCount - previousLevelData.runwayCount);
                 this.type[1] = LevelUpRewardType.RunwayUnLock;
-                this.values[1] = dataByLevel2.runwayCount - dataByLevel3.runwayCount;
+                this.values[1] = levelData.runwayCount - previousLevelData.runwayCount;
             }
         }
-        if (dataByLevel2.rewardDiamond > 0)
+        if (levelData.rewardDiamond > 0)
         {
             if (!this.levelUpRewardItems[0].isRefresh)
             {
-                this.levelUpRewardItems[0].RefreshItem(LevelUpRewardType.Diamond, dataByLevel2.rewardDiamond);
+                this.levelUpRewardItems[0].RefreshItem(LevelUpRewardType.Diamond, levelData.rewardDiamond);
                 this.type[0] = LevelUpRewardType.Diamond;
                 this.values[0] = 0;
             }
             else if (!this.levelUpRewardItems[1].isRefresh)
             {
-                this.levelUpRewardItems[1].RefreshItem(LevelUpRewardType.Diamond, dataByLevel2.rewardDiamond);
+                this.levelUpRewardItems[1].RefreshItem(LevelUpRewardType.Diamond, levelData.rewardDiamond);
                 this.type[1] = LevelUpRewardType.Diamond;
                 this.values[1] = 0;
             }
         }
-        if (dataByLevel2.rewardGold > 0)
+        if (levelData.rewardGold > 0)
         {
             if (!this.levelUpRewardItems[0].isRefresh)
             {
-                this.levelUpRewardItems[0].RefreshItem(LevelUpRewardType.Gold, dataByLevel2.rewardGold);
+                this.levelUpRewardItems[0].RefreshItem(LevelUpRewardType.Gold, levelData.rewardGold);
                 this.type[0] = LevelUpRewardType.Gold;
                 this.values[0] = 0;
             }
             else if (!this.levelUpRewardItems[1].isRefresh)
             {
-                this.levelUpRewardItems[1].RefreshItem(LevelUpRewardType.Gold, dataByLevel2.rewardGold);
+                this.levelUpRewardItems[1].RefreshItem(LevelUpRewardType.Gold, levelData.rewardGold);
                 this.type[1] = LevelUpRewardType.Gold;
                 this.values[1] = 0;
             }
