@@ -15,9 +15,8 @@ public static class ViewTools
 	// 适合UI显示的金币数量文本
 	public static string GoldToString(double gold)
 	{
-		string str = string.Empty;
 		double num = 0;
-		string str2 = string.Empty;
+		string suffix = string.Empty;
 
 		// Each tier divides by a thousandth of its own threshold, so the shown number is at least
 		// 1,000; for example, 2,500,000 becomes 2500 and prints as "2,500K", and 5e21 prints as
@@ -26,42 +25,40 @@ public static class ViewTools
 		if (gold >= 1e21)
 		{
 			num = gold / 1000000000000000000;
-			str2 = "E";
+			suffix = "E";
 		}
 		else if (gold >= 1000000000000000000)
 		{
 			num = gold / 1000000000000000;
-			str2 = "Q";
+			suffix = "Q";
 		}
 		else if (gold >= 1000000000000000)
 		{
 			num = gold / 1000000000000;
-			str2 = "T";
+			suffix = "T";
 		}
 		else if (gold >= 1000000000000)
 		{
 			num = gold / 1000000000;
-			str2 = "B";
+			suffix = "B";
 		}
 		else if (gold >= 1000000000)
 		{
 			num = gold / 1000000;
-			str2 = "M";
+			suffix = "M";
 		}
 		else if (gold >= 1000000)
 		{
 			num = gold / 1000;
-			str2 = "K";
+			suffix = "K";
 		}
 		else
 		{
 			num = gold;
-			str2 = string.Empty;
+			suffix = string.Empty;
 		}
 
-		str = num.ToString("N0") + str2;
-
-		return str;
+		return num.ToString("N0") + suffix;
 	}
 
 	public static TweenElement PlayTweenElement(TweenElement mFrom, Transform mMain, TweentriggerType mType, int mGroup = 0)
@@ -111,25 +108,25 @@ public static class ViewTools
 		return null;
 	}
 
-	public static void SetBtnState(UIButton sp, bool state)
+	public static void SetBtnState(UIButton btn, bool state)
 	{
 		if (!state)
 		{
 			// Disabling the component stops clicks, and alpha 180/255 (about 0.71) dims the
 			// sprite. A UISprite must be on the same object as the button.
-			sp.enabled = false;
-			sp.GetComponent<UISprite>().color = new Color(1, 1, 1, 180.0f / 255.0f);
+			btn.enabled = false;
+			btn.GetComponent<UISprite>().color = new Color(1, 1, 1, 180.0f / 255.0f);
 		}
 		else
 		{
-			sp.enabled = true;
-			sp.GetComponent<UISprite>().color = new Color(1, 1, 1, 1);
+			btn.enabled = true;
+			btn.GetComponent<UISprite>().color = new Color(1, 1, 1, 1);
 		}
 	}
 
 	public static void ShowNoAD()
 	{
-		TipsView.ShowTips("No more viedo, try later please");
+		TipsView.ShowTips(GameConfig.Tip_NoMoreViedo);
 	}
 
 	public static Color HexToColor(string hex)
@@ -173,8 +170,7 @@ public static class ViewTools
 	{
 		// The award table maps the reward id to an item type, and num is passed on unchanged.
 		LocalModels.Bean.Item_Award mItem_Award = Singleton<LocalModels.LocalModelManager>.GetSingleton().GetItem_AwardModelInstance().GetElementById(reward.id);
-		ItemType mAwardType = (ItemType)mItem_Award.type;
-		DoConsume(mAwardType, reward.num);
+		DoConsume((ItemType)mItem_Award.type, reward.num);
 	}
 
 	public static void DoConsume(ItemType it, int num)
@@ -263,19 +259,19 @@ public static class ViewTools
 
 	public static void CheckQuestsIsComplete()
 	{
-		bool val = false;
+		bool hasUnreceivedQuest = false;
 
 		for (int i = 0; i < ModuleManager.GetQuestsModule().listData.Count; i++)
 		{
 			// The badge shows when any quest is complete but its reward has not yet been received.
 			if (ModuleManager.GetQuestsModule().listData[i].IsComplete && !ModuleManager.GetQuestsModule().listData[i].IsReceive)
 			{
-				val = true;
+				hasUnreceivedQuest = true;
 				break;
 			}
 		}
 
-		EventDispatcher.Instance.InvokeTrigger(EventNameList.OnShowQuestsNewIcon,val);
+		EventDispatcher.Instance.InvokeTrigger(EventNameList.OnShowQuestsNewIcon,hasUnreceivedQuest);
 	}
 
 	public static void GetDiamons()
