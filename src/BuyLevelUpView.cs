@@ -77,8 +77,7 @@ public class BuyLevelUpView : ViewBase
         btnVideo.gameObject.SetActive(true);
 
 
-        TweenElement tw = null;
-        tw = ViewTools.ResetTweenElement(tw, this.groupInfo, TweentriggerType._selected);
+        ViewTools.ResetTweenElement(null, this.groupInfo, TweentriggerType._selected);
 
         base.OnOpen(value);
     }
@@ -237,8 +236,7 @@ public class BuyLevelUpView : ViewBase
         btnDiamond.gameObject.SetActive(false);
         btnVideo.gameObject.SetActive(false);
         isLevelUp = true;
-        TweenElement tw = null;
-        tw = ViewTools.PlayTweenElement(tw, this.groupInfo, TweentriggerType._selected);
+        ViewTools.PlayTweenElement(null, this.groupInfo, TweentriggerType._selected);
 
         yield return new WaitForSeconds(0.5f);
         OnClose();

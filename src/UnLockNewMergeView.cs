@@ -130,8 +130,7 @@ public class UnLockNewMergeView : ViewBase
 
         groupNewItem.gameObject.SetActive(true);
 
-        TweenElement te = null;
-        te = ViewTools.PlayTweenElement(te, groupNewItem.transform, TweentriggerType._selected, 0);
+        ViewTools.PlayTweenElement(null, groupNewItem.transform, TweentriggerType._selected, 0);
     }
 
     public IEnumerator CloseEffectCaiDai()
