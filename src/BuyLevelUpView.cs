@@ -119,7 +119,7 @@ public class BuyLevelUpView : ViewBase
             }
         }
         int higherLevel=0;
-        int loverLevel=0;
+        int lowerLevel=0;
         int upLevel=0;
 
         if (dicItemList[stageMaxItemLevel] == 1)
@@ -127,32 +127,32 @@ public class BuyLevelUpView : ViewBase
             if (dicItemList[stageMaxItemLevel - 1] == 0)
             {
                 higherLevel = stageMaxItemLevel - 2;
-                loverLevel = stageMaxItemLevel - 4;
+                lowerLevel = stageMaxItemLevel - 4;
             }
             else if (dicItemList[stageMaxItemLevel - 2] == 0)
             {
                 higherLevel = stageMaxItemLevel - 2;
-                loverLevel = stageMaxItemLevel - 4-1;
+                lowerLevel = stageMaxItemLevel - 4-1;
             }
             else if (dicItemList[stageMaxItemLevel - 3] == 0)
             {
                 higherLevel = stageMaxItemLevel - 3;
-                loverLevel = stageMaxItemLevel - 4 - 1;
+                lowerLevel = stageMaxItemLevel - 4 - 1;
             }
             else
             {
                 higherLevel = stageMaxItemLevel - 3;
-                loverLevel = stageMaxItemLevel - 4 - 2;
+                lowerLevel = stageMaxItemLevel - 4 - 2;
             }
         }
         else
         {
             higherLevel = stageMaxItemLevel - 2;
-            loverLevel = stageMaxItemLevel - 4;
+            lowerLevel = stageMaxItemLevel - 4;
         }
 
 
-        upLevel = UnityEngine.Random.Range(loverLevel, higherLevel+1);
+        upLevel = UnityEngine.Random.Range(lowerLevel, higherLevel+1);
 
         if (upLevel <= buyLevel)
         {
