@@ -57,9 +57,8 @@ public class TreasureBoxView : ViewBase
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.OnViewVideo, OnViewVideoCallBack);
 
 		btnDiamond.isEnabled = true;
-        lblDiamonds.text = 3.ToString();
-        int rewardType = GetRewardType();
-        this.rewardType = rewardType;
+        lblDiamonds.text = GameConfig.TreasureRewardDiamond.ToString();
+        this.rewardType = GetRewardType();
         if (rewardType == 1)
         {
             ZALBEDORAnalytics.ShowEvent(ZALBEDORPoint.OpenEgg);
@@ -97,8 +96,8 @@ public class TreasureBoxView : ViewBase
 
         listWeight = ViewTools.RandomList(listWeight);
 
-        int randowNum = UnityEngine.Random.Range(0, weightSum);
-        return listWeight[randowNum];
+        int randomIndex = UnityEngine.Random.Range(0, weightSum);
+        return listWeight[randomIndex];
     }
 
     public override void OnClose()
@@ -139,9 +138,9 @@ public class TreasureBoxView : ViewBase
 
     void OnBtnDiamondClick()
 	{
-		if(Singleton<PlayerInfo>.GetSingleton().Diamonds>=3)
+		if(Singleton<PlayerInfo>.GetSingleton().Diamonds>=GameConfig.TreasureRewardDiamond)
 		{
-			Singleton<PlayerInfo>.GetSingleton().Diamonds-=3;
+			Singleton<PlayerInfo>.GetSingleton().Diamonds-=GameConfig.TreasureRewardDiamond;
 
             if (rewardType == 1)
             {
@@ -172,7 +171,7 @@ public class TreasureBoxView : ViewBase
         else
         {
             FlurryTools.m_instance.FlurryLogEvent("Box_OpenGold");
-            Singleton<PlayerInfo>.GetSingleton().FiveEarningTime += 60;
+            Singleton<PlayerInfo>.GetSingleton().FiveEarningTime += GameConfig.FiveEarningTime;
             Singleton<ViewManager>.GetSingleton().GetView<MainView>("MainView").OpenFiveEarningTween();
         }
         this.OnClose();
