@@ -18,7 +18,7 @@ public class OffLineRewardView : ViewBase {
     UILabel Diamon_Reward;
     UILabel lblTitle;
     public static bool isOpen = false;
-    int RewardTy=0;
+    int rewardType=0;
     protected override void InitView() {
         base.InitView();
         btnClose = transform.Find("btnClose").GetComponent<UIButton>();
@@ -37,7 +37,7 @@ public class OffLineRewardView : ViewBase {
     public override void OnRegisterEvent() {
         base.OnRegisterEvent();
         btnClose.onClick.Add(new EventDelegate(OnBtnCloseClick));
-        btnMovie.onClick.Add(new EventDelegate(OnBtnMoveClick));
+        btnMovie.onClick.Add(new EventDelegate(OnBtnMovieClick));
         btnDiamond.onClick.Add(new EventDelegate(OnBtnDiamondClick));
     }
 
@@ -49,7 +49,7 @@ public class OffLineRewardView : ViewBase {
     }
 
     public override void OnOpen() {
-        RewardTy = 0;
+        rewardType = 0;
         isOpen = true;
         base.OnOpen();
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.OnViewVideo, OnViewVideoCallBack);
@@ -64,7 +64,7 @@ public class OffLineRewardView : ViewBase {
         OnCloseBack = null;
         this.rewardValue = rewardValue;
         lblGold.text = "+" + ViewTools.GoldToString(rewardValue);
-        lblDiamonds.text = 5.ToString();
+        lblDiamonds.text = GameConfig.OffLineRewardDiamond.ToString();
         AD_Reward.text = "+" + ViewTools.GoldToString(rewardValue * 5);
         Diamon_Reward.text = "+" + ViewTools.GoldToString(rewardValue * 3);
     }
@@ -73,20 +73,20 @@ public class OffLineRewardView : ViewBase {
         RefreshUI(reward);
         OnCloseBack = callBack;
         lblTitle.text = text;
-        RewardTy = 1;
+        rewardType = 1;
     }
 
     void OnBtnCloseClick() {
-        if (RewardTy == 1)
+        if (rewardType == 1)
         {
             ZALBEDOR.ZALBEDORAnalytics.ShowEvent(ZALBEDORPoint.Click_CloseGold_Gount);
             FlurryTools.m_instance.FlurryLogEvent(ZALBEDORPoint.Click_CloseGold_Gount);
         }
         Singleton<ViewManager>.GetSingleton().CloseView(GetViewName());
     }
-    void OnBtnMoveClick() {
+    void OnBtnMovieClick() {
         FlurryTools.m_instance.FlurryLogEvent("AD_Offline");
-        if (RewardTy == 1)
+        if (rewardType == 1)
         {
             ZALBEDOR.ZALBEDORAnalytics.ClickEvent(ZALBEDORPoint.AD_ClickGold_Count);
             FlurryTools.m_instance.FlurryLogEvent(ZALBEDORPoint.AD_ClickGold_Count);
@@ -104,7 +104,7 @@ public class OffLineRewardView : ViewBase {
         }
     }
     void OnBtnDiamondClick() {
-        if (RewardTy == 1)
+        if (rewardType == 1)
         {
             ZALBEDOR.ZALBEDORAnalytics.ClickEvent(ZALBEDORPoint.Dia_ClickGold_Count);
             FlurryTools.m_instance.FlurryLogEvent(ZALBEDORPoint.Dia_ClickGold_Count);
@@ -113,13 +113,13 @@ public class OffLineRewardView : ViewBase {
         {
             
         }
-        if (Singleton<PlayerInfo>.GetSingleton().Diamonds >= 5)
+        if (Singleton<PlayerInfo>.GetSingleton().Diamonds >= GameConfig.OffLineRewardDiamond)
         {
-            Singleton<PlayerInfo>.GetSingleton().Diamonds -= 5;
+            Singleton<PlayerInfo>.GetSingleton().Diamonds -= GameConfig.OffLineRewardDiamond;
             rewardValue = rewardValue * 3;
             FlurryTools.m_instance.FlurryLogEvent("Diamond_Offline");
             Singleton<ViewManager>.GetSingleton().CloseView(GetViewName());
-            if (RewardTy == 1)
+            if (rewardType == 1)
             {
                 ZALBEDOR.ZALBEDORAnalytics.ShowEvent(ZALBEDORPoint.Dia_SucceedGold_Count);
                 FlurryTools.m_instance.FlurryLogEvent(ZALBEDORPoint.Dia_SucceedGold_Count);
@@ -164,7 +164,7 @@ public class OffLineRewardView : ViewBase {
     }
 
     void DoReward() {
-        if (RewardTy == 1)
+        if (rewardType == 1)
         {
             ZALBEDOR.ZALBEDORAnalytics.ShowEvent(ZALBEDORPoint.AD_SucceedGold_Count);
             FlurryTools.m_instance.FlurryLogEvent(ZALBEDORPoint.AD_SucceedGold_Count);
