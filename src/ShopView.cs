@@ -81,9 +81,9 @@ public class ShopView : ViewBase
 
 	void OnShowFreeTag(object value)
 	{
-		int maxLevel = ModuleManager.GetMergeItemModule().GetDataByLevel(Singleton<PlayerInfo>.GetSingleton().UnLockMaxItemLevel).Data.videoGetLevel;
+		int videoRewardLevel = ModuleManager.GetMergeItemModule().GetDataByLevel(Singleton<PlayerInfo>.GetSingleton().UnLockMaxItemLevel).Data.videoGetLevel;
 
-		MergeItemData tdata=null;
+		MergeItemData itemData=null;
 
 		for (int i = 0; i < listItem.Count; i++)
 		{
@@ -91,8 +91,8 @@ public class ShopView : ViewBase
 		}
 		for (int i = 0; i < listItem.Count; i++)
 		{
-			tdata = listItem[i].MData.GetMergeItemData;
-			if (GameManager.Instance.isVideoReward && maxLevel == tdata.Data.level)
+			itemData = listItem[i].MData.GetMergeItemData;
+			if (GameManager.Instance.isVideoReward && videoRewardLevel == itemData.Data.level)
 			{
 				listItem[i].SetBtnVideoActive(GameManager.Instance.isVideoReward);
 				break;
@@ -114,7 +114,7 @@ public class ShopView : ViewBase
         {
             if (i >= listItem.Count)
             {
-                ShopMergeItem obj = UnityEngine.Object.Instantiate<ShopMergeItem>(ResourceManager.Load<ShopMergeItem>(string.Format("{0}ShopMergeItem", "Prefab/Game/UI/UIItem/")));
+                ShopMergeItem obj = UnityEngine.Object.Instantiate<ShopMergeItem>(ResourceManager.Load<ShopMergeItem>(string.Format("{0}ShopMergeItem", GameConfig.ResourcesPath_UIItem)));
                 obj.transform.parent = grid.transform;
                 obj.transform.localPosition = Vector3.zero;
                 obj.transform.localScale = Vector3.one;
