@@ -105,7 +105,7 @@ public class LevelUpView : ViewBase
 
     private void RefreshUI()
     {
-        int[] array = this.listLevelGroup[0];
+        int[] levelGroup = this.listLevelGroup[0];
         int startLv = 1;
         int groupEndLv = 0;
         for (int i = 0; i < this.listLevelGroup.Count; i++)
@@ -120,7 +120,7 @@ public class LevelUpView : ViewBase
             if (Singleton<PlayerInfo>.GetSingleton().Level == Singleton<PlayerInfo>.GetSingleton().listPlayerTemp[Singleton<PlayerInfo>.GetSingleton().listPlayerTemp.Count - 1].leveL)
             {
                 startLv = this.listLevelGroup[this.listLevelGroup.Count - 2][this.listLevelGroup[this.listLevelGroup.Count - 2].Length - 1];
-                array = this.listLevelGroup[this.listLevelGroup.Count - 1];
+                levelGroup = this.listLevelGroup[this.listLevelGroup.Count - 1];
                 break;
             }
             if (Singleton<PlayerInfo>.GetSingleton().Level < groupEndLv)
@@ -129,35 +129,35 @@ public class LevelUpView : ViewBase
                 {
                     startLv = this.listLevelGroup[i - 1][this.listLevelGroup[i - 1].Length - 1];
                 }
-                array = this.listLevelGroup[i];
+                levelGroup = this.listLevelGroup[i];
                 break;
             }
         }
         this.lblSliderStartLeve.text = string.Format("LV.{0}", startLv);
-        if (array != null && array.Length > 0)
+        if (levelGroup != null && levelGroup.Length > 0)
         {
-            for (int j = array.Length - 1; j >= 0; j--)
+            for (int j = levelGroup.Length - 1; j >= 0; j--)
             {
-                if (array[j] == 0)
+                if (levelGroup[j] == 0)
                 {
                     this.sliderRewards[j].parent.SetActive(false);
                     this.sliderRewards[j].level = 0;
                 }
                 else
                 {
-                    this.sliderRewards[j].level = array[j];
+                    this.sliderRewards[j].level = levelGroup[j];
                     this.sliderRewards[j].parent.SetActive(true);
                     this.sliderRewards[j].picIcon.spriteName = GameConfig.DiamondsIconName;
-                    this.sliderRewards[j].lblLevel.text = "LV." + array[j].ToString();
+                    this.sliderRewards[j].lblLevel.text = "LV." + levelGroup[j].ToString();
                 }
             }
             int width = this.picSliderBg.width;
             int belongLv = 0;
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < levelGroup.Length; i++)
             {
-                if (array[i] > 0)
+                if (levelGroup[i] > 0)
                 {
-                    belongLv = array[i];
+                    belongLv = levelGroup[i];
                 }
             }
             long levelSpan = Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(belongLv).leveL - Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(startLv).leveL;
@@ -165,7 +165,7 @@ public class LevelUpView : ViewBase
             {
                 if (this.sliderRewards[j].level > 0)
                 {
-                    Player_Item rewardLevelData = Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(array[j]);
+                    Player_Item rewardLevelData = Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(levelGroup[j]);
                     float share = (float)(rewardLevelData.leveL - Singleton<PlayerInfo>.GetSingleton().GetDataByLevel(startLv).leveL) / levelSpan;
                     float x = share * width;
                     this.sliderRewards[j].parent.transform.localPosition = new Vector3(x, 45f, 0f);
