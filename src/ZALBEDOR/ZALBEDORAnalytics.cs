@@ -77,13 +77,13 @@ namespace ZALBEDOR
             // A fresh Java object is built for each event from the class name in
             // AndroidConst.package_bundle, and both maps are copied into it before the native
             // call.
-            AndroidJavaObject params1 = new AndroidJavaObject(AndroidConst.package_bundle);
+            AndroidJavaObject bundle = new AndroidJavaObject(AndroidConst.package_bundle);
             // Either map may be null, in which case its keys are simply left out of the event.
             if (dicString != null)
             {
                 foreach(var k in dicString)
                 {
-                    params1.Call("putString", k.Key, k.Value);
+                    bundle.Call("putString", k.Key, k.Value);
                 }
             }
 
@@ -91,12 +91,12 @@ namespace ZALBEDOR
             {
                 foreach (var k in dicInt)
                 {
-                    params1.Call("putInt", k.Key, k.Value);
+                    bundle.Call("putInt", k.Key, k.Value);
                 }
             }
 
-            ZALBEDORAnalytics.Instance().CallStatic("logEvent", (int)ZALBEDORType, params1);
-            params1.Dispose();
+            ZALBEDORAnalytics.Instance().CallStatic("logEvent", (int)ZALBEDORType, bundle);
+            bundle.Dispose();
         }
 
         //作为点击动作
@@ -155,10 +155,10 @@ namespace ZALBEDOR
             dic["quest_id_s"] = name;
             dic["quest_status_s"] = state;
 
-            var dic1 = new Dictionary<string, int>();
-            dic1["quest_index_l"] = quest;
+            var dicInt = new Dictionary<string, int>();
+            dicInt["quest_index_l"] = quest;
 
-            LogEvent(ZALBEDORType.XGAME_QUEST, dic, dic1);
+            LogEvent(ZALBEDORType.XGAME_QUEST, dic, dicInt);
         }
 
         #region hotupdate
