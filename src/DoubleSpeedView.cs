@@ -30,9 +30,9 @@ public class DoubleSpeedView : ViewBase
     public override void OnRegisterEvent()
     {
         base.OnRegisterEvent();
-        this.btnVideo.onClick.Add(new EventDelegate(new EventDelegate.Callback(OnBtnVideoClick)));
-        this.btnDiamonds.onClick.Add(new EventDelegate(new EventDelegate.Callback(OnBtnDiamondClick)));
-        this.btnClose.onClick.Add(new EventDelegate(new EventDelegate.Callback(OnBtnCloseClick)));
+        this.btnVideo.onClick.Add(new EventDelegate(OnBtnVideoClick));
+        this.btnDiamonds.onClick.Add(new EventDelegate(OnBtnDiamondClick));
+        this.btnClose.onClick.Add(new EventDelegate(OnBtnCloseClick));
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.GameTimer, RefreshDoubleSpeedTime);
     }
 

@@ -51,7 +51,7 @@ public class LevelUpView : ViewBase
     public override void OnRegisterEvent()
     {
         base.OnRegisterEvent();
-        this.btnClose.onClick.Add(new EventDelegate(new EventDelegate.Callback(OnBtnCloseClick)));
+        this.btnClose.onClick.Add(new EventDelegate(OnBtnCloseClick));
     }
 
     public override void OnCancelEvent()
