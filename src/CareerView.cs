@@ -108,10 +108,10 @@ public class CareerView : ViewBase {
     private void OnGoldChange(object value)
     {
         object[] values = (object[])value;
-        double changedGold = (double)values[0];
-        double stageTotalGold = (double)values[1];
-        double curGold = (double)values[2];
-        GameManager.Instance.OnGoldLabelAni(lblGoldValue, changedGold, stageTotalGold, curGold);
+        double oldGold = (double)values[0];
+        double addGold = (double)values[1];
+        double newGold = (double)values[2];
+        GameManager.Instance.OnGoldLabelAni(lblGoldValue, oldGold, addGold, newGold);
 
     }
 

@@ -596,10 +596,10 @@ public class MainView : ViewBase
                 switch (rewardID)
                 {
                     case 1:
-                        Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime += 150;
+                        Singleton<PlayerInfo>.GetSingleton().DoubleSpeedTime += GameConfig.DoubleTime;
                         break;
                     case 2:
-                        Singleton<PlayerInfo>.GetSingleton().FiveEarningTime += 60;
+                        Singleton<PlayerInfo>.GetSingleton().FiveEarningTime += GameConfig.FiveEarningTime;
                         break;
                     case 3:
                         Singleton<PlayerInfo>.GetSingleton().GoldenDragonEggQueue += 4;
@@ -724,10 +724,10 @@ public class MainView : ViewBase
         void OnGoldChange(object value)
         {
             object[] list = (object[])value;
-            double goldChange = (double)list[0];
-            double nowGold = (double)list[1];
-            double preGold = (double)list[2];
-            GameManager.Instance.OnGoldLabelAni(lblGold, goldChange, nowGold, preGold);
+            double oldGold = (double)list[0];
+            double addGold = (double)list[1];
+            double newGold = (double)list[2];
+            GameManager.Instance.OnGoldLabelAni(lblGold, oldGold, addGold, newGold);
 
             UITweener twn = this.lblGold.GetComponent<UITweener>();
             if (!twn.enabled)

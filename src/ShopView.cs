@@ -132,10 +132,10 @@ public class ShopView : ViewBase
     void OnGoldChange(object value)
     {
         object[] data = value as object[];
-        double oldValue = (double)data[0];
-        double lastGold = (double)data[1];
-        double amount = (double)data[2];
-        GameManager.Instance.OnGoldLabelAni(this.lblGold,oldValue, lastGold, amount);
+        double oldGold = (double)data[0];
+        double addGold = (double)data[1];
+        double newGold = (double)data[2];
+        GameManager.Instance.OnGoldLabelAni(this.lblGold,oldGold, addGold, newGold);
     }
 
     void OnDiamondsChange(object value)

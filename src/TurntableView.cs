@@ -687,9 +687,9 @@ public class TurntableView : ViewBase
     {
         object[] values = (object[])value;
         double oldGold = (double)values[0];
-        double addedGold = (double)values[1];
+        double addGold = (double)values[1];
         double newGold = (double)values[2];
-        GameManager.Instance.OnGoldLabelAni(lblGoldValue, oldGold, addedGold, newGold);
+        GameManager.Instance.OnGoldLabelAni(lblGoldValue, oldGold, addGold, newGold);
     }
 
     private void OnDiamondsChange(object value)
